@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace WELRINOR
+{
+    public class EntityAttackOrderData : MonoBehaviour
+    {
+        public Queue<Vector3> AttackTarget = new Queue<Vector3>();
+    }
+}

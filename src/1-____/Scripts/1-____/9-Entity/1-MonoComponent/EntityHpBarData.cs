@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace WELRINOR
+{
+    public class EntityHpBarData : MonoBehaviour
+    {
+        public float Val;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace WELRINOR
+{
+    public class EntitJumpData : MonoBehaviour
+    {
+        public float Speed;
+    }
+}

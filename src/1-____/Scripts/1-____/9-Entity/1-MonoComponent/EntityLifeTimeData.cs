@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace WELRINOR
+{
+    public class EntityLifeTimeData : MonoBehaviour
+    {
+        public float LifeTime;
+    }
+}

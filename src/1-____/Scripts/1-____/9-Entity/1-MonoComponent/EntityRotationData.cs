@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace WELRINOR
+{
+    public class EntityRotationData : MonoBehaviour
+    {
+        public float Speed;
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace WELRINOR
+{
+    public class TouchCardUp : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+        public void OnPointerEnter(PointerEventData eventData)
+        {
+            //选择浮起牌
+            this.gameObject.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+        }
+        public void OnPointerExit(PointerEventData eventData)
+        {
+            this.gameObject.transform.localScale = Vector3.one;
+        }
+
+        void Start()
+        {
+            //牌的点击事件
+            this.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(ShowUIMaze_CardUp);
+        }
+
+        public void ShowUIMaze_CardUp()
+        {
+            Game.C_Audio.PlaySound("Btn_ShowCard");
+            //强化牌
+            Game.C_UI.ShowUIForms("UIMaze_CardUp");
+            CardData ShowCardData = new CardData();
+            ShowCardData.CardId = this.GetComponent<CardItem>().Uid;    //基地牌堆与整体牌库的编号相同
+            ShowCardData.CardCfgId = this.GetComponent<CardItem>().CardCfgId;
+            ShowCardData.Bless = this.GetComponent<CardItem>().bless;
+            Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpShow, new KeyValuesUpdate("CardUpShow", ShowCardData));
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace WELRINOR
+{
+    public class TouchTreaShop : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+        public Transform smallcard;
+        public void OnPointerEnter(PointerEventData eventData)
+        {
+            //选择浮起牌
+            this.gameObject.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
+        }
+        public void OnPointerExit(PointerEventData eventData)
+        {
+            this.gameObject.transform.localScale = Vector3.one;
+        }
+
+        void Start()
+        {
+            //牌的点击事件
+            this.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(ShowUIMaze_TreaShop);
+        }
+
+        public void ShowUIMaze_TreaShop()
+        {
+            Game.C_Audio.PlaySound("Btn_ShowCard");
+            if (Game.C_PlayerData.Hero.heroSaveData.m_HeroGold >= int.Parse(this.GetComponent<CardItem>().Price.text))
+            {
+                Game.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEvenCall, new KeyValuesUpdate("80", this.GetComponent<CardItem>().CardCfgId ));
+                smallcard.gameObject.SetActive(false);
+                this.gameObject.GetComponent<UnityEngine.UI.Image>().enabled = false;
+            }
+            else
+            {
+                Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("ShowText", 1000));
+            }
+        }
+    }
+}

@@ -1,0 +1,365 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace WELRINOR
+{
+    public class UIMaze_CardUpDesk : BaseUIForm
+    {
+
+        public Transform CardPrefab;
+        public Transform CardRemovePrefab;
+        public Transform CardPanel;
+        public Transform ScrollPanel;
+        public Text Tile;
+
+        public Text NoCardTile;
+
+        void Awake()
+        {
+
+            CurrentUIType.UIForms_Type = UIFormType.Fixed;
+            CurrentUIType.UIForms_ShowMode = UIFormShowMode.Normal;
+            CurrentUIType.UIForm_LucencyType = UIFormLucenyType.Lucecy;
+
+            Game.C_Localization.AllBulitText(gameObject);
+
+            RigisterButtonObjectEvent("Btn_Return", delegate (GameObject p)
+            {
+                Game.C_Audio.PlaySound("Btn_Back");
+                Game.C_UI.CloseUIForms("UIMaze_CardUpDesk");
+            });
+            RigisterButtonObjectEvent("Btn_Ok", delegate (GameObject p)
+            {
+                Game.C_Audio.PlaySound("Btn_Click");
+                Game.C_UI.CloseUIForms("UIMaze_CardUpDesk");
+            });
+
+            Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.CardUpDesk, delegate (KeyValuesUpdate p)
+            {
+
+                switch (int.Parse(p.Key))
+                {
+                    case 0:
+                        Game.C_Localization.BulitText(Tile, 321);
+                        CardUpDesk((int)p.Values);
+                        break;
+                    case 1:
+                        Game.C_Localization.BulitText(Tile, 320);
+                        CardRemoveDesk();
+                        break;
+                    case 2:
+                        Game.C_Localization.BulitText(Tile, 322);
+                        CardFristDesk((int)p.Values, 1);
+                        break;
+                    case 3:
+                        Game.C_Localization.BulitText(Tile, 323);
+                        CardChangeDesk();
+                        break;
+                    case 4:
+                        Game.C_Localization.BulitText(Tile, 324);
+                        CardCopyDesk();
+                        break;
+                    case 5:
+                        Game.C_Localization.BulitText(Tile, 325);
+                        CardFristDesk((int)p.Values, 2);
+                        break;
+                    case 6:
+                        Game.C_Localization.BulitText(Tile, 326);
+                        CardFristDesk((int)p.Values, 3);
+                        break;
+                    case 7:
+                        Game.C_Localization.BulitText(Tile, 327);
+                        CardFristDesk((int)p.Values, 4);
+                        break;
+                    case 8:
+                        Game.C_Localization.BulitText(Tile, 328);
+                        CardFristDesk((int)p.Values, 5);
+                        break;
+                    case 9:
+                        Game.C_Localization.BulitText(Tile, 329);
+                        CardFristDesk((int)p.Values, 6);
+                        break;
+                    case 10:
+                        Game.C_Localization.BulitText(Tile, 330);
+                        CardFristDesk((int)p.Values, 7);
+                        break;
+                    case 11:
+                        Game.C_Localization.BulitText(Tile, 331);
+                        CardFristDesk((int)p.Values, 8);
+                        break;
+                    case 12:
+                        Game.C_Localization.BulitText(Tile, 332);
+                        CardFristDesk((int)p.Values, 9);
+                        break;
+                    case 13:
+                        Game.C_Localization.BulitText(Tile, 371 + (int)p.Values);
+                        CardFristDesk(3, (int)p.Values + 10);
+                        break;
+                }
+
+            });
+
+            Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.UI, delegate (KeyValuesUpdate p)
+            {
+                if (p.Key == "ShowSeletDeck")
+                {
+                    ShowDeck((int)p.Values);
+                }
+            });
+        }
+
+        void ShowDeck(int deckId)
+        {
+            for (int i = 0; i < CardPanel.transform.childCount; i++)
+            {
+                Destroy(CardPanel.transform.GetChild(i).gameObject);
+            }
+
+            Game.C_Localization.BulitText(Tile, 1111);
+
+            int Cards = Game.C_CfgData.DataCfg_Decks[deckId].Cards.Length;
+
+            foreach (var card in Game.C_CfgData.DataCfg_Decks[deckId].Cards)
+            {
+                var cardData = new CardData();
+                cardData.CardId = 1;
+                cardData.CardCfgId = card;
+                Transform Temp = Instantiate(CardPrefab);
+                Temp.SetParent(CardPanel);
+                Temp.transform.localScale = Vector3.one;
+                Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
+                var OkGo = Temp.gameObject.AddComponent<TouchCardShow>();
+                OkGo.smallcard = Temp.GetComponent<CardItem>().SmallCard;
+            }
+
+            NoCardTile.gameObject.SetActive(false);
+
+            int high = (Mathf.Max(Cards / 5 - 1, 0)) * -280;
+            ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
+
+
+        }
+
+        void CardUpDesk(int type)
+        {
+            int next = 0;
+            for (int i = 0; i < CardPanel.transform.childCount; i++)
+            {
+                Destroy(CardPanel.transform.GetChild(i).gameObject);
+            }
+
+            foreach (var card in Game.C_PlayerData.Desk.Dic_CardsDeskData)
+            {
+                CardData cardData = card.Value;
+                cardData.CardId = card.Key;
+                Cfg_Card temp = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
+
+                if (type == 0 || temp.Type == type)
+                {
+
+                    if (temp.UpCard < 1)
+                    {
+                        next++;
+                        Transform Temp = Instantiate(CardPrefab);
+                        Temp.SetParent(CardPanel);
+                        Temp.transform.localScale = Vector3.one;
+                        Temp.gameObject.AddComponent<TouchCardUp>();
+                        Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
+                    }
+                }
+
+            }
+
+            if (next == 0)
+            {
+                NoCardTile.gameObject.SetActive(true);
+                Game.C_Localization.BulitText(NoCardTile, 370);
+            }
+            else
+            {
+                NoCardTile.gameObject.SetActive(false);
+            }
+
+
+            int high = (Mathf.Max(next / 5 - 1, 0)) * -280;
+            ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
+
+
+        }
+
+        void CardChangeDesk()
+        {
+            int next = 0;
+            for (int i = 0; i < CardPanel.transform.childCount; i++)
+            {
+                Destroy(CardPanel.transform.GetChild(i).gameObject);
+            }
+
+            foreach (var card in Game.C_PlayerData.Desk.Dic_CardsDeskData)
+            {
+                CardData cardData = card.Value;
+                cardData.CardId = card.Key;
+                Cfg_Card temp = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
+
+                next++;
+                Transform Temp = Instantiate(CardPrefab);
+                Temp.SetParent(CardPanel);
+                Temp.transform.localScale = Vector3.one;
+                Temp.gameObject.AddComponent<TouchCardChange>();
+                Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
+
+
+            }
+
+            if (next == 0)
+            {
+                NoCardTile.gameObject.SetActive(true);
+                Game.C_Localization.BulitText(NoCardTile, 370);
+            }
+            else
+            {
+                NoCardTile.gameObject.SetActive(false);
+            }
+
+
+            int high = (Mathf.Max(next / 5 - 2, 0)) * -280 - 100;
+            ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
+
+        }
+
+        void CardFristDesk(int Cardtype, int FristType)
+        {
+            int next = 0;
+            for (int i = 0; i < CardPanel.transform.childCount; i++)
+            {
+                Destroy(CardPanel.transform.GetChild(i).gameObject);
+            }
+
+            foreach (var card in Game.C_PlayerData.Desk.Dic_CardsDeskData)
+            {
+                CardData cardData = card.Value;
+                cardData.CardId = card.Key;
+                Cfg_Card temp = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
+
+                if (cardData.Frist != FristType)
+                {
+
+                    if (Cardtype == 0 || temp.Type == Cardtype)
+                    {
+                        next++;
+                        Transform Temp = Instantiate(CardPrefab);
+                        Temp.SetParent(CardPanel);
+                        Temp.transform.localScale = Vector3.one;
+                        Temp.gameObject.AddComponent<TouchCardFrist>().type = FristType;
+                        Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
+                    }
+
+                }
+
+
+            }
+
+            if (next == 0)
+            {
+                NoCardTile.gameObject.SetActive(true);
+                Game.C_Localization.BulitText(NoCardTile, 370);
+            }
+            else
+            {
+                NoCardTile.gameObject.SetActive(false);
+            }
+
+
+            int high = (Mathf.Max(next / 5 - 2, 0)) * -280 - 100;
+            ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
+
+
+        }
+
+        void CardRemoveDesk()
+        {
+            int next = 0;
+            for (int i = 0; i < CardPanel.transform.childCount; i++)
+            {
+                Destroy(CardPanel.transform.GetChild(i).gameObject);
+            }
+
+            foreach (var card in Game.C_PlayerData.Desk.Dic_CardsDeskData)
+            {
+                CardData cardData = card.Value;
+                cardData.CardId = card.Key;
+                Cfg_Card temp = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
+
+
+                next++;
+                Transform Temp = Instantiate(CardRemovePrefab);
+                Temp.SetParent(CardPanel);
+                Temp.transform.localScale = Vector3.one;
+                Temp.gameObject.AddComponent<TouchCardRemove>();
+                Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
+
+
+            }
+
+            if (next == 0)
+            {
+                NoCardTile.gameObject.SetActive(true);
+                Game.C_Localization.BulitText(NoCardTile, 370);
+            }
+            else
+            {
+                NoCardTile.gameObject.SetActive(false);
+            }
+
+
+            int high = (Mathf.Max(next / 5 - 2, 0)) * -280 - 100;
+            ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
+
+
+        }
+
+        void CardCopyDesk()
+        {
+            int next = 0;
+            for (int i = 0; i < CardPanel.transform.childCount; i++)
+            {
+                Destroy(CardPanel.transform.GetChild(i).gameObject);
+            }
+
+            foreach (var card in Game.C_PlayerData.Desk.Dic_CardsDeskData)
+            {
+                CardData cardData = card.Value;
+                cardData.CardId = card.Key;
+                Cfg_Card temp = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
+
+
+
+                next++;
+                Transform Temp = Instantiate(CardRemovePrefab);
+                Temp.SetParent(CardPanel);
+                Temp.transform.localScale = Vector3.one;
+                Temp.gameObject.AddComponent<TouchCardCopy>();
+                Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
+
+
+            }
+
+            if (next == 0)
+            {
+                NoCardTile.gameObject.SetActive(true);
+                Game.C_Localization.BulitText(NoCardTile, 370);
+            }
+            else
+            {
+                NoCardTile.gameObject.SetActive(false);
+            }
+
+
+            int high = (Mathf.Max(next / 5 - 2, 0)) * -280 - 100;
+            ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
+
+
+        }
+
+    }
+}

@@ -1,0 +1,11 @@
+using WELRINOR;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace WELRINOR
+{
+    public class ShopBtn : MonoBehaviour
+    {
+
+    }
+}
