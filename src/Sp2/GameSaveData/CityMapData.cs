@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using static Game;
+using static WELRINOR.Game;
 
 
 namespace WELRINOR

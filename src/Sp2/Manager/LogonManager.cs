@@ -1,5 +1,5 @@
 using System;
-using static Game;
+using static WELRINOR.Game;
 using UnityEngine;
 using Steamworks;
 

@@ -1,4 +1,4 @@
-using static Game;
+using static WELRINOR.Game;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.IO;

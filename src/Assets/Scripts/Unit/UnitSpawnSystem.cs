@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace WELRINOR
 {
+    [UpdateBefore(typeof(TriggerSystem))]
     public class UnitSpawnSystem : ComponentSystem
     {
         private struct Components

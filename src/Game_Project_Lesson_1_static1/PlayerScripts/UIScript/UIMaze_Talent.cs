@@ -98,7 +98,7 @@ namespace WELRINOR
         void ShowDes()
         {
             Cfg_MazeTalent cfg=Game.C_CfgData.DataCfg_MazeTalent[SeletTalent];
-            Game.C_Localization.BulitTexts(Des,cfg.Name,cfg.Des);
+            Game.C_Localization.BulitTexts(Des, new int[]{ cfg.Name, cfg.Des });
             //已拥有天赋无法领取
             if(Game.C_PlayerData.Hero.heroSaveData.m_HeroTalent.Contains(SeletTalent))
             {

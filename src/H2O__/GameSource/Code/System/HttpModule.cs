@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace WELRINOR
@@ -43,6 +44,60 @@ namespace WELRINOR
     public class RankNum
     {
         public int rank;
+    }
+    [System.Serializable]
+    public class RankStartNum
+    {
+        public int start;
+        public int num;
+    }
+    /// <summary>
+    /// get_my_rank 的回复
+    /// </summary>
+    [System.Serializable]
+    public class RankIdNumdata
+    {
+        public int code;
+        public RankNum data;
+    }
+    /// <summary>
+    /// get_rank 的回复
+    /// </summary>
+    [System.Serializable]
+    public class GetRankData
+    {
+        public RankList data;
+    }
+    [System.Serializable]
+    public class RankList
+    {
+        public List<PlayerRankData> ranks;
+    }
+    /// <summary>
+    /// up_data 的请求
+    /// </summary>
+    [System.Serializable]
+    public class UpRankData
+    {
+        public PlayerRankData data;
+    }
+    /// <summary>
+    /// 排行榜玩家(竞技场对手)
+    /// </summary>
+    [System.Serializable]
+    public class PlayerRankData
+    {
+        public string uid;
+        public string uname;
+        public int nation;
+        public int score;
+        //英雄id
+        public int wincount;
+        //0 基础卡, 1 类型, 2 宠物, 3 宠物等级, 4-8 天赋
+        public int[] cards;
+        public int[] treasure;
+        //卡组 Dictionary<int, CardData> 的 json, 或 ""
+        public string custom;
     }
     #endregion
 }

@@ -469,7 +469,7 @@ namespace WELRINOR
                 int[] ids = new []
                     { Game.C_CfgData.DataCfg_Treasure[traId].Name, Game.C_CfgData.DataCfg_Treasure[traId].Des };
                 dotTra.gameObject.AddComponent<TouchShowItem>().IdText = ids;
-                dotTra.GetComponent<TreaShowItem>().C_ShowTreaItem(traId);
+                dotTra.GetComponent<CardItem>().C_ShowTreaItem(traId);
             }
         }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Game;
+using static WELRINOR.Game;
 using System.Diagnostics;
 
 namespace WELRINOR

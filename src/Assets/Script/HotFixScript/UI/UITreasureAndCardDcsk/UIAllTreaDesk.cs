@@ -1,5 +1,5 @@
 using UnityEngine;
-using Game;
+using static WELRINOR.Game;
 using System;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Game;
+using static WELRINOR.Game;
 
 namespace WELRINOR
 {

@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+using WELRINOR.Start;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace WELRINOR.Tests
+{
+    /// <summary>Starts the game as the start program does, on a fresh save folder, and plays it through the text front.</summary>
+    public static class Harness
+    {
+        public static string SaveDir;
+
+        /// <summary>Starts the program anew; keepSaves plays on the saves of the last start (a restart).</summary>
+        public static void StartGame(bool keepSaves = false)
+        {
+            if (!keepSaves || SaveDir == null)
+                SaveDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "welrinor-" + Guid.NewGuid().ToString("N"))).FullName;
+            Environment.SetEnvironmentVariable("WELRINOR_SAVE_DIR", SaveDir);
+            PlayerLoop.Reset();
+            Boot.Setup();
+            PlayerLoop.RunSeconds(0.5f);
+        }
+
+        public static void Click(string name)
+        {
+            Assert.True(TextFront.Click(name), "cannot click " + name);
+            PlayerLoop.RunSeconds(0.2f);
+        }
+
+        /// <summary>The forms on screen, as the text front prints them.</summary>
+        public static bool Shows(string form) => TextFront.Screen().Contains("[" + form + "]");
+
+        public static void NoErrors() => Assert.Empty(PlayerLoop.Errors);
+    }
+}
