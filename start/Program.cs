@@ -14,6 +14,7 @@ namespace WELRINOR.Start
         /// <summary>Registers the scenes and makes the boot object; Game.Start loads scene 1 on the first frame.</summary>
         public static void Setup()
         {
+            Resources.ArrayLengths["UISeletHero.HeroIcon"] = 4; // the hero form's four hero icons
             SceneManager.Register(1, () => { UIRoot(); new GameObject("LogonManager").AddComponent<LogonManager>(); });
             SceneManager.Register(2, () => { UIRoot(); new GameObject("CityManager").AddComponent<CityManager>(); });
             SceneManager.Register(3, () => { UIRoot(); new GameObject("MazeManager").AddComponent<MazeManager>(); });

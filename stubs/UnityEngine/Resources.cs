@@ -14,6 +14,8 @@ namespace UnityEngine
 {
     public static class Resources
     {
+        /// <summary>The prefabs' layout where it matters: array lengths by "Type.field" (the start program sets them), else 12.</summary>
+        public static readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
         /// <summary>The folder that stands in for the game's Resources folders.</summary>
         public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
@@ -169,8 +171,9 @@ namespace UnityEngine
                     if (type.IsArray && typeof(Object).IsAssignableFrom(type.GetElementType()))
                     {
                         if (f.GetValue(c) is Array { Length: > 0 }) continue;
-                        var a = Array.CreateInstance(type.GetElementType(), ArrayLength);
-                        for (int i = 0; i < ArrayLength; i++) a.SetValue(Blank(c, f.Name + "[" + i + "]", type.GetElementType(), depth), i);
+                        if (!Resources.ArrayLengths.TryGetValue(t.Name + "." + f.Name, out var n)) n = ArrayLength;
+                        var a = Array.CreateInstance(type.GetElementType(), n);
+                        for (int i = 0; i < n; i++) a.SetValue(Blank(c, f.Name + "[" + i + "]", type.GetElementType(), depth), i);
                         f.SetValue(c, a);
                     }
                     else if (typeof(Object).IsAssignableFrom(type) && f.GetValue(c) is null)
