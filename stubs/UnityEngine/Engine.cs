@@ -126,13 +126,17 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
-        /// <summary>The box in the world, axis-aligned: the object's position and lossy scale.</summary>
+        /// <summary>The box in the world, axis-aligned around the rotated box: the object's position, rotation and lossy scale.</summary>
         internal (Vector3 min, Vector3 max) Bounds()
         {
             var scale = transform.lossyScale;
-            var c = transform.position + Vector3.Scale(center, scale);
-            var half = Vector3.Scale(size, scale) / 2;
-            half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
+            var c = transform.position + transform.rotation * Vector3.Scale(center, scale);
+            var half = Vector3.zero;
+            foreach (var axis in new[] { new Vector3(size.x * scale.x / 2, 0, 0), new Vector3(0, size.y * scale.y / 2, 0), new Vector3(0, 0, size.z * scale.z / 2) })
+            {
+                var a = transform.rotation * axis;
+                half += new Vector3(Math.Abs(a.x), Math.Abs(a.y), Math.Abs(a.z));
+            }
             return (c - half, c + half);
         }
     }
@@ -240,5 +244,6 @@ namespace UnityEngine
         public string text { get; }
         internal TextAsset() : this("") { }
         internal TextAsset(string text) { this.text = text; }
+        public override string ToString() => text;   // as Unity: the game reads tables by `asset + ""`
     }
 }

@@ -16,6 +16,10 @@ namespace UnityEngine
     {
         /// <summary>The prefabs' layout where it matters: array lengths by "Type.field" (the start program sets them), else 12.</summary>
         public static readonly Dictionary<string, int> ArrayLengths = new Dictionary<string, int>();
+        /// <summary>Serialized fields that point at an object the code also finds by name: object name by "Type.field" or "Type.field[i]" (the start program sets them), else the field's name.</summary>
+        public static readonly Dictionary<string, string> FieldObjects = new Dictionary<string, string>();
+        /// <summary>The rest of a prefab's layout, by component class: run on a placeholder's component once its fields are filled, before Awake (persistent listeners, items the prefab holds; the start program sets them).</summary>
+        public static readonly Dictionary<string, Action<Component>> Layouts = new Dictionary<string, Action<Component>>();
         /// <summary>The folder that stands in for the game's Resources folders.</summary>
         public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
@@ -40,6 +44,14 @@ namespace UnityEngine
             if (!Directory.Exists(dir)) return new Object[0];
             return Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Where(f => f.EndsWith(".txt") || f.EndsWith(".json"))
                 .OrderBy(f => f, StringComparer.Ordinal).Select(f => (Object)Text(Path.ChangeExtension(f, null))).ToArray();
+        }
+
+        /// <summary>A prefab that the start program lays out itself: an asset, not a placeholder (nothing is made on demand).</summary>
+        public static GameObject NewPrefab(string name, params Type[] components)
+        {
+            var g = new GameObject(name, null, true);
+            foreach (var t in components) g.AddComponent(t);
+            return g;
         }
 
         static TextAsset Text(string file)
@@ -173,12 +185,17 @@ namespace UnityEngine
                         if (f.GetValue(c) is Array { Length: > 0 }) continue;
                         if (!Resources.ArrayLengths.TryGetValue(t.Name + "." + f.Name, out var n)) n = ArrayLength;
                         var a = Array.CreateInstance(type.GetElementType(), n);
-                        for (int i = 0; i < n; i++) a.SetValue(Blank(c, f.Name + "[" + i + "]", type.GetElementType(), depth), i);
+                        for (int i = 0; i < n; i++)
+                        {
+                            var name = f.Name + "[" + i + "]";
+                            a.SetValue(Blank(c, Resources.FieldObjects.TryGetValue(t.Name + "." + name, out var e) ? e : name, type.GetElementType(), depth), i);
+                        }
                         f.SetValue(c, a);
                     }
                     else if (typeof(Object).IsAssignableFrom(type) && f.GetValue(c) is null)
-                        f.SetValue(c, Blank(c, f.Name, type, depth));
+                        f.SetValue(c, Blank(c, Resources.FieldObjects.TryGetValue(t.Name + "." + f.Name, out var o) ? o : f.Name, type, depth));
                 }
+            if (Resources.Layouts.TryGetValue(c.GetType().Name, out var layout)) layout(c);
         }
 
         static Object Blank(Component owner, string name, Type type, int depth)

@@ -1,5 +1,5 @@
-// Stands in for the screen and the pointer: reads commands (click NAME, hover NAME, drag NAME X Y,
-// wait SECONDS, quit), runs them and the player loop, and prints what is on screen after each: every open
+// Stands in for the screen, the pointer and the keyboard: reads commands (click NAME, hover NAME, drag NAME X Y,
+// type NAME TEXT, wait SECONDS, quit), runs them and the player loop, and prints what is on screen after each: every open
 // form (an active object with a component derived from a class named BaseUIForm) with its visible texts
 // and the names of what can be clicked, hovered or dragged.
 using System;
@@ -43,9 +43,13 @@ namespace UnityEngine
                         name = string.Join(" ", words.Skip(1).Take(words.Length - 3));
                         found = Drag(name, x, y);
                         break;
+                    case "type" when words.Length >= 2:
+                        name = words[1];
+                        found = Type(name, string.Join(" ", words.Skip(2)));
+                        break;
                     case "wait" when words.Length == 2 && Number(words[1], out seconds): break;
                     default:
-                        output.WriteLine("unknown command: " + line.Trim() + " (click NAME, hover NAME, drag NAME X Y, wait SECONDS, quit)");
+                        output.WriteLine("unknown command: " + line.Trim() + " (click NAME, hover NAME, drag NAME X Y, type NAME TEXT, wait SECONDS, quit)");
                         continue;
                 }
                 if (!found) { output.WriteLine("no such object: " + name); continue; }
@@ -89,6 +93,15 @@ namespace UnityEngine
                 && Act<IEndDragHandler>(name, true, (h, e) => h.OnEndDrag(e));
         }
 
+        /// <summary>Types into an input field: the text of its Text (the game reads the field's text component).</summary>
+        public static bool Type(string name, string text)
+        {
+            var t = Find(name)?.GetComponent<Text>();
+            if (t is null) return false;
+            t.text = text;
+            return true;
+        }
+
         static void Unhover()
         {
             if (hovered) Send<IPointerExitHandler>(hovered, false, h => h.OnPointerExit(Pointer()));
@@ -120,8 +133,10 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The enabled handlers of an object that the pointer can hit (no Graphic of it is disabled or has raycastTarget off).</summary>
         static T[] Handlers<T>(GameObject g) where T : class =>
-            g.components.Where(c => c is T && (c is not Behaviour b || b.enabled) && (c is not Selectable s || s.interactable)).Cast<T>().ToArray();
+            g.components.Any(c => c is Graphic { raycastTarget: false } or Graphic { enabled: false }) ? new T[0]
+            : g.components.Where(c => c is T && (c is not Behaviour b || b.enabled) && (c is not Selectable s || s.interactable)).Cast<T>().ToArray();
 
         static bool IsForm(Type type)
         {

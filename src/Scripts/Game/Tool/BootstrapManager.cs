@@ -19,6 +19,7 @@ namespace WELRINOR
 
         private void Start()
         {
+            Game.C_TempData.Battle = new Battle { List_Player = { new BattlePlayer(), new BattlePlayer() } };
             Game.C_PlayerData.Desk.SaveCardsDeskData();
             Game.C_PlayerData.Maze.SaveMazeData();
             Game.C_PlayerData.Hero.SaveHeroSaveData();

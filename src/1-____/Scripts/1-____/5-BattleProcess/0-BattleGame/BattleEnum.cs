@@ -37,7 +37,7 @@ namespace WELRINOR
     {
         Normal = 0,
         Attack = 1,
-        Move = 2,
+        Move = 0,   //失去目标后继续前进: 移动系统只移动 Normal
         Fly = 3,
         Frozen = 4,
         Dead = 5,

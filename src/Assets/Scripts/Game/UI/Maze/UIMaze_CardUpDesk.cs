@@ -34,10 +34,11 @@ namespace WELRINOR
                 Game.C_UI.CloseUIForms("UIMaze_CardUpDesk");
             });
 
-            Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.CardUpDesk, delegate (KeyValuesUpdate p)
+            MsgEvent.DelMessageDelivery onDesk = delegate (KeyValuesUpdate p)
             {
-
-                switch (int.Parse(p.Key))
+                int code;
+                if (!int.TryParse(p.Key, out code)) return; //UI频道的其他消息
+                switch (code)
                 {
                     case 0:
                         Game.C_Localization.BulitText(Tile, 321);
@@ -97,7 +98,9 @@ namespace WELRINOR
                         break;
                 }
 
-            });
+            };
+            Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.CardUpDesk, onDesk);
+            Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.UI, onDesk); //MazeManager、CityManager、宝物与迷宫技能在UI频道发同样的键
 
             Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.UI, delegate (KeyValuesUpdate p)
             {

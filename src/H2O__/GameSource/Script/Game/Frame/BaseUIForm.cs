@@ -40,12 +40,7 @@ namespace WELRINOR
         /// </summary>
         public static void RigisterClick(GameObject go, VoidDelegate delHandle)
         {
-            Button button = go.GetComponent<Button>();
-            if (button == null)
-            {
-                button = go.AddComponent<Button>();
-            }
-            button.onClick.AddListener(() => delHandle(go));
+            EventTriggerListener.Get(go).onClick = delHandle;
         }
     }
 }

@@ -76,7 +76,11 @@ namespace WELRINOR
                 _DicMessages.Add(key, list);
             }
             list.RemoveAll(IsDead);
-            list.Add(handler);
+            //同一个委托（同一目标的同一方法）只登记一次
+            if (!list.Contains(handler))
+            {
+                list.Add(handler);
+            }
         }
 
         public void RemoveMsgListener(Enum_EvenKey key, DelMessageDelivery handler)
