@@ -21,6 +21,7 @@ namespace WELRINOR.Start
             LogonLayout();
             MazeLayout();
             CityLayout();
+            BattleLayout();
             SceneManager.Register(1, () => { UIRoot(); new GameObject("LogonManager").AddComponent<LogonManager>(); });
             SceneManager.Register(2, () => { UIRoot(); new GameObject("CityManager").AddComponent<CityManager>(); });
             SceneManager.Register(3, () => { UIRoot(); new GameObject("MazeManager").AddComponent<MazeManager>(); });
@@ -68,6 +69,31 @@ namespace WELRINOR.Start
             Resources.Layouts["UIMaze_Rest"] = c => ((UIMaze_Rest)c).Btn_Rest.GetComponent<TouchShowItem>().IdText = new int[1];
         }
 
+        /// <summary>The battle forms' prefab layout: one pause button; the debug win button hidden; the give-up and
+        /// menu buttons hidden until the game is paused (PaseShow shows them); the starting mana; the tutorial's three pages, the first
+        /// shown; the end form's exp (level, exp, bar), unlocked-card (with its get button) and unlocked-relic panels hidden until shown.</summary>
+        static void BattleLayout()
+        {
+            Resources.FieldObjects["UIBattle_UI.btn_Pase"] = "Btn_Pase";
+            Resources.Layouts["UIBattle_UI"] = c =>
+            {
+                var ui = (UIBattle_UI)c;
+                foreach (var name in new[] { "btn_Win", "Btn_Lose", "Btn_Return" }) c.transform.Find(name).gameObject.SetActive(false);
+                ui.Mana.text = ui.MonsterMana.text = "1/1";   // both sides' mana at the start
+                ui.slider.interactable = false;   // the draw countdown shows, is not dragged
+            };
+            Resources.ArrayLengths["UIBattle_NewPlayer.Panel"] = 3;
+            Resources.Layouts["UIBattle_NewPlayer"] = c => { var p = ((UIBattle_NewPlayer)c).Panel; p[1].gameObject.SetActive(false); p[2].gameObject.SetActive(false); };
+            Resources.Layouts["UIGameEnd"] = c =>
+            {
+                var ui = (UIGameEnd)c;
+                ui.Btn_Get.transform.SetParent(ui.AwardPlane);
+                foreach (var t in new Component[] { ui.Level, ui.Exp, ui.ExpSlider }) t.transform.SetParent(ui.expPlane);
+                ui.ExpSlider.interactable = false;
+                foreach (var t in new[] { ui.expPlane, ui.AwardPlane, ui.AwardTreaPlane }) t.gameObject.SetActive(false);
+            };
+        }
+
         /// <summary>The UI root of a scene: the canvas and the UI camera, found by their tags.</summary>
         static void UIRoot()
         {
@@ -106,7 +132,7 @@ namespace WELRINOR.Start
             spawn.m_Bullets = Prefabs("Bullet", 10);
             spawn.m_Walls = Prefabs("Wall", 10);
             var effect = root.AddComponent<EffectSpawnData>();
-            effect.m_Effect_Line = Prefabs("EffectLine", 10);
+            effect.m_Effect_Line = Prefabs("EffectLine", 10, typeof(LineRenderer));
             effect.m_Effect_Hit = Prefabs("EffectHit", 10);
             var boot = root.AddComponent<BootstrapManager>();
             boot.UnitSpawnData = spawn;
@@ -118,13 +144,14 @@ namespace WELRINOR.Start
         }
 
         /// <summary>A unit's HP bar, laid out like the pet button (not placeholders: the battle reads a unit's children
-        /// that are not entities as such): the HP and shield sliders, the bar's fill, the panel and prefab of the 100-HP ticks.</summary>
+        /// that are not entities as such): the HP and shield sliders (shown only), the bar's fill, the panel and prefab of the 100-HP ticks.</summary>
         static Transform HpBar()
         {
             var bar = Resources.NewPrefab("HpBarItem", typeof(HpBarItem)).GetComponent<HpBarItem>();
             bar.HpBarSlider = Child(bar.transform, "HpBarSlider", typeof(Slider)).GetComponent<Slider>();
             Child(bar.HpBarSlider.transform, "Fill Area", typeof(Image));
             bar.ShieldBarSlider = Child(bar.transform, "ShieldBarSlider", typeof(Slider)).GetComponent<Slider>();
+            bar.HpBarSlider.interactable = bar.ShieldBarSlider.interactable = false;   // shows, not dragged
             bar.TilePanle = Child(bar.transform, "TilePanle");
             bar.TilePrefab = Resources.NewPrefab("Tile", typeof(Image)).transform;
             return bar.transform;
@@ -137,7 +164,8 @@ namespace WELRINOR.Start
             return child;
         }
 
-        /// <summary>Blank prefabs (the art is missing); only units carry a collider (targets, blocking, the wall's trigger).</summary>
+        /// <summary>Blank prefabs (the art is missing) with the components the battle uses: only units carry a collider
+        /// (targets, blocking, the wall's trigger), line effects a line renderer.</summary>
         static Transform[] Prefabs(string name, int count, params Type[] components)
         {
             var list = new Transform[count];

@@ -1,80 +1,177 @@
-using System.Collections.Generic;
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 using static WELRINOR.Tests.Harness;
 
 namespace WELRINOR.Tests
 {
+    /// <summary>Battles (scene 4) entered from a new run's maze: the fight, cards, triggers, the opponent, pet, win and loss.</summary>
     public class BattleTests
     {
-        readonly ITestOutputHelper o;
-        public BattleTests(ITestOutputHelper o) { this.o = o; }
         static Battle B => Game.C_TempData.Battle;
+        static BattlePlayer Me => B.List_Player[1];
+        static BattlePlayer Ai => B.List_Player[0];
+        static string Lang(int id) => Game.C_Localization.GetLanguageTxt(id);
 
-        static void EnterBattle()
+        /// <summary>A new run of hero 1 with the pet picked (1 wolf, 2 owl), the city, the maze and a room of that kind.</summary>
+        static void EnterBattle(int pet = 1, MazeAreaType type = MazeAreaType.Monster, int team = 1, Action setTeams = null)
         {
             StartGame();
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("SeletHero", new List<ulong> { 1, 12345, 0 }));
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("StartGame", 0));
-            PlayerLoop.RunSeconds(0.5f);
-            Click("btn_Start");
-            PlayerLoop.RunSeconds(0.5f);
-            Click("m_MazeArea(Clone)#1");
-            PlayerLoop.RunSeconds(0.5f);
+            foreach (var n in new[] { "btn_NewGame", "Btn_Start", "CardPrefab(Clone)#" + pet, "Btn_Start#2", "btn_Start" }) Click(n);
+            setTeams?.Invoke();
+            EnterRoom(type, team);
         }
 
-        string Dump()
+        static void EnterRoom(MazeAreaType type, int team)
         {
-            var s = "";
-            var tra = ((UnitSpawnData)Object.FindObjectOfType(typeof(UnitSpawnData))).m_BattleTra;
-            for (int i = 0; i < tra.childCount; i++)
+            GameObject g;
+            for (int n = 1; (g = TextFront.Find("m_MazeArea(Clone)#" + n)) != null; n++)
             {
-                var e = tra.GetChild(i).GetComponent<EntityBaseData>(); if (e == null) { s += "  (no base) " + tra.GetChild(i).name + "\n"; continue; }
-                var f = e.GetComponent<EntityUnderFireData>();
-                s += $"  {e.UnitId} cfg{e.CfgId} carp{e.Carp} {e.Type} {e.State} pos{e.transform.position} hp{(f == null ? "-" : f.Hp + "/" + f.HpMax)}\n";
+                var t = g.GetComponent<UIMazeAreaItem>().areaItemMzaeTile;
+                var area = Game.C_PlayerData.Maze.mazeMapData.Array_MazeArea[t.X][t.Y];
+                if (area.AreaState != MazeAreaState.Activate) continue;
+                (area.AreaId, area.AreaType, area.Team) = ((int)type, type, team);   // area id = its type (tables)
+                Click("m_MazeArea(Clone)#" + n);
+                break;
             }
-            for (int i = 0; i < 2; i++) s += $" P{i} mana {B.List_Player[i].M_Mana}/{B.List_Player[i].M_ManaMax} hand {B.List_Player[i].M_List_Cards_Hand.Count} desk {B.List_Player[i].M_List_Cards_Desk.Count}\n";
-            return s;
+            Assert.Equal(4, Game.C_Scene.SceneId);
         }
 
-        static string Bars(Transform t)
+        static EntityBaseData[] Entities() =>
+            ((UnitSpawnData)UnityEngine.Object.FindObjectOfType(typeof(UnitSpawnData))).m_BattleTra.gameObject.GetComponentsInChildren<EntityBaseData>(true);
+        static EntityBaseData Keep(int carp) => Entities().Single(e => e.Type == Enum_UnitType.Hero && e.Carp == carp);
+
+        static string HandCard(Func<Cfg_Card, bool> match)
         {
-            var s = "";
-            foreach (var h in t.gameObject.GetComponentsInChildren<HpBarItem>(true))
-                s += Path(h.transform) + ":" + (h.TilePanle == null ? "NULL" : "ok") + " ";
-            return s;
+            GameObject g;
+            for (int n = 1; (g = TextFront.Find("CardPrefab(Clone)#" + n)) != null; n++)
+                if (g.GetComponent<DragableCard>() is DragableCard d && d.Uid != 0 && match(Game.C_CfgData.DataCfg_Card[d.CfgId])) return "CardPrefab(Clone)#" + n;
+            return null;
         }
-        static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+
+        static void RunUntilEnd(float seconds = 120)
+        {
+            for (int i = 0; i < seconds * 2 && !B.GameEnd; i++) PlayerLoop.RunSeconds(0.5f);
+            Assert.True(B.GameEnd);
+        }
 
         [Fact]
-        public void Explore()
+        public void StrongerTeamWinsAndTheRunGoesBackToTheMazeAward()
+        {
+            // three ogres in the three goblins' lanes: they fight them, then go on to the keep
+            EnterBattle(setTeams: () => Game.C_CfgData.DataCfg_Teams[1].Player = new[] { 0, 0, 0, 0, 0, 0, 0, 0, 7103, 7103, 7103 });
+            Assert.Equal(new[] { 7103, 7103, 7103 }, Entities().Where(e => e.Carp == 1 && e.Type == Enum_UnitType.Unit).Select(e => e.CfgId));
+            int battles = Game.C_PlayerData.Play.playSaveData.GameSumBattle;
+            PlayerLoop.RunSeconds(12f);
+            Assert.DoesNotContain(Entities(), e => e.CfgId == 7101);
+            RunUntilEnd();
+            Assert.True(Keep(-1).GetComponent<EntityUnderFireData>().Hp <= 0);
+            int hp = Keep(1).GetComponent<EntityUnderFireData>().Hp;
+            PlayerLoop.RunSeconds(4f);
+            Assert.True(Game.C_Scene.SceneId == 3 && Shows("UIMaze_Treasure"));   // the room's award
+            Assert.Equal((hp, battles + 1), (Game.C_PlayerData.Hero.heroSaveData.m_HeroHp, Game.C_PlayerData.Play.playSaveData.GameSumBattle));
+
+            Click("Btn_GoOn");
+            EnterRoom(MazeAreaType.Monster, 1);   // the next battle starts afresh
+            Assert.False(B.GameEnd || B.Pause);
+            Assert.Equal(1, Me.M_ManaMax);
+            NoErrors();
+        }
+
+        [Fact]
+        public void CardsPayTheirManaLandWhereDroppedAndAreRefusedWhenManaIsShort()
         {
             EnterBattle();
-            o.WriteLine("scene " + Game.C_Scene.SceneId + " team " + Game.C_PlayerData.Maze.mazeMapData.NowIntoTeam);
-            for (int t = 0; t < 120 && !B.GameEnd; t++)
+            Assert.Contains(Lang(Game.C_CfgData.DataCfg_Dialogue[Game.C_CfgData.DataCfg_Teams[1].Dialogue[0]].Des), TextFront.Screen());   // the team's greeting
+            PlayerLoop.RunSeconds(10f);   // mana 2: every card of deck 1 is playable
+            Assert.Equal(2, Me.M_Mana);
+            while (Me.M_Mana > 0)
             {
-                for (int n = 1; n <= 10; n++)
-                {
-                    var g = TextFront.Find("CardPrefab(Clone)#" + n);
-                    if (g == null || g.GetComponent<DragableCard>() == null) continue;
-                    var cfg = Game.C_CfgData.DataCfg_Card[g.GetComponent<DragableCard>().CfgId];
-                    if (cfg.Cost > B.List_Player[1].M_Mana) continue;
-                    bool summon = cfg.Type == 3;
-                    o.WriteLine($"t={t} play {cfg.Id} mana {B.List_Player[1].M_Mana}");
-                    TextFront.Drag("CardPrefab(Clone)#" + n, summon ? 560 : 1860, 717);
-                    PlayerLoop.Step();
-                    break;
-                }
-                if (t % 5 == 0) o.WriteLine("t=" + t + " frame " + PlayerLoop.Frame + " end " + B.GameEnd + "\n" + Dump());
-                PlayerLoop.RunSeconds(1f);
+                var name = HandCard(c => c.Cost <= Me.M_Mana && c.Type != 4);   // not the draw card: the hand stays countable
+                var cfg = Game.C_CfgData.DataCfg_Card[TextFront.Find(name).GetComponent<DragableCard>().CfgId];
+                int mana = Me.M_Mana, hand = Me.M_List_Cards_Hand.Count;
+                Assert.True(TextFront.Drag(name, 1860, 717));   // onto the enemy keep
+                PlayerLoop.Step();
+                Assert.Equal((mana - cfg.Cost, hand - 1), (Me.M_Mana, Me.M_List_Cards_Hand.Count));
+                var cast = Entities().Last(e => e.CfgId == cfg.Entity[0] && e.Carp == 1);
+                Assert.InRange(cast.transform.position.x - Keep(-1).transform.position.x, -1f, 1f);
             }
-            o.WriteLine("end " + Dump());
-            o.WriteLine(TextFront.Screen());
-            PlayerLoop.RunSeconds(4f);
-            o.WriteLine(TextFront.Screen());
-            foreach (var e in PlayerLoop.Errors.Take(5)) o.WriteLine(e.ToString());
+            var dear = HandCard(c => c.Cost > 0);
+            int left = Me.M_List_Cards_Hand.Count;
+            Assert.True(TextFront.Drag(dear, 1860, 717));
+            PlayerLoop.Step();
+            Assert.Equal((0, left), (Me.M_Mana, Me.M_List_Cards_Hand.Count));
+            Assert.Contains(Lang(1001), TextFront.Screen());   // not enough mana
+
+            Click("Btn_Pase");
+            Assert.True(B.Pause);
+            Assert.NotNull(TextFront.Find("Btn_Lose"));
+            int hp = Keep(1).GetComponent<EntityUnderFireData>().Hp;
+            PlayerLoop.RunSeconds(3f);
+            Assert.Equal(hp, Keep(1).GetComponent<EntityUnderFireData>().Hp);
+            Click("Btn_Pase");
+            Assert.False(B.Pause);
+            Assert.Null(TextFront.Find("Btn_Lose"));
+            NoErrors();
+        }
+
+        [Fact]
+        public void TriggeredEnginesDrawAndGrowManaEveryTenSecondsAndTheOpponentPlays()
+        {
+            EnterBattle();
+            Assert.Equal(4, Me.M_List_Cards_Hand.Count);   // the opening hand: 9001 fires four times
+            PlayerLoop.RunSeconds(1f);
+            Assert.NotEmpty(Ai.M_List_Cards_Ues);   // the opponent plays in its first second
+            var played = Game.C_CfgData.DataCfg_Card[Ai.M_List_Cards_Ues[0].CfgId];
+            Assert.Equal(1 - played.Cost, Ai.M_Mana);
+            Assert.Equal(3, Ai.M_List_Cards_Hand.Count);
+            Assert.Contains(Lang(played.Name), TextFront.Screen());   // shown as the opponent's card
+            int desk = Me.M_List_Cards_Desk.Count;
+            PlayerLoop.RunSeconds(10f);
+            Assert.Equal((5, desk - 1, 2), (Me.M_List_Cards_Hand.Count, Me.M_List_Cards_Desk.Count, Me.M_ManaMax));
+            NoErrors();
+        }
+
+        [Fact]
+        public void OwlPetDiscoversACardAndTheEliteRoomShowsTheTutorial()
+        {
+            EnterBattle(pet: 2, type: MazeAreaType.Elite, team: 2);
+            PlayerLoop.RunSeconds(1f);
+            Assert.True(Shows("UIBattle_NewPlayer") && B.Pause);
+            for (int i = 0; i < 3; i++) Click("Btn_BG");
+            Assert.False(Shows("UIBattle_NewPlayer") || B.Pause);
+
+            int hand = Me.M_List_Cards_Hand.Count;
+            Click("ClickBtn");
+            Assert.True(Shows("UIBattle_Discovery") && B.Pause);
+            var offer = Form<UIBattle_Discovery>().CardPanel.gameObject.GetComponentsInChildren<CardItem>(true);
+            Assert.Equal(3, offer.Length);
+            Click(offer[1].name + "#" + Enumerable.Range(1, 30).First(n => TextFront.Find(offer[1].name + "#" + n) == offer[1].gameObject));
+            Assert.False(Shows("UIBattle_Discovery") || B.Pause);
+            Assert.Equal((hand + 1, offer[1].CardCfgId), (Me.M_List_Cards_Hand.Count, Me.M_List_Cards_Hand.Last().CfgId));
+            Assert.Equal(0, Game.C_PlayerData.Hero.heroSaveData.m_PetCoolDown);
+            NoErrors();
+        }
+
+        static T Form<T>() where T : UnityEngine.Object => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+
+        [Fact]
+        public void LossOffersGiveUpWhichEndsTheRunWithScoreAndSavedLog()
+        {
+            EnterBattle();
+            int logs = Game.C_PlayerData.Logs.List_LogRecordData.Count, loses = Game.C_PlayerData.Play.playSaveData.GameSumLose;
+            RunUntilEnd();
+            Assert.True(Keep(1).GetComponent<EntityUnderFireData>().Hp <= 0);
+            Assert.True(Shows("UIGameEndSelet"));
+            Click("Btn_Lose");   // give up
+            Assert.True(Shows("UIGameEnd"));
+            Assert.Contains(Lang(400), TextFront.Screen());   // defeat
+            Assert.Equal((logs + 1, loses + 1), (Game.C_PlayerData.Logs.List_LogRecordData.Count, Game.C_PlayerData.Play.playSaveData.GameSumLose));
+            Assert.True(Tools.ExistPersistentData("SaveLogs") && !Tools.ExistPersistentData("SaveHero"));   // island 1: the run is over
+            Click("Btn_GoOn");
+            Assert.Contains("ScoreSum", TextFront.Screen());
+            NoErrors();
         }
     }
 }
