@@ -30,7 +30,7 @@ namespace WELRINOR.Start
         }
 
         /// <summary>The logon forms' prefab layout: fields that are the buttons the forms register, the exit button
-        /// (its onClick calls UILogon.ExitGame), a log's show button, one talent item per talent.</summary>
+        /// (its onClick calls UILogon.ExitGame), a log's show button, one talent item per talent, the hero form's exp panel.</summary>
         static void LogonLayout()
         {
             foreach (var f in new[] { "UILogon.retGame:btn_Return", "UILogon.newGame:btn_NewGame", "UILogon.exit:btn_Exit", "UISetTalent.Btn_Ok:Btn_OK",
@@ -41,27 +41,39 @@ namespace WELRINOR.Start
             for (int i = 0; i < 4; i++) Resources.FieldObjects["UISeletHero.HeroIcon[" + i + "]"] = "Btn_Hero" + (i + 1);
             Resources.ArrayLengths["UISeletPets.btn_pet"] = Resources.ArrayLengths["UISeletPets.text_pet"] = 3;
             for (int i = 0; i < 3; i++) Resources.FieldObjects["UISeletPets.btn_pet[" + i + "]"] = Resources.FieldObjects["UISeletPets.text_pet[" + i + "]"] = "Btn_Pet" + (i + 1);
+            Resources.Layouts["UISeletHero"] = c =>   // the hero's level, exp and exp bar sit on the exp panel (hidden while the hero has no exp)
+            {
+                var ui = (UISeletHero)c;
+                foreach (var t in new Component[] { ui.Level, ui.Exp, ui.ExpSlider }) t.transform.SetParent(ui.ExpPlane);
+                ui.ExpSlider.interactable = false;
+            };
             Resources.Layouts["UILogon"] = c => ((UILogon)c).exit.GetComponent<Button>().onClick.AddListener(((UILogon)c).ExitGame);
             Resources.Layouts["LogsRecordItem"] = c => ((LogsRecordItem)c).btnShow.GetComponent<Button>().onClick.AddListener(((LogsRecordItem)c).BtnShow);
             Resources.Layouts["UISetTalent"] = c => { foreach (var id in Game.C_CfgData.DataCfg_Talent.Keys) c.transform.Find("Talent_Item_" + id).GetComponent<TalentItem>(); };
         }
 
         /// <summary>The city and maze forms' prefab layout: the city's start and retry buttons start hidden (the
-        /// island's mode shows them), the maze talent items, the nation toggles, the maze skill button's tooltip.</summary>
+        /// island's mode shows them), the maze talent items, the nation toggles, the maze skill button's tooltip, the HUD's cooldown bars.</summary>
         static void CityLayout()
         {
             Resources.Layouts["UIMainCity_UI"] = c => { ((UIMainCity_UI)c).StartBtn.gameObject.SetActive(false); ((UIMainCity_UI)c).NetBtn.gameObject.SetActive(false); };
             Resources.Layouts["UIMaze_Talent"] = c => { foreach (var id in Game.C_CfgData.DataCfg_MazeTalent.Keys) c.transform.Find("MzTalent_Item_" + id % 100).GetComponent<MazeTalentItem>(); };
             Resources.Layouts["UISetName"] = c => { for (int i = 0; i < 4; i++) c.transform.Find("Nation_" + i).GetComponent<ToggleItem>(); };
-            Resources.Layouts["UIMaze_UI"] = c => ((UIMaze_UI)c).Btn_MzSk.gameObject.AddComponent<TouchShowItem>().IdText = new[] { 285 };
+            Resources.Layouts["UIMaze_UI"] = c =>
+            {
+                var ui = (UIMaze_UI)c;
+                ui.Btn_MzSk.gameObject.AddComponent<TouchShowItem>().IdText = new[] { 285 };
+                ui.PetCoolDown.interactable = ui.MzSkCoolDown.interactable = false;   // the cooldown bars show, are not dragged
+            };
         }
 
         /// <summary>The maze rooms' prefab layout: fields that are the buttons the forms register (the shop's remove and
-        /// change, the NPC's enter, the treasure's take, the event's four choices, the work room's six jobs), the rest
+        /// change, the NPC's enter, the treasure's take, the maze talent's OK, the event's four choices, the work room's six jobs), the rest
         /// button's one tooltip text.</summary>
         static void MazeLayout()
         {
-            foreach (var f in new[] { "UIMaze_Shop.BtnRemoveCard:Btn_Remove", "UIMaze_Shop.BtnChangeCard:Btn_Change", "UIMaze_NPC.Into:Btn_Into", "UIMaze_Treasure.Btn_Trea:Btn_GetTreasure" })
+            foreach (var f in new[] { "UIMaze_Shop.BtnRemoveCard:Btn_Remove", "UIMaze_Shop.BtnChangeCard:Btn_Change", "UIMaze_NPC.Into:Btn_Into", "UIMaze_Treasure.Btn_Trea:Btn_GetTreasure",
+                "UIMaze_Talent.Btn_Ok:Btn_OK" })
                 Resources.FieldObjects[f.Split(':')[0]] = f.Split(':')[1];
             for (int i = 1; i <= 4; i++) Resources.FieldObjects["UIMaze_MazeEven.Btn_Selet_" + i] = "Bnt_" + i;
             Resources.ArrayLengths["UIMaze_Work.Btn_WorkCard"] = 6;

@@ -171,6 +171,7 @@ namespace WELRINOR.Tests
             Click("MzTalent_Item_1");
             Click("Btn_OK");
             Assert.Equal((0, max + 100, 1), (Hero.m_HeroTalent_Point, Hero.m_HeroHpMax, Hero.m_HeroTalent.Single()));
+            Assert.Null(TextFront.Find("Btn_OK")); // a talent owned: its OK button hides
             Assert.Equal(Hero.m_HeroHp + "/" + Hero.m_HeroHpMax, Text("HPVal"));
             Assert.Null(TextFront.Find("MzTalentReady"));
             NoErrors();

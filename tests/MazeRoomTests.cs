@@ -68,6 +68,21 @@ namespace WELRINOR.Tests
         }
 
         [Fact]
+        public void ARoomCoversTheMapUntilLeft()
+        {
+            NewMaze();
+            Enter(MazeAreaType.Shop);
+            var shop = Game.C_PlayerData.Maze.mazeMapData.NowIntoArea;
+            Assert.DoesNotContain("m_MazeArea", Screen);
+            for (int i = 1; TextFront.Find("m_MazeArea(Clone)#" + i) != null; i++) TextFront.Click("m_MazeArea(Clone)#" + i);
+            PlayerLoop.RunSeconds(0.5f);
+            Assert.Same(shop, Game.C_PlayerData.Maze.mazeMapData.NowIntoArea); // no room of the next layer entered
+            Click("Btn_GoOn");
+            Assert.Contains("m_MazeArea", Screen);
+            NoErrors();
+        }
+
+        [Fact]
         public void ShopSellsRemovesChangesAndRefusesWhenGoldIsShort()
         {
             NewMaze();

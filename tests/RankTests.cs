@@ -116,6 +116,7 @@ namespace WELRINOR.Tests
 
             Click("Btn_GoOn");
             Room(MazeAreaType.Rest);
+            Click("Btn_GoOn");   // the rest covers the map until left
             Room(MazeAreaType.Arena);
             Assert.Null(TextFront.Find("Fight#" + (rows - 1)));   // Aldric, fought already, is not offered again
             Click("Fight#1");

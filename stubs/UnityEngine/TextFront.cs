@@ -1,7 +1,9 @@
 // Stands in for the screen, the pointer and the keyboard: reads commands (click NAME, hover NAME, drag NAME X Y,
 // type NAME TEXT, wait SECONDS, quit), runs them and the player loop, and prints what is on screen after each: every open
-// form (an active object with a component derived from a class named BaseUIForm) with its visible texts
-// and the names of what can be clicked, hovered or dragged.
+// form (an active object with a component derived from a class named BaseUIForm) with its visible texts (those inside
+// something that can be clicked listed under its name)
+// and the names of what can be clicked, hovered or dragged (a slider with its value). A full-screen form (the game's
+// UIFormType Normal) covers the Normal forms shown before it: the pointer does not reach them.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -19,6 +21,7 @@ namespace UnityEngine
         /// <summary>Seconds of frames run after each command.</summary>
         const float Settle = 0.5f;
         static GameObject hovered;
+        static HashSet<Transform> covered = new HashSet<Transform>();
         static readonly Dictionary<Type, bool> forms = new Dictionary<Type, bool>();
 
         public static void Run(TextReader input, TextWriter output)
@@ -113,6 +116,7 @@ namespace UnityEngine
             Unhover();
             var g = Find(name);
             if (g is null) return false;
+            covered = Covered();
             if (typeof(T) != typeof(IBeginDragHandler) && typeof(T) != typeof(IDragHandler) && typeof(T) != typeof(IEndDragHandler))
                 Input.mousePosition = g.transform.position + new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0);
             var data = Pointer();
@@ -135,8 +139,24 @@ namespace UnityEngine
 
         /// <summary>The enabled handlers of an object that the pointer can hit (no Graphic of it is disabled or has raycastTarget off).</summary>
         static T[] Handlers<T>(GameObject g) where T : class =>
-            g.components.Any(c => c is Graphic { raycastTarget: false } or Graphic { enabled: false }) ? new T[0]
+            g.components.Any(c => c is Graphic { raycastTarget: false } or Graphic { enabled: false }) || InCovered(g) ? new T[0]
             : g.components.Where(c => c is T && (c is not Behaviour b || b.enabled) && (c is not Selectable s || s.interactable)).Cast<T>().ToArray();
+
+        /// <summary>The Normal forms shown before the last one under the same parent (the canvas).</summary>
+        static HashSet<Transform> Covered() => PlayerLoop.SceneObjects().Where(g => g.components.Any(c => IsForm(c.GetType()) && FormType(c) == "Normal"))
+            .GroupBy(g => g.transform.parent).SelectMany(p => p.SkipLast(1)).Select(g => g.transform).ToHashSet();
+
+        static string FormType(Component form)
+        {
+            var type = form.GetType().GetProperty("CurrentUIType")?.GetValue(form);
+            return type?.GetType().GetField("UIForms_Type")?.GetValue(type)?.ToString();
+        }
+
+        static bool InCovered(GameObject g)
+        {
+            for (var t = g.transform; t is not null; t = t.parent) if (covered.Contains(t)) return true;
+            return false;
+        }
 
         static bool IsForm(Type type)
         {
@@ -151,31 +171,42 @@ namespace UnityEngine
         /// <summary>What is on screen now: the open forms, their texts and what can be clicked, hovered or dragged.</summary>
         public static string Screen()
         {
+            covered = Covered();
             var objects = PlayerLoop.SceneObjects().ToList();
             var byName = objects.GroupBy(g => g.name).ToDictionary(k => k.Key, k => k.ToList());
             string Label(GameObject g) => byName[g.name].Count > 1 ? g.name + "#" + (byName[g.name].IndexOf(g) + 1) : g.name;
             var sections = new List<(string title, List<string> texts, List<string>[] acts)>();
+            string lastOwner = null;
             (string, List<string>, List<string>[]) Section(string title)
             {
+                lastOwner = null;
                 var s = (title, new List<string>(), new[] { new List<string>(), new List<string>(), new List<string>() });
                 sections.Add(s);
                 return s;
             }
-            void Walk(GameObject g, (string title, List<string> texts, List<string>[] acts) s, bool inForm)
+            // owner: what can be clicked and holds the texts (they are listed under its name)
+            void Walk(GameObject g, (string title, List<string> texts, List<string>[] acts) s, bool inForm, string owner)
             {
                 var form = g.components.FirstOrDefault(c => IsForm(c.GetType()));
-                if (form is not null) { s = Section("[" + form.GetType().Name + "]"); inForm = true; }
+                if (form is not null) { s = Section("[" + form.GetType().Name + "]"); inForm = true; owner = null; }
+                bool click = Handlers<IPointerClickHandler>(g).Length > 0;
+                if (click) owner = Label(g);
                 if (inForm)
                     foreach (var t in g.components.OfType<Text>())
-                        if (t.enabled && t.text.Trim() != "") s.texts.Add("  " + g.name + ": " + t.text.Trim().Replace("\r", "").Replace("\n", " | "));
-                if (Handlers<IPointerClickHandler>(g).Length > 0) s.acts[0].Add(Label(g));
+                        if (t.enabled && t.text.Trim() != "")
+                        {
+                            if (owner is not null && owner != lastOwner) s.texts.Add("  " + owner + ":");
+                            lastOwner = owner;
+                            s.texts.Add((owner is null ? "  " : "    ") + g.name + ": " + t.text.Trim().Replace("\r", "").Replace("\n", " | "));
+                        }
+                if (click) s.acts[0].Add(Label(g));
                 if (Handlers<IPointerEnterHandler>(g).Length > 0) s.acts[1].Add(Label(g));
-                if (Handlers<IBeginDragHandler>(g).Length + Handlers<IDragHandler>(g).Length > 0) s.acts[2].Add(Label(g));
+                if (Handlers<IBeginDragHandler>(g).Length + Handlers<IDragHandler>(g).Length > 0) s.acts[2].Add(Label(g) + (g.components.OfType<Slider>().FirstOrDefault() is { } slider ? " (at " + slider.value.ToString("0.00", CultureInfo.InvariantCulture) + ")" : ""));
                 foreach (var c in g.transform.children.ToArray())
-                    if (c.gameObject.active) Walk(c.gameObject, s, inForm);
+                    if (c.gameObject.active) Walk(c.gameObject, s, inForm, owner);
             }
             var scene = Section("[Scene]");
-            foreach (var root in PlayerLoop.roots.ToArray()) Walk(root, scene, false);
+            foreach (var root in PlayerLoop.roots.ToArray()) Walk(root, scene, false, null);
 
             var sb = new StringBuilder();
             sb.Append("== scene ").Append(SceneManager.GetActiveScene().buildIndex).Append(", ").Append(Time.time.ToString("0.00", CultureInfo.InvariantCulture)).AppendLine(" s ==");
