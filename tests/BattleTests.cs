@@ -166,6 +166,7 @@ namespace WELRINOR.Tests
             Assert.True(Shows("UIGameEndSelet"));
             Click("Btn_Lose");   // give up
             Assert.True(Shows("UIGameEnd"));
+            Assert.False(Shows("UIGameEndSelet") || Shows("UIBattle_UI"));   // covered: their give-up cannot run the defeat again
             Assert.Contains(Lang(400), TextFront.Screen());   // defeat
             Assert.Equal((logs + 1, loses + 1), (Game.C_PlayerData.Logs.List_LogRecordData.Count, Game.C_PlayerData.Play.playSaveData.GameSumLose));
             Assert.True(Tools.ExistPersistentData("SaveLogs") && !Tools.ExistPersistentData("SaveHero"));   // island 1: the run is over

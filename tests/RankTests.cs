@@ -130,5 +130,23 @@ namespace WELRINOR.Tests
             Assert.Equal(240 + Math.Max(100, (int)(second.score * 0.2f)), MyScore());
             NoErrors();
         }
+
+        [Fact]
+        public void ArenaFightIsWonInAFewMinutesByPlayingCards()
+        {
+            RankServer.Start(port);
+            EnterIsland4();
+            Click("btn_Start");
+            Room(MazeAreaType.Arena);
+            Click("Fight#1");   // the top seed: a 4000 HP keep
+            var battle = Game.C_TempData.Battle;
+            for (int s = 0; s < 240 && !battle.GameEnd; s++)
+            {
+                TextFront.Drag("CardPrefab(Clone)#1", 1860, 717);   // onto the rival keep (refused while mana is short): each card played sounds the arena horn
+                PlayerLoop.RunSeconds(1f);
+            }
+            Assert.True(battle.GameEnd && battle.List_Player[0].M_HeroUnderFireData.Hp <= 0);
+            NoErrors();
+        }
     }
 }

@@ -184,24 +184,31 @@ namespace UnityEngine
                 sections.Add(s);
                 return s;
             }
-            // owner: what can be clicked and holds the texts (they are listed under its name)
+            // owner: what can be clicked or dragged and holds the texts (they are listed under its name)
             void Walk(GameObject g, (string title, List<string> texts, List<string>[] acts) s, bool inForm, string owner)
             {
                 var form = g.components.FirstOrDefault(c => IsForm(c.GetType()));
                 if (form is not null) { s = Section("[" + form.GetType().Name + "]"); inForm = true; owner = null; }
-                bool click = Handlers<IPointerClickHandler>(g).Length > 0;
-                if (click) owner = Label(g);
+                bool click = Handlers<IPointerClickHandler>(g).Length > 0, drag = Handlers<IBeginDragHandler>(g).Length + Handlers<IDragHandler>(g).Length > 0;
+                if (click || drag) owner = Label(g);
                 if (inForm)
                     foreach (var t in g.components.OfType<Text>())
                         if (t.enabled && t.text.Trim() != "")
                         {
-                            if (owner is not null && owner != lastOwner) s.texts.Add("  " + owner + ":");
+                            var line = t.text.Trim().Replace("\r", "").Replace("\n", " | ");
+                            if (click || drag) line = "  " + owner + ": " + line;   // its own text names it
+                            else if (owner is null) line = "  " + g.name + ": " + line;
+                            else
+                            {
+                                if (owner != lastOwner) s.texts.Add("  " + owner + ":");
+                                line = "    " + g.name + ": " + line;
+                            }
                             lastOwner = owner;
-                            s.texts.Add((owner is null ? "  " : "    ") + g.name + ": " + t.text.Trim().Replace("\r", "").Replace("\n", " | "));
+                            s.texts.Add(line);
                         }
                 if (click) s.acts[0].Add(Label(g));
                 if (Handlers<IPointerEnterHandler>(g).Length > 0) s.acts[1].Add(Label(g));
-                if (Handlers<IBeginDragHandler>(g).Length + Handlers<IDragHandler>(g).Length > 0) s.acts[2].Add(Label(g) + (g.components.OfType<Slider>().FirstOrDefault() is { } slider ? " (at " + slider.value.ToString("0.00", CultureInfo.InvariantCulture) + ")" : ""));
+                if (drag) s.acts[2].Add(Label(g) + (g.components.OfType<Slider>().FirstOrDefault() is { } slider ? " (at " + slider.value.ToString("0.00", CultureInfo.InvariantCulture) + ")" : ""));
                 foreach (var c in g.transform.children.ToArray())
                     if (c.gameObject.active) Walk(c.gameObject, s, inForm, owner);
             }

@@ -587,6 +587,8 @@ namespace WELRINOR
             Game.C_TempData.Battle.GameEnd = true;
             Game.C_TempData.Battle.Pause = true;
             Game.C_UI.ShowUIForms("UIGameEnd");
+            Game.C_UI.CloseUIForms("UIGameEndSelet");   // the end screen covers the give-up choice and the battle HUD (their give-up would run again)
+            Game.C_UI.CloseUIForms("UIBattle_UI");
             var tempScore = new List<ScoreData>();
             int sumArea = 0;
             foreach (var item in Game.C_PlayerData.Hero.heroSaveData.m_FinishAreaCount)
