@@ -14,15 +14,7 @@ namespace WELRINOR.Tests
         static Dictionary<int, CardData> Deck => Game.C_PlayerData.Desk.Dic_CardsDeskData;
         static MazeMapData Map => Game.C_PlayerData.Maze.mazeMapData;
 
-        /// <summary>A new run as UISeletHero and LogonManager.StartGame make it (hero 1, default pet and deck), in the city.</summary>
-        static void NewRun(bool bless = false, ulong seed = 12345)
-        {
-            StartGame();
-            Game.C_SetData.BossBless = bless ? 1 : 0; // set when the last run reached a boss
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("SeletHero", new List<ulong> { 1, seed, 0 }));
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("StartGame", 0));
-            PlayerLoop.RunSeconds(0.5f);
-        }
+        static void NewRun(bool bless = false, ulong seed = 12345) => Harness.NewRun(seed, bless);
 
         static void Maze() { NewRun(); Click("btn_Start"); }
         static void Call(int code, object value) => Game.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEvenCall, new KeyValuesUpdate(code.ToString(), value));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using WELRINOR.Start;
@@ -21,6 +22,16 @@ namespace WELRINOR.Tests
             Environment.SetEnvironmentVariable("WELRINOR_SAVE_DIR", SaveDir);
             PlayerLoop.Reset();
             Boot.Setup();
+            PlayerLoop.RunSeconds(0.5f);
+        }
+
+        /// <summary>A new run as UISeletHero and LogonManager.StartGame make it (hero 1, default pet and deck), in the city.</summary>
+        public static void NewRun(ulong seed, bool bless = false)
+        {
+            StartGame();
+            Game.C_SetData.BossBless = bless ? 1 : 0; // set when the last run reached a boss
+            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("SeletHero", new List<ulong> { 1, seed, 0 }));
+            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("StartGame", 0));
             PlayerLoop.RunSeconds(0.5f);
         }
 

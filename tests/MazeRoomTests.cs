@@ -16,10 +16,7 @@ namespace WELRINOR.Tests
         /// <summary>A new run (hero 1, seed 7) as LogonManager starts it, entered from the city into scene 3.</summary>
         static void NewMaze()
         {
-            StartGame();
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("SeletHero", new List<ulong> { 1, 7, 0 }));
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("StartGame", 0));
-            PlayerLoop.RunSeconds(0.5f);
+            NewRun(7);
             Click("btn_Start");
             Assert.Equal(3, Game.C_Scene.SceneId);
         }

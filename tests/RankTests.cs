@@ -29,10 +29,7 @@ namespace WELRINOR.Tests
         /// <summary>A new run that ended on island 2 with score 120: its log saved and island 4 active, then the main city (as UIGameEnd's return does).</summary>
         static void EnterIsland4()
         {
-            StartGame();
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("SeletHero", new List<ulong> { 1, 7, 0 }));
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("StartGame", 0));
-            PlayerLoop.RunSeconds(0.5f);
+            NewRun(7);
             Game.C_PlayerData.Logs.SaveLogsData(false, 120, 0);
             Game.C_PlayerData.City.mazeCityData.InToCityIsLand(4);
             Game.C_PlayerData.City.SaveCityData();

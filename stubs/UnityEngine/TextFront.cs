@@ -3,7 +3,9 @@
 // form (an active object with a component derived from a class named BaseUIForm) with its visible texts (those inside
 // something that can be clicked listed under its name)
 // and the names of what can be clicked, hovered or dragged (a slider with its value). A full-screen form (the game's
-// UIFormType Normal) covers the Normal forms shown before it: the pointer does not reach them.
+// UIFormType Normal) covers the Normal forms shown before it: the pointer does not reach them. Under [Field], each
+// object in the world (a child of a root) that holds visible sliders outside any form (bars over units) with their values
+// and its point on the screen of Camera.main.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -177,6 +179,7 @@ namespace UnityEngine
             string Label(GameObject g) => byName[g.name].Count > 1 ? g.name + "#" + (byName[g.name].IndexOf(g) + 1) : g.name;
             var sections = new List<(string title, List<string> texts, List<string>[] acts)>();
             string lastOwner = null;
+            var bars = new List<(Transform holder, string value)>();
             (string, List<string>, List<string>[]) Section(string title)
             {
                 lastOwner = null;
@@ -209,18 +212,32 @@ namespace UnityEngine
                 if (click) s.acts[0].Add(Label(g));
                 if (Handlers<IPointerEnterHandler>(g).Length > 0) s.acts[1].Add(Label(g));
                 if (drag) s.acts[2].Add(Label(g) + (g.components.OfType<Slider>().FirstOrDefault() is { } slider ? " (at " + slider.value.ToString("0.00", CultureInfo.InvariantCulture) + ")" : ""));
+                if (!inForm && g.components.OfType<Slider>().FirstOrDefault() is { enabled: true } bar)
+                {
+                    var holder = g.transform;
+                    while (holder.parent?.parent is not null) holder = holder.parent;
+                    bars.Add((holder, g.name + " " + bar.value.ToString("0.00", CultureInfo.InvariantCulture)));
+                }
                 foreach (var c in g.transform.children.ToArray())
                     if (c.gameObject.active) Walk(c.gameObject, s, inForm, owner);
             }
             var scene = Section("[Scene]");
+            var field = Section("[Field]");
             foreach (var root in PlayerLoop.roots.ToArray()) Walk(root, scene, false, null);
+            var camera = Camera.main;
+            foreach (var held in bars.GroupBy(b => b.holder))
+            {
+                var p = camera ? camera.WorldToScreenPoint(held.Key.position) : Vector3.zero;
+                field.Item2.Add("  " + Label(held.Key.gameObject) + ": " + string.Join(", ", held.Select(b => b.value))
+                    + (camera ? " at (" + p.x.ToString("0", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0", CultureInfo.InvariantCulture) + ")" : ""));
+            }
 
             var sb = new StringBuilder();
             sb.Append("== scene ").Append(SceneManager.GetActiveScene().buildIndex).Append(", ").Append(Time.time.ToString("0.00", CultureInfo.InvariantCulture)).AppendLine(" s ==");
             string[] verbs = { "click", "hover", "drag" };
             foreach (var (title, texts, acts) in sections)
             {
-                if (texts.Count == 0 && acts.All(a => a.Count == 0) && title == "[Scene]") continue;
+                if (texts.Count == 0 && acts.All(a => a.Count == 0) && title is "[Scene]" or "[Field]") continue;
                 sb.AppendLine(title);
                 texts.ForEach(t => sb.AppendLine(t));
                 for (int i = 0; i < 3; i++)
