@@ -164,6 +164,7 @@ namespace WELRINOR.Start
             Child(bar.HpBarSlider.transform, "Fill Area", typeof(Image));
             bar.ShieldBarSlider = Child(bar.transform, "ShieldBarSlider", typeof(Slider)).GetComponent<Slider>();
             bar.HpBarSlider.interactable = bar.ShieldBarSlider.interactable = false;   // shows, not dragged
+            bar.ShieldBarSlider.gameObject.SetActive(false);   // shown while there is a shield (UpdateHp)
             bar.TilePanle = Child(bar.transform, "TilePanle");
             bar.TilePrefab = Resources.NewPrefab("Tile", typeof(Image)).transform;
             return bar.transform;
