@@ -30,7 +30,8 @@ namespace WELRINOR.Start
         }
 
         /// <summary>The logon forms' prefab layout: fields that are the buttons the forms register, the exit button
-        /// (its onClick calls UILogon.ExitGame), a log's show button, one talent item per talent, the hero form's exp panel.</summary>
+        /// (its onClick calls UILogon.ExitGame), a log's show button, one talent item per talent, the hero form's exp panel
+        /// and its pass award inside the pass name.</summary>
         static void LogonLayout()
         {
             foreach (var f in new[] { "UILogon.retGame:btn_Return", "UILogon.newGame:btn_NewGame", "UILogon.exit:btn_Exit", "UISetTalent.Btn_Ok:Btn_OK",
@@ -46,6 +47,7 @@ namespace WELRINOR.Start
                 var ui = (UISeletHero)c;
                 foreach (var t in new Component[] { ui.Level, ui.Exp, ui.ExpSlider }) t.transform.SetParent(ui.ExpPlane);
                 ui.ExpSlider.interactable = false;
+                ui.PassAward.SetParent(ui.PassName);
             };
             Resources.Layouts["UILogon"] = c => ((UILogon)c).exit.GetComponent<Button>().onClick.AddListener(((UILogon)c).ExitGame);
             Resources.Layouts["LogsRecordItem"] = c => ((LogsRecordItem)c).btnShow.GetComponent<Button>().onClick.AddListener(((LogsRecordItem)c).BtnShow);
@@ -69,7 +71,7 @@ namespace WELRINOR.Start
 
         /// <summary>The maze rooms' prefab layout: fields that are the buttons the forms register (the shop's remove and
         /// change, the NPC's enter, the treasure's take, the maze talent's OK, the event's four choices, the work room's six jobs), the rest
-        /// button's one tooltip text.</summary>
+        /// button's one tooltip text, the treasure room's continue button hidden until the award is taken.</summary>
         static void MazeLayout()
         {
             foreach (var f in new[] { "UIMaze_Shop.BtnRemoveCard:Btn_Remove", "UIMaze_Shop.BtnChangeCard:Btn_Change", "UIMaze_NPC.Into:Btn_Into", "UIMaze_Treasure.Btn_Trea:Btn_GetTreasure",
@@ -79,6 +81,7 @@ namespace WELRINOR.Start
             Resources.ArrayLengths["UIMaze_Work.Btn_WorkCard"] = 6;
             for (int i = 0; i < 6; i++) Resources.FieldObjects["UIMaze_Work.Btn_WorkCard[" + i + "]"] = "Btn_" + (i + 1);
             Resources.Layouts["UIMaze_Rest"] = c => ((UIMaze_Rest)c).Btn_Rest.GetComponent<TouchShowItem>().IdText = new int[1];
+            Resources.Layouts["UIMaze_Treasure"] = c => ((UIMaze_Treasure)c).Btn_GoOn.gameObject.SetActive(false);
         }
 
         /// <summary>The battle forms' prefab layout: one pause button; the debug win button hidden; the give-up and
@@ -191,7 +194,7 @@ namespace WELRINOR.Start
         public static void StartRankServer()
         {
             var uri = new Uri(NetworkComponent.RankServer);
-            if (uri.IsLoopback) RankServer.Start(uri.Port);
+            if (uri.IsLoopback) RankServer.Start(uri.Port, uri.Host);
         }
     }
 

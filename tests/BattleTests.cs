@@ -72,6 +72,7 @@ namespace WELRINOR.Tests
             Assert.True(Game.C_Scene.SceneId == 3 && Shows("UIMaze_Treasure"));   // the room's award
             Assert.Equal((hp, battles + 1), (Game.C_PlayerData.Hero.heroSaveData.m_HeroHp, Game.C_PlayerData.Play.playSaveData.GameSumBattle));
 
+            PassAward();   // the award first: the continue button shows once it is taken
             Click("Btn_GoOn");
             EnterRoom(MazeAreaType.Monster, 1);   // the next battle starts afresh
             Assert.False(B.GameEnd || B.Pause);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using WELRINOR.Start;
 using Xunit;
@@ -39,6 +40,14 @@ namespace WELRINOR.Tests
         {
             Assert.True(TextFront.Click(name), "cannot click " + name);
             PlayerLoop.RunSeconds(0.2f);
+        }
+
+        /// <summary>Takes a won room's award and passes each of its items, so that the room's continue button shows.</summary>
+        public static void PassAward()
+        {
+            Click("Btn_GetTreasure");
+            for (var m = Regex.Match(TextFront.Screen(), @"Btn_Pass\w+"); m.Success; m = Regex.Match(TextFront.Screen(), @"Btn_Pass\w+"))
+                Click(m.Value);
         }
 
         /// <summary>The forms on screen, as the text front prints them.</summary>

@@ -49,6 +49,7 @@ namespace WELRINOR.Tests
             PlayerLoop.RunSeconds(2f);
             Assert.Equal(3, Game.C_Scene.SceneId);
             Assert.True(Shows("UIMaze_Treasure"));
+            Assert.DoesNotContain("Btn_GoOn", Screen);   // not left before the award is taken
             Click("Btn_GetTreasure");
             int gold = Hero.m_HeroGold, award = int.Parse(Text("UIAward/GoldVal")), cards = Deck.Count;
             Click("Btn_Gold");
@@ -86,12 +87,13 @@ namespace WELRINOR.Tests
             Enter(MazeAreaType.Shop);
             Click("Btn_Into");
             Hero.m_HeroGold = 500;
-            int cards = Deck.Count, trea = Game.C_PlayerData.Trea.Dic_TreasureDeskData.Count;
+            int cards = Deck.Count, trea = Game.C_PlayerData.Trea.Dic_TreasureDeskData.Count, sumTrea = Game.C_PlayerData.Play.playSaveData.GameSumTrea;
             int price = Game.C_CfgData.DataCfg_Card[Item("CardPrefab(Clone)#1")].Price + Game.C_CfgData.DataCfg_Treasure[Item("TreaPrefab(Clone)#1")].Price;
             Click("CardPrefab(Clone)#1");
             Click("TreaPrefab(Clone)#1");
             Assert.Equal(cards + 1, Deck.Count);
             Assert.Equal(trea + 1, Game.C_PlayerData.Trea.Dic_TreasureDeskData.Count);
+            Assert.Equal(sumTrea + 1, Game.C_PlayerData.Play.playSaveData.GameSumTrea); // a bought relic counts once
             Assert.Equal(500 - price, Hero.m_HeroGold);
             Assert.DoesNotContain("CardPrefab(Clone)#1", Screen); // sold
             Hero.m_HeroGold = 75;

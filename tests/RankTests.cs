@@ -111,6 +111,7 @@ namespace WELRINOR.Tests
             Assert.Equal(3, Game.C_Scene.SceneId);   // first layer won: the score is posted, on through the maze
             Assert.Equal(120 + 120, MyScore());
 
+            PassAward();
             Click("Btn_GoOn");
             Room(MazeAreaType.Rest);
             Click("Btn_GoOn");   // the rest covers the map until left

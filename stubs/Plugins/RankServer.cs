@@ -1,4 +1,4 @@
-// Stands in for the game's rank server: a plain HTTP server on 127.0.0.1 that keeps the posted scores in memory and
+// Stands in for the game's rank server: a plain HTTP server on a loopback address that keeps the posted scores in memory and
 // answers the game's three requests (see NetworkComponent):
 //   POST /rank/up_data/      body {"data":{uid,uname,score,...}}  inserts or updates the player by uid
 //   GET  /rank/get_rank/?{"data":{"start":S,"num":N}}            {"code":0,"data":{"ranks":[players ranked S..S+N-1]}}
@@ -19,13 +19,13 @@ public static class RankServer
     static HttpListener listener;
     static readonly List<JsonObject> players = new List<JsonObject>();   // in posting order
 
-    /// <summary>Starts serving on http://127.0.0.1:port/ with an empty board (stops a running server first).</summary>
-    public static void Start(int port)
+    /// <summary>Starts serving on http://host:port/ (a loopback host) with an empty board (stops a running server first).</summary>
+    public static void Start(int port, string host = "127.0.0.1")
     {
         Stop();
         lock (players) players.Clear();
         listener = new HttpListener();
-        listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        listener.Prefixes.Add("http://" + host + ":" + port + "/");
         listener.Start();
         HttpListener l = listener;
         Task.Run(async () =>

@@ -586,8 +586,6 @@ namespace WELRINOR
                 C_PlayerData.Hero.heroSaveData.m_HeroGold -= C_CfgData.DataCfg_Treasure[id].Price;
                 GetTrea(id);
                 C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("GoldUpData", 0));
-                C_PlayerData.Play.playSaveData.GameSumTrea++;
-                C_PlayerData.Play.TryAchieve(3, C_PlayerData.Play.playSaveData.GameSumTrea);
             }
         }
         ///获取宝物
