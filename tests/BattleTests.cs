@@ -135,6 +135,20 @@ namespace WELRINOR.Tests
         }
 
         [Fact]
+        public void OpponentsBaseCardsLandOnMyKeepWhenIHaveNoUnits()
+        {
+            // a rival with no units and no deck: it draws and plays only its base card (Spark, aimed at my units)
+            EnterBattle(setTeams: () => { var t = Game.C_CfgData.DataCfg_Teams[1]; t.Monster = t.Monster_Ex = t.Scroll_1 = new[] { 0 }; });
+            var keep = Keep(1).GetComponent<EntityUnderFireData>();
+            PlayerLoop.RunSeconds(2f);
+            Assert.NotEmpty(Ai.M_List_Cards_Ues);
+            Assert.All(Ai.M_List_Cards_Ues, c => Assert.Equal(Ai.M_BaseCard, c.CfgId));
+            var spark = Game.C_CfgData.DataCfg_Entity[Game.C_CfgData.DataCfg_Card[Ai.M_BaseCard].Entity[0]];
+            Assert.Equal(keep.HpMax - Ai.M_List_Cards_Ues.Count * spark.Attack, keep.Hp);
+            NoErrors();
+        }
+
+        [Fact]
         public void OwlPetDiscoversACardAndTheEliteRoomShowsTheTutorial()
         {
             EnterBattle(pet: 2, type: MazeAreaType.Elite, team: 2);
@@ -142,6 +156,10 @@ namespace WELRINOR.Tests
             Assert.True(Shows("UIBattle_NewPlayer") && B.Pause);
             for (int i = 0; i < 3; i++) Click("Btn_BG");
             Assert.False(Shows("UIBattle_NewPlayer") || B.Pause);
+            PlayerLoop.Step();   // the elite has played its pet, on the field by then: its body and button are gone
+            Assert.False(B.AiPlayPet);
+            Assert.DoesNotContain(Entities(), e => e.Carp == -1 && e.CfgId == Game.C_CfgData.DataCfg_Pets[Ai.M_Pet].ShowEntity && e.gameObject.activeInHierarchy);
+            Assert.Null(TextFront.Find("ClickBtn#2"));
 
             int hand = Me.M_List_Cards_Hand.Count;
             Click("ClickBtn");

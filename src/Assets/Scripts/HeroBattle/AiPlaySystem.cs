@@ -5,7 +5,7 @@ namespace WELRINOR
 {
     /// <summary>
     /// 怪物方AI: 每秒(AiPlayCard)先使用宠物(AiPlayPet), 否则打出灵水足够(费用+AIWait)的最贵手牌,
-    /// 落点: AIHero 敌方英雄, AICarp 1 敌方/2 本方最靠前的单位, 否则本方半场
+    /// 落点: AIHero 敌方英雄, AICarp 1 敌方(没有时敌方英雄)/2 本方最靠前的单位, 否则本方半场
     /// </summary>
     public class AiPlaySystem : ComponentSystem
     {
@@ -59,6 +59,10 @@ namespace WELRINOR
             {
                 int carp = cfg.AICarp == 1 ? 1 : -1;
                 float front = float.MinValue;
+                if (carp == 1 && enemy.M_HeroUnderFireData != null)
+                {
+                    pos = enemy.M_HeroUnderFireData.transform.position;     //敌方没有单位时落在敌方英雄
+                }
                 foreach (Components item in GetEntities<Components>())
                 {
                     if (item.EntityBase.Carp == carp && item.EntityBase.Type == Enum_UnitType.Unit &&

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 namespace WELRINOR
 {
     [UpdateBefore(typeof(TriggerSystem))]
+    [UpdateBefore(typeof(AiPlaySystem))]
     public class UnitSpawnSystem : ComponentSystem
     {
         private struct Components
