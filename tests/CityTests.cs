@@ -49,9 +49,7 @@ namespace WELRINOR.Tests
         /// <summary>Passes every award of the award screen and goes on.</summary>
         static void Award()
         {
-            Click("Btn_GetTreasure");
-            foreach (var b in new[] { "Hp", "Gold", "Gold_R", "Treasure", "Cards", "PetFood", "Gold_T" })
-                if (TextFront.Find("Btn_Pass" + b) != null) Click("Btn_Pass" + b);
+            PassAward();
             Click("Btn_GoOn");
         }
 

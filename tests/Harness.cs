@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using WELRINOR.Start;
 using Xunit;
@@ -46,8 +45,8 @@ namespace WELRINOR.Tests
         public static void PassAward()
         {
             Click("Btn_GetTreasure");
-            for (var m = Regex.Match(TextFront.Screen(), @"Btn_Pass\w+"); m.Success; m = Regex.Match(TextFront.Screen(), @"Btn_Pass\w+"))
-                Click(m.Value);
+            foreach (var b in new[] { "Hp", "Gold", "Gold_R", "Treasure", "Cards", "PetFood", "Gold_T" })
+                if (TextFront.Find("Btn_Pass" + b) != null) Click("Btn_Pass" + b);
         }
 
         /// <summary>The forms on screen, as the text front prints them.</summary>
