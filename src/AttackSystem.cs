@@ -799,8 +799,8 @@ namespace WELRINOR
             else
             {
                 battleCard.Carp = item.EntityBase.Carp;
-                ChangeCardAtt(battleCard,item,true);
                 battleCard.CfgId = Game.C_TempData.Battle.List_Player[player].M_BaseCard;
+                ChangeCardAtt(battleCard,item,true);
                 battleCard.Type = Game.C_CfgData.DataCfg_Card[battleCard.CfgId].Type;
                 Game.C_TempData.Battle.List_Player[player].M_List_Cards_Hand.Add(battleCard);
             }
@@ -1107,8 +1107,8 @@ namespace WELRINOR
                 else
                 {
                     battleCard.Carp = item.EntityBase.Carp;
-                    ChangeCardAtt(battleCard,item,true);
                     battleCard.CfgId = Game.C_TempData.Battle.List_Player[enemy].M_BaseCard;
+                    ChangeCardAtt(battleCard,item,true);
                     battleCard.Type = Game.C_CfgData.DataCfg_Card[battleCard.CfgId].Type;
                 }
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.BattlePlayerAtt, new KeyValuesUpdate("playerDeck", enemy));

@@ -175,6 +175,18 @@ namespace WELRINOR.Tests
 
         static T Form<T>() where T : UnityEngine.Object => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 
+        [Theory]
+        [InlineData(200, 1)]   // draw: my base card
+        [InlineData(207, 0)]   // steal: the rival's base card
+        public void DrawOrStealOfATypeNoDeckHoldsGivesTheBaseCardAtDoubleStats(int attackType, int baseOf)
+        {
+            // the opening hand's four cards asked of a type no deck holds, at double stats: the base card comes
+            EnterBattle(setTeams: () => { var e = Game.C_CfgData.DataCfg_Entity[9001]; (e.AttackType, e.Attack_Val_1, e.Attack_Val_3) = (attackType, 99, 100); });
+            int id = B.List_Player[baseOf].M_BaseCard;
+            Assert.Equal(4, Me.M_List_Cards_Hand.Count(c => c.CfgId == id && c.AddAttack == Game.C_CfgData.DataCfg_Card[id].Attack));
+            NoErrors();
+        }
+
         [Fact]
         public void LossOffersGiveUpWhichEndsTheRunWithScoreAndSavedLog()
         {
