@@ -188,6 +188,30 @@ namespace WELRINOR.Tests
         }
 
         [Fact]
+        public void BlessedCardSpawnsItsBlessingOnceAndUnitsKeptAtDeathAllOutliveTheirUnit()
+        {
+            // a blessing's entity list padded with zero; each goblin carries two drums that stay when it dies; ogres kill the goblins
+            EnterBattle(setTeams: () =>
+            {
+                Game.C_CfgData.DataCfg_Card[21000].Entity = new[] { 8010, 0 };
+                Game.C_CfgData.DataCfg_Entity[7101].SubEntity = new[] { 7201, 7201 };
+                Game.C_CfgData.DataCfg_Entity[7201].DeadUp = 1;
+                Game.C_CfgData.DataCfg_Teams[1].Player = new[] { 0, 0, 0, 0, 0, 0, 0, 0, 7103, 7103, 7103 };
+            });
+            PlayerLoop.RunSeconds(1f);
+            Me.M_List_Cards_Hand.ForEach(c => c.Bless = 21000);
+            Assert.True(TextFront.Drag(HandCard(c => c.Cost <= Me.M_Mana && c.Type != 4), 1860, 717));
+            PlayerLoop.Step();
+            Assert.Single(Entities(), e => e.CfgId == 8010);
+            Assert.All(Form<UnitSpawnData>().m_BattleTra.Cast<Transform>(), t => Assert.NotNull(t.GetComponent<EntityBaseData>()));   // nothing spawned for the zero
+            int drums = Entities().Count(e => e.CfgId == 7201);
+            PlayerLoop.RunSeconds(12f);
+            Assert.DoesNotContain(Entities(), e => e.CfgId == 7101);
+            Assert.Equal(drums, Entities().Count(e => e.CfgId == 7201));
+            NoErrors();
+        }
+
+        [Fact]
         public void LossOffersGiveUpWhichEndsTheRunWithScoreAndSavedLog()
         {
             EnterBattle();

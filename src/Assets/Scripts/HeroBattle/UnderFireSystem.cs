@@ -57,6 +57,7 @@ namespace WELRINOR
                         if (T_Obj.GetComponent<EntityBaseData>() != null && T_Obj.GetComponent<EntityBaseData>().DeadUp)
                         {
                             T_Obj.transform.SetParent(entities.baseData[i].transform.parent);
+                            n--;
                         }
                     }
 

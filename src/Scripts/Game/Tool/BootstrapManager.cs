@@ -181,7 +181,10 @@ namespace WELRINOR
                 var blessCard = Game.C_CfgData.DataCfg_Card[skillData.Bless];
                 for (int i = 0; i < blessCard.Entity.Length; i++)
                 {
-                    List.Add(blessCard.Entity[i]);
+                    if (blessCard.Entity[i] != 0)
+                    {
+                        List.Add(blessCard.Entity[i]);
+                    }
                 }
             }
             if (List.Count != 0)
