@@ -2169,7 +2169,7 @@ namespace WELRINOR
 
         private void DamageFunction(Components item,UnderComponents itemUnder)
         {
-            if (itemUnder.EntityUnderFire.Hp < 0)
+            if (itemUnder.EntityUnderFire.Hp <= 0)
             {
                 return;
             }

@@ -521,7 +521,7 @@ namespace WELRINOR
                     {
                         entityTriggerData.Carp_List.Add(-1 * unitData.Carp);
                     }
-                    if (cfg_Entity.TriggerMask[0] == 2 || cfg_Entity.Target[0] == 4)   //友方
+                    if (cfg_Entity.TriggerMask[0] == 2 || cfg_Entity.TriggerMask[0] == 4)   //友方
                     {
                         entityTriggerData.Carp_List.Add(unitData.Carp);
                     }
