@@ -176,6 +176,22 @@ namespace WELRINOR.Tests
         static T Form<T>() where T : UnityEngine.Object => (T)UnityEngine.Object.FindObjectOfType(typeof(T));
 
         [Fact]
+        public void CopyingTheRivalsHandReplacesMineOnScreen()
+        {
+            EnterBattle();
+            var insight = Game.C_CfgData.DataCfg_Entity[8004];
+            (insight.AttackType, insight.Attack_Val_1) = (206, -1);   // Insight copies the rival's hand in place of mine
+            PlayerLoop.RunSeconds(10f);
+            var card = Form<UIBattle_UI>().List_CardsHand.First(g => g.GetComponent<DragableCard>().CfgId == 1004);
+            Assert.True(TextFront.Drag("CardPrefab(Clone)#" + Enumerable.Range(1, 10).First(n => TextFront.Find("CardPrefab(Clone)#" + n) == card), 1860, 717));
+            PlayerLoop.RunSeconds(10.5f);   // and a draw after it
+            var shown = Form<UIBattle_UI>().List_CardsHand.Select(g => g.GetComponent<DragableCard>().Uid);
+            Assert.Equal(Me.M_List_Cards_Hand.Select(c => c.UId), shown);
+            NoErrors();
+        }
+
+
+        [Fact]
         public void LossOffersGiveUpWhichEndsTheRunWithScoreAndSavedLog()
         {
             EnterBattle();
