@@ -209,5 +209,22 @@ namespace WELRINOR.Tests
             Assert.Contains("ScoreSum", TextFront.Screen());
             NoErrors();
         }
+
+        [Fact]
+        public void GiveUpThatReachesTheTopLevelShowsItsCardOnce()
+        {
+            EnterBattle();
+            Game.C_PlayerData.Play.playSaveData.HeroExp[1] = 290;   // the top level is 300; the loss brings 60
+            Game.C_MsgEvent.SendMessage(Enum_EvenKey.GameEnd, new KeyValuesUpdate("Lose", 1));   // my keep falls
+            Click("Btn_Lose");
+            Click("Btn_GoOn");
+            var end = Form<UIGameEnd>();
+            Assert.True(end.AwardPlane.gameObject.activeSelf);
+            Click("Btn_Get");
+            PlayerLoop.RunSeconds(2f);
+            Assert.False(end.AwardPlane.gameObject.activeSelf);
+            Assert.NotNull(TextFront.Find("Btn_Return"));
+            NoErrors();
+        }
     }
 }

@@ -275,6 +275,8 @@ namespace WELRINOR
             if (nowCfgID >= expvals.Length - 1)
             {
                 expPlane.gameObject.SetActive(false);
+                //最高等级：余下经验不再升级
+                expData.AddExp = 0;
                 return;
             }
 
