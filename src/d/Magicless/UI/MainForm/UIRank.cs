@@ -150,7 +150,7 @@ namespace WELRINOR
 
             Action<string> allerror = delegate (string s)
             {
-                Debug.Log(s);
+                ReturnMyRank(s);
             };
             string cureng = Game.C_PlayerData.Logs.List_LogRecordData[Game.C_PlayerData.Logs.List_LogRecordData.Count - 1].time;
             Game.C_Network.GetMyRank(Game.C_PlayerData.Play.playSaveData.SysUId + "_" + cureng, allok, allerror);
