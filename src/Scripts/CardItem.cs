@@ -407,6 +407,10 @@ namespace WELRINOR
                 {
                     Attack.color = Color.red;
                 }
+                else
+                {
+                    Attack.color = Color.white;
+                }
             }
             else
             {
@@ -423,6 +427,10 @@ namespace WELRINOR
                 else if (AddHp + num * 10 < 0)
                 {
                     Hp.color = Color.red;
+                }
+                else
+                {
+                    Hp.color = Color.white;
                 }
             }
             else
