@@ -212,6 +212,22 @@ namespace WELRINOR.Tests
         }
 
         [Fact]
+        public void CopyingTheRivalsHandReplacesMineOnScreen()
+        {
+            EnterBattle();
+            var insight = Game.C_CfgData.DataCfg_Entity[8004];
+            (insight.AttackType, insight.Attack_Val_1) = (206, -1);   // Insight copies the rival's hand in place of mine
+            PlayerLoop.RunSeconds(10f);
+            var card = Form<UIBattle_UI>().List_CardsHand.First(g => g.GetComponent<DragableCard>().CfgId == 1004);
+            Assert.True(TextFront.Drag("CardPrefab(Clone)#" + Enumerable.Range(1, 10).First(n => TextFront.Find("CardPrefab(Clone)#" + n) == card), 1860, 717));
+            PlayerLoop.RunSeconds(10.5f);   // and a draw after it
+            var shown = Form<UIBattle_UI>().List_CardsHand.Select(g => g.GetComponent<DragableCard>().Uid);
+            Assert.Equal(Me.M_List_Cards_Hand.Select(c => c.UId), shown);
+            NoErrors();
+        }
+
+
+        [Fact]
         public void LossOffersGiveUpWhichEndsTheRunWithScoreAndSavedLog()
         {
             EnterBattle();
@@ -227,6 +243,23 @@ namespace WELRINOR.Tests
             Assert.True(Tools.ExistPersistentData("SaveLogs") && !Tools.ExistPersistentData("SaveHero"));   // island 1: the run is over
             Click("Btn_GoOn");
             Assert.Contains("ScoreSum", TextFront.Screen());
+            NoErrors();
+        }
+
+        [Fact]
+        public void GiveUpThatReachesTheTopLevelShowsItsCardOnce()
+        {
+            EnterBattle();
+            Game.C_PlayerData.Play.playSaveData.HeroExp[1] = 290;   // the top level is 300; the loss brings 60
+            Game.C_MsgEvent.SendMessage(Enum_EvenKey.GameEnd, new KeyValuesUpdate("Lose", 1));   // my keep falls
+            Click("Btn_Lose");
+            Click("Btn_GoOn");
+            var end = Form<UIGameEnd>();
+            Assert.True(end.AwardPlane.gameObject.activeSelf);
+            Click("Btn_Get");
+            PlayerLoop.RunSeconds(2f);
+            Assert.False(end.AwardPlane.gameObject.activeSelf);
+            Assert.NotNull(TextFront.Find("Btn_Return"));
             NoErrors();
         }
     }
