@@ -120,6 +120,22 @@ namespace WELRINOR.Tests
         }
 
         [Fact]
+        public void ShopChargesOnlyForTheRemovalItOpened()
+        {
+            NewMaze();
+            Enter(MazeAreaType.Shop);
+            Click("Btn_Into");
+            Click("Btn_Ok"); // the shop left, the maze skill open again
+            int gold = Hero.m_HeroGold, cards = Deck.Count;
+            Hero.m_MzSkill_Id = 4; // a maze skill that removes a card
+            Click("btn_MazeSkShow");
+            Click("CardRemovePrefab(Clone)#1");
+            Click("Btn_OK");
+            Assert.Equal((cards - 1, gold, 0), (Deck.Count, Hero.m_HeroGold, Hero.ShopRemoveCount));
+            NoErrors();
+        }
+
+        [Fact]
         public void RestHealsOrUpgradesAndOffersTheHerosBonus()
         {
             NewMaze();

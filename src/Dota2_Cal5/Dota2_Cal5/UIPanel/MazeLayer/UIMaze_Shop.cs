@@ -16,6 +16,7 @@ namespace WELRINOR
         private AreaAwardData data;
         private int RemovePrice;
         private int ChangePrice;
+        private string ShopDeskKey;//本店打开卡组所等的完成消息，其他来源的移除、变形不收费
         void Awake()
         {
             CurrentUIType.UIForms_Type = UIFormType.Normal;//窗体类型
@@ -27,6 +28,7 @@ namespace WELRINOR
                 Game.C_Audio.PlaySound("Btn_Click");
                 if (Game.C_PlayerData.Hero.heroSaveData.m_HeroGold >= RemovePrice)
                 {
+                    ShopDeskKey = "CardRemove";
                     Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk,
                         new KeyValuesUpdate(1.ToString(), 0));
@@ -42,6 +44,7 @@ namespace WELRINOR
                 Game.C_Audio.PlaySound("Btn_Click");
                 if (Game.C_PlayerData.Hero.heroSaveData.m_HeroGold >= ChangePrice)
                 {
+                    ShopDeskKey = "CardChange";
                     Game.C_UI.ShowUIForms("UIMaze_CardUpDesk");
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.CardUpDesk,
                         new KeyValuesUpdate(3.ToString(), 0));
@@ -55,6 +58,7 @@ namespace WELRINOR
             RigisterButtonObjectEvent("Btn_Ok", delegate (GameObject p)
             {
                 Game.C_Audio.PlaySound("Btn_Back");
+                ShopDeskKey = null;
                 Game.C_UI.CloseUIForms("UIMaze_Shop");
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI,
         new KeyValuesUpdate("ShopExit",0));
@@ -67,16 +71,18 @@ namespace WELRINOR
                     data = (AreaAwardData)p.Values;
                     ShowShopItem();
                 }
-                if (p.Key == "CardRemove")
+                if (p.Key == "CardRemove" && ShopDeskKey == p.Key)
                 {
+                    ShopDeskKey = null;
                     Game.C_PlayerData.Hero.heroSaveData.m_HeroGold -= RemovePrice;
                     Game.C_PlayerData.Hero.heroSaveData.ShopRemoveCount++;
                     BtnRemoveCard.gameObject.SetActive(false);
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI,
                new KeyValuesUpdate("GoldUpData", 0));
                 }
-                if (p.Key == "CardChange")
+                if (p.Key == "CardChange" && ShopDeskKey == p.Key)
                 {
+                    ShopDeskKey = null;
                     Game.C_PlayerData.Hero.heroSaveData.m_HeroGold -= ChangePrice;
                     Game.C_PlayerData.Hero.heroSaveData.ShopChangeCount++;
                     BtnChangeCard.gameObject.SetActive(false);
