@@ -66,6 +66,16 @@ namespace WELRINOR.Tests
         }
 
         [Fact]
+        public void CardChoiceFromAPoolSmallerThanAskedOffersThePool()
+        {
+            NewMaze();
+            Game.C_UI.ShowUIForms("UISeletCards");
+            Call(97, 20); // three asked of the new-run area's two cards
+            Assert.Equal(2, TextFront.Find("UISeletCards").GetComponent<UISeletCards>().CardPanel.childCount);
+            NoErrors();
+        }
+
+        [Fact]
         public void ARoomCoversTheMapUntilLeft()
         {
             NewMaze();

@@ -447,7 +447,7 @@ namespace WELRINOR
                      " num" + Maze_Cards[CountNumMaze[Enum_CountNumMzae.Maze_Cards_Num]]);
                 if (cards_pool.Count != 0)
                 {
-                    for (int i = 0; i < CardNum; i++)
+                    for (int i = 0; i < CardNum && cards_pool.Count > 0; i++)
                     {
                         int index = Maze_Cards[CountNumMaze[Enum_CountNumMzae.Maze_Cards_Num]];
                         int card_cfg_id = cards_pool[index % cards_pool.Count];
