@@ -125,6 +125,7 @@ namespace WELRINOR.Tests
                 Click(btn);
                 Assert.Equal(Game.C_CfgData.DataCfg_Setting[id].ValArray.Length, Form<UIAllTreaDesk>().CardPanel.childCount);
             }
+            Assert.Equal(-280, Form<UIAllTreaDesk>().ScrollPanel.GetComponent<RectTransform>().offsetMin.y); // eight relics: two rows, the second scrolled to
             Assert.True(locked);
             NoErrors();
         }

@@ -68,7 +68,7 @@ namespace WELRINOR
 				Destroy(Panel.transform.GetChild(i).gameObject);
 			}
 			
-			float y = Mathf.Max(Game.C_PlayerData.Desk.Dic_CardsDeskData.Count / 5 - 1, 0) * -280;
+			float y = Mathf.Max((Game.C_PlayerData.Desk.Dic_CardsDeskData.Count + 4) / 5 - 1, 0) * -280;
 			ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, y);
 			foreach (var item in Game.C_PlayerData.Desk.Dic_CardsDeskData)
 			{
@@ -89,7 +89,7 @@ namespace WELRINOR
 				Destroy(Panel.transform.GetChild(i).gameObject);
 			}
 
-			float y = Mathf.Max(Game.C_PlayerData.Trea.Dic_TreasureDeskData.Count / 5 - 1, 0) * -280;
+			float y = Mathf.Max((Game.C_PlayerData.Trea.Dic_TreasureDeskData.Count + 4) / 5 - 1, 0) * -280;
 			ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, y);
 			foreach (var item in Game.C_PlayerData.Trea.Dic_TreasureDeskData)
 			{
@@ -108,7 +108,7 @@ namespace WELRINOR
 				Destroy(Panel.transform.GetChild(i).gameObject);
 			}
 
-			float y = Mathf.Max(Game.C_PlayerData.Desk.Dic_CardsDeskData.Count / 5 - 1, 0) * -280;
+			float y = 0;
 			ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, y);
 			CardData card = new CardData
 			{
@@ -130,7 +130,7 @@ namespace WELRINOR
 			{
 				Destroy(Panel.transform.GetChild(i).gameObject);
 			}
-			float y = Mathf.Max(Game.C_PlayerData.Desk.Dic_CardsDeskData.Count / 5 - 1, 0) * -280;
+			float y = 0;
 			ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, y);
 			Transform go = Instantiate(CardPrefab);
 			go.SetParent(Panel);

@@ -66,7 +66,7 @@ namespace WELRINOR
                 Destroy(CardPanel.transform.GetChild(i).gameObject);
             }
 
-            int hang = (Mathf.Max(C_CfgData.DataCfg_Setting[showCardSetId].ValArray.Length / 5 - 1, 0)) * -280;
+            int hang = (Mathf.Max((C_CfgData.DataCfg_Setting[showCardSetId].ValArray.Length + 4) / 5 - 1, 0)) * -280;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, hang);
 
             foreach (var item in C_CfgData.DataCfg_Setting[showCardSetId].ValArray)

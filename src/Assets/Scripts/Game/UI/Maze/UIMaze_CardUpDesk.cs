@@ -137,7 +137,7 @@ namespace WELRINOR
 
             NoCardTile.gameObject.SetActive(false);
 
-            int high = (Mathf.Max(Cards / 5 - 1, 0)) * -280;
+            int high = (Mathf.Max((Cards + 4) / 5 - 1, 0)) * -280;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
 
@@ -184,7 +184,7 @@ namespace WELRINOR
             }
 
 
-            int high = (Mathf.Max(next / 5 - 1, 0)) * -280;
+            int high = (Mathf.Max((next + 4) / 5 - 1, 0)) * -280;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
 
@@ -225,7 +225,7 @@ namespace WELRINOR
             }
 
 
-            int high = (Mathf.Max(next / 5 - 2, 0)) * -280 - 100;
+            int high = (Mathf.Max((next + 4) / 5 - 2, 0)) * -280 - 100;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
         }
@@ -273,7 +273,7 @@ namespace WELRINOR
             }
 
 
-            int high = (Mathf.Max(next / 5 - 2, 0)) * -280 - 100;
+            int high = (Mathf.Max((next + 4) / 5 - 2, 0)) * -280 - 100;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
 
@@ -315,7 +315,7 @@ namespace WELRINOR
             }
 
 
-            int high = (Mathf.Max(next / 5 - 2, 0)) * -280 - 100;
+            int high = (Mathf.Max((next + 4) / 5 - 2, 0)) * -280 - 100;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
 
@@ -358,7 +358,7 @@ namespace WELRINOR
             }
 
 
-            int high = (Mathf.Max(next / 5 - 2, 0)) * -280 - 100;
+            int high = (Mathf.Max((next + 4) / 5 - 2, 0)) * -280 - 100;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
 
