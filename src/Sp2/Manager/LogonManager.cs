@@ -64,7 +64,7 @@ namespace WELRINOR
                 {
                     int PetId = (int) p.Values;
                     int cost = C_CfgData.DataCfg_Pets[PetId].CostLock;
-                    if (C_PlayerData.Play.playSaveData.Gold_R >= cost)
+                    if (C_PlayerData.Play.playSaveData.Gold_R >= cost && !C_PlayerData.Play.playSaveData.UnLockPets.Contains(PetId))
                     {
                         C_PlayerData.Play.playSaveData.Gold_R -= cost;
                         if (!C_PlayerData.Play.playSaveData.UnLockPets.Contains(PetId))

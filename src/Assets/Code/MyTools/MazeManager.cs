@@ -293,11 +293,11 @@ namespace WELRINOR
             {
                 C_PlayerData.Hero.heroSaveData.m_HeroHp = C_PlayerData.Hero.heroSaveData.m_HeroHpMax;
             }
-            C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("HpUpData", 0));
             if (C_PlayerData.Hero.heroSaveData.m_HeroHp <= 0)
             {
                 C_PlayerData.Hero.heroSaveData.m_HeroHp = 1;
             }
+            C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("HpUpData", 0));
             Debug.Log("m_HeroHp=" + C_PlayerData.Hero.heroSaveData.m_HeroHp + " m_HeroHpMax=" + C_PlayerData.Hero.heroSaveData.m_HeroHpMax);
         }
         //改变最大HP
@@ -312,7 +312,6 @@ namespace WELRINOR
             {
                 C_PlayerData.Hero.heroSaveData.m_HeroHp = C_PlayerData.Hero.heroSaveData.m_HeroHpMax;
             }
-            C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("HpUpData", 0));
             if (C_PlayerData.Hero.heroSaveData.m_HeroHp <= 0)
             {
                 C_PlayerData.Hero.heroSaveData.m_HeroHp = 1;
@@ -321,6 +320,7 @@ namespace WELRINOR
             {
                 C_PlayerData.Hero.heroSaveData.m_HeroHpMax = 1;
             }
+            C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("HpUpData", 0));
             Debug.Log("m_HeroHp=" + C_PlayerData.Hero.heroSaveData.m_HeroHp + " m_HeroHpMax=" + C_PlayerData.Hero.heroSaveData.m_HeroHpMax);
         }
         //改变GOLD

@@ -34,7 +34,10 @@ namespace WELRINOR
             //牌的点击事件
             this.gameObject.GetComponent<UnityEngine.UI.Toggle>().onValueChanged.AddListener((bool isOn) =>
             {
-                DeckSelet();
+                if (isOn)
+                {
+                    DeckSelet();
+                }
             });
             iTween.RotateFrom(this.gameObject, new Vector3(0f,90,0), 1);
         }
