@@ -66,6 +66,16 @@ namespace WELRINOR.Tests
         }
 
         [Fact]
+        public void CardChoiceFromAPoolSmallerThanAskedOffersThePool()
+        {
+            NewMaze();
+            Game.C_UI.ShowUIForms("UISeletCards");
+            Call(97, 20); // three asked of the new-run area's two cards
+            Assert.Equal(2, TextFront.Find("UISeletCards").GetComponent<UISeletCards>().CardPanel.childCount);
+            NoErrors();
+        }
+
+        [Fact]
         public void ARoomCoversTheMapUntilLeft()
         {
             NewMaze();
@@ -116,6 +126,22 @@ namespace WELRINOR.Tests
             Click("Btn_Into");
             Assert.Equal("150", Text("RemoveCardGold"));
             Assert.Equal("50", Text("ChangeCardGold"));
+            NoErrors();
+        }
+
+        [Fact]
+        public void ShopChargesOnlyForTheRemovalItOpened()
+        {
+            NewMaze();
+            Enter(MazeAreaType.Shop);
+            Click("Btn_Into");
+            Click("Btn_Ok"); // the shop left, the maze skill open again
+            int gold = Hero.m_HeroGold, cards = Deck.Count;
+            Hero.m_MzSkill_Id = 4; // a maze skill that removes a card
+            Click("btn_MazeSkShow");
+            Click("CardRemovePrefab(Clone)#1");
+            Click("Btn_OK");
+            Assert.Equal((cards - 1, gold, 0), (Deck.Count, Hero.m_HeroGold, Hero.ShopRemoveCount));
             NoErrors();
         }
 
