@@ -142,13 +142,9 @@ namespace WELRINOR
         public static string[] GetData(string name)
         {
             string IO = "01_Config/CfgTable/" + name;
-            TextAsset Txt = null;
-            while (Txt == null)
-            {
-                Txt = Resources.Load<TextAsset>(IO);
-            }
+            TextAsset Txt = Resources.Load<TextAsset>(IO);
 
-            return Txt.ToString().Split('\n');
+            return Txt != null ? Txt.ToString().Split('\n') : new string[0];
         }
 
         /// <summary>
@@ -241,13 +237,9 @@ namespace WELRINOR
             string IO = "01_Config/Rank/SaveRank";
             Debug.Log("读取=" + IO);
       
-            TextAsset Txt = null;
-            while (Txt == null)
-            {
-                Txt = Resources.Load<TextAsset>(IO);
-            }
+            TextAsset Txt = Resources.Load<TextAsset>(IO);
 
-            return Txt.ToString();
+            return Txt != null ? Txt.ToString() : null;
         }
 
         public static bool ExistPersistentData(string assetName)

@@ -16,11 +16,7 @@ namespace WELRINOR
         {
             Debug.Log("配置文件加载 =" + name);
             string path = "01_Config/CfgTable/" + name;
-            TextAsset data = null;
-            while (data == null)
-            {
-                data = Resources.Load<TextAsset>(path);
-            }
+            TextAsset data = Resources.Load<TextAsset>(path);
 
             string data2 = "";
             data2 = data + "";
