@@ -78,6 +78,16 @@ namespace WELRINOR.Tests
         }
 
         [Fact]
+        public void MazeAreaWeightsDecideThePick()
+        {
+            StartGame();
+            Game.C_RandSeed.Seed = 7;   // the maze map's weighted pick of each area
+            var picks = Enumerable.Range(0, 40).Select(_ => Game.C_RandSeed.RandUesSeedList(new List<int> { 0, 1, 1 }, new List<int> { 4, 5, 6 })).ToList();
+            Assert.DoesNotContain(0, picks);   // a zero weight never wins
+            Assert.Contains(2, picks);         // the last of equal weights wins too
+        }
+
+        [Fact]
         public void IslandOneBlessAddsABlessedCard()
         {
             NewRun(bless: true);

@@ -71,7 +71,7 @@ namespace WELRINOR
             int GetWeight = (int)(NumWeight * rand);
             for (int i = 0; i < weight.Count; i++)
             {
-                if (weight[i] >= GetWeight)
+                if (weight[i] > GetWeight)
                 {
                     return i;
                 }
