@@ -72,6 +72,21 @@ namespace WELRINOR.Tests
             NoErrors();
         }
 
+        [Fact]
+        public void UploadSendsTheRunAsAJsonBody()
+        {
+            StartGame();
+            var l = new HttpListener();   // a server that reads the body as JSON, as the real one does
+            l.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            l.Start();
+            string body = null;
+            var serve = System.Threading.Tasks.Task.Run(() => { var c = l.GetContext(); body = new System.IO.StreamReader(c.Request.InputStream).ReadToEnd(); c.Response.Close(); });
+            Game.C_Network.RequestPost(new UpRankData { data = new PlayerRankData { uid = "me", uname = "A & B", score = 120 } }, null, null);
+            serve.Wait();
+            l.Close();
+            Assert.Equal("A & B", JsonConvert.DeserializeObject<UpRankData>(body).data.uname);
+        }
+
         /// <summary>Clicks the active room of that type on the maze map.</summary>
         static void Room(MazeAreaType type)
         {

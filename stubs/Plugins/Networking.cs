@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Networking's UnityWebRequest (Get, Post, SendWebRequest): real HTTP through HttpClient.
+// Stands in for UnityEngine.Networking's UnityWebRequest (Get, Post, Put, SendWebRequest): real HTTP through HttpClient.
 // The request is made when SendWebRequest is called, so it is finished inside the coroutine that yields it, and
 // every run of the player loop repeats the same frames.
 using System;
@@ -23,12 +23,13 @@ namespace UnityEngine.Networking
     {
         static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { UseProxy = false }) { Timeout = Timeout.InfiniteTimeSpan };
 
-        readonly string url, method;
+        readonly string url;
         readonly byte[] body;
         readonly List<KeyValuePair<string, string>> headers = new List<KeyValuePair<string, string>>();
 
         /// <summary>Seconds before the request is dropped; 0 waits without limit.</summary>
         public int timeout { get; set; }
+        public string method { get; set; }
         public long responseCode { get; private set; }
         public string error { get; private set; }
         public bool isNetworkError { get; private set; }
@@ -45,6 +46,9 @@ namespace UnityEngine.Networking
             r.SetRequestHeader("Content-Type", "application/x-www-form-urlencoded");
             return r;
         }
+
+        /// <summary>As in Unity, the body is sent as it is, UTF-8 encoded.</summary>
+        public static UnityWebRequest Put(string uri, string bodyData) => new UnityWebRequest(uri, "PUT", Encoding.UTF8.GetBytes(bodyData ?? ""));
 
         public void SetRequestHeader(string name, string value)
         {

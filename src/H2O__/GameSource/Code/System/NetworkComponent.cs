@@ -39,8 +39,9 @@ namespace WELRINOR
         #endregion
         private IEnumerator StartHttpRequestPost(string url, string jsonParam, Action<string> respondedCallback, Action<string> errorCallback)
         {
-            using (var request = UnityWebRequest.Post(url, jsonParam))
+            using (var request = UnityWebRequest.Put(url, jsonParam))
             {
+                request.method = "POST";
                 request.SetRequestHeader("Content-Type", "application/json; charset=utf-8");
                 request.timeout = TIME_OUT;
                 yield return request.SendWebRequest();
