@@ -193,6 +193,16 @@ namespace WELRINOR.Tests
         }
 
         [Fact]
+        public void EventConditionOnCardTypesHoldsOnlyWhenEachTypeIsInTheDeck()
+        {
+            NewRun(7);
+            foreach (var k in Deck.Where(c => Game.C_CfgData.DataCfg_Card[c.Value.CardCfgId].Type == 1).Select(c => c.Key).ToList()) Deck.Remove(k);
+            int have = Game.C_CfgData.DataCfg_Card[Deck.Values.First().CardCfgId].Type;
+            Assert.True(Tools.ConEven(new[] { have, 0 }));
+            Assert.False(Tools.ConEven(new[] { 1, 0, have, 0 }));   // no card of type 1
+        }
+
+        [Fact]
         public void TreasureRoomAwardsAfterManyRoomsApplyOnce()
         {
             NewMaze();

@@ -467,7 +467,7 @@ namespace WELRINOR
             for (int i = 0; i < Con.Length; i = i + 2)
             {
                 //基础数据判断-卡牌
-                if (Con[i] <= 4)
+                if (Con[i] <= 4 && Type)
                 {
                     Type = false;
                     //判断类型
