@@ -300,7 +300,7 @@ namespace WELRINOR
 
         public static List<Award_item> GetAward_item(int id)
         {
-            Awarddata cfg = new Awarddata();
+            Awarddata cfg = AwardCfg(id);
             List<Award_item> Award = new List<Award_item>();
             if (cfg.type == "Rand")
             {
@@ -343,7 +343,7 @@ namespace WELRINOR
         /// <returns></returns>
         private static Award_item WightItem(int id)
         {
-            Awarddata cfg = new Awarddata();
+            Awarddata cfg = AwardCfg(id);
 
 
             //当前随机区间
@@ -366,6 +366,25 @@ namespace WELRINOR
             }
 
             return cfg.List_Award_Item[cfg.List_Award_Item.Count - 1];
+        }
+
+        /// <summary>
+        /// 奖励配置
+        /// </summary>
+        /// <param name="id"></param>
+        /// <returns></returns>
+        private static Awarddata AwardCfg(int id)
+        {
+            Cfg_Award data = C_CfgData.DataCfg_Award[id];
+            Awarddata cfg = new Awarddata { id = data.Id, icon = data.icon, tile = data.tile, type = data.Type };
+            int[] items = { data.rand1, data.award_id1, data.num1, data.rand2, data.award_id2, data.num2, data.rand3, data.award_id3, data.num3, data.rand4, data.award_id4, data.num4,
+                data.rand5, data.award_id5, data.num5, data.rand6, data.award_id6, data.num6, data.rand7, data.award_id7, data.num7, data.rand8, data.award_id8, data.num8 };
+            for (int i = 0; i < items.Length; i = i + 3)
+            {
+                cfg.List_Award_Item.Add(new Award_item { rand = items[i], item_id = items[i + 1], num = items[i + 2] });
+            }
+
+            return cfg;
         }
 
         /// <summary>
