@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace WELRINOR
@@ -130,8 +131,8 @@ namespace WELRINOR
                 data.AIWait = int.Parse(lineDatas[Index++]);
                 data.PlaneMove_Z = int.Parse(lineDatas[Index++]);
                 data.PlaneMove_X = int.Parse(lineDatas[Index++]);
-                data.Plane_X = float.Parse(lineDatas[Index++]);
-                data.Plane_Z = float.Parse(lineDatas[Index++]);
+                data.Plane_X = float.Parse(lineDatas[Index++], CultureInfo.InvariantCulture);
+                data.Plane_Z = float.Parse(lineDatas[Index++], CultureInfo.InvariantCulture);
                 DataCfg_Card.Add(data.Id, data);
             }
         }
@@ -213,23 +214,23 @@ namespace WELRINOR
                 data.TriggerCont = int.Parse(lineDatas[Index++]);
                 data.TriggerMask = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
                 data.Trigger = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
-                data.CoolDown = float.Parse(lineDatas[Index++]);
-                data.Life = float.Parse(lineDatas[Index++]);
+                data.CoolDown = float.Parse(lineDatas[Index++], CultureInfo.InvariantCulture);
+                data.Life = float.Parse(lineDatas[Index++], CultureInfo.InvariantCulture);
                 data.LifeAdd = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
                 data.Ammo = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
                 data.AmmoAdd = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
                 data.Target = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
                 data.Attack = int.Parse(lineDatas[Index++]);
                 data.HP = int.Parse(lineDatas[Index++]);
-                data.Crit = float.Parse(lineDatas[Index++]);
-                data.LifeSteal = float.Parse(lineDatas[Index++]);
+                data.Crit = float.Parse(lineDatas[Index++], CultureInfo.InvariantCulture);
+                data.LifeSteal = float.Parse(lineDatas[Index++], CultureInfo.InvariantCulture);
                 data.Att_Type = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
                 data.Att_Val = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
-                data.Speed = float.Parse(lineDatas[Index++]);
-                data.Rotation = float.Parse(lineDatas[Index++]);
+                data.Speed = float.Parse(lineDatas[Index++], CultureInfo.InvariantCulture);
+                data.Rotation = float.Parse(lineDatas[Index++], CultureInfo.InvariantCulture);
                 data.RangeXAdd = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
-                data.RangeX = float.Parse(lineDatas[Index++]);
-                data.RangeZ = float.Parse(lineDatas[Index++]);
+                data.RangeX = float.Parse(lineDatas[Index++], CultureInfo.InvariantCulture);
+                data.RangeZ = float.Parse(lineDatas[Index++], CultureInfo.InvariantCulture);
                 data.SubEntity = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
                 data.Effect = int.Parse(lineDatas[Index++]);
                 data.Hit = int.Parse(lineDatas[Index++]);
@@ -261,7 +262,7 @@ namespace WELRINOR
                 data.SeletFristType = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
                 data.SeletFristVal = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
                 data.Cont = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
-                data.Rand = float.Parse(lineDatas[Index++]);
+                data.Rand = float.Parse(lineDatas[Index++], CultureInfo.InvariantCulture);
                 data.SeletType = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
                 data.SeletVal = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
                 data.SeletRandType = Array.ConvertAll<string, int>(lineDatas[Index++].Split("|"[0]), (string s) => int.Parse(s));
