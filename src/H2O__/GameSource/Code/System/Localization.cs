@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -25,7 +26,7 @@ namespace WELRINOR
                             var data = Textdata[i].Split('|');
                             if (int.Parse(data[0]) == id)
                             {
-                                txt = bulitText(txt, data);
+                                txt = bulitText(txt, data.Skip(1).ToArray());
                             }
                         }
                     }
