@@ -31,6 +31,8 @@ namespace UnityEngine
         public static Object Instantiate(Object original) => Prefabs.Instantiate(original);
         /// <summary>Takes effect at the end of the frame, or after t seconds.</summary>
         public static void Destroy(Object obj, float t = 0) => PlayerLoop.Doom(obj, t);
+        /// <summary>Takes effect at once.</summary>
+        public static void DestroyImmediate(Object obj) => PlayerLoop.Kill(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             var t = (target as GameObject)?.transform ?? (target as Component)?.transform;

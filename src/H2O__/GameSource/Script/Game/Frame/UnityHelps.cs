@@ -59,7 +59,7 @@ namespace WELRINOR
                 {
                     if (null != temp[i])
                     {
-                        Destroy(temp[i]);
+                        DestroyImmediate(temp[i]);
                     }
                 }
                 return searchTrans.gameObject.AddComponent<T>();
