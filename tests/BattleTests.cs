@@ -226,7 +226,6 @@ namespace WELRINOR.Tests
             NoErrors();
         }
 
-
         [Fact]
         public void LossOffersGiveUpWhichEndsTheRunWithScoreAndSavedLog()
         {
