@@ -33,7 +33,7 @@ namespace WELRINOR.Tests
             Game.C_PlayerData.Logs.SaveLogsData(false, 120, 0);
             Game.C_PlayerData.City.mazeCityData.InToCityIsLand(4);
             Game.C_PlayerData.City.SaveCityData();
-            Game.C_Scene.LoadScene((int)SceneId.RankScene);
+            Game.C_Scene.LoadScene((int)SceneId.CityScene);
             PlayerLoop.RunSeconds(1f);
         }
 

@@ -5,7 +5,7 @@ namespace WELRINOR
     /// </summary>
     public enum SceneId
     {
-        MainScene = 1,
-        RankScene = 2,
+        LogonScene = 1,
+        CityScene = 2,
     }
 }

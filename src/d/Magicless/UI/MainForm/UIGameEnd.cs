@@ -50,11 +50,11 @@ namespace WELRINOR
                 Game.C_Audio.PlaySound(SoundChannel.Btn_Click);
                 if (AreaRank)
                 {
-                    Game.C_Scene.LoadScene((int)SceneId.RankScene);
+                    Game.C_Scene.LoadScene((int)SceneId.CityScene);
                 }
                 else
                 {
-                    Game.C_Scene.LoadScene((int)SceneId.MainScene);
+                    Game.C_Scene.LoadScene((int)SceneId.LogonScene);
                 }
             });
 

@@ -19,7 +19,7 @@ namespace WELRINOR
             RigisterButtonObjectEvent("Btn_Return", p =>
             {
                 Game.C_Audio.PlaySound(SoundChannel.Btn_Back);
-                Game.C_Scene.LoadScene((int)SceneId.MainScene);
+                Game.C_Scene.LoadScene((int)SceneId.LogonScene);
 
             });
         }

@@ -34,7 +34,7 @@ namespace WELRINOR
             RigisterButtonObjectEvent("btn_Closed", p =>
             {
                 Game.C_Audio.PlaySound(SoundChannel.Btn_Click);
-                Game.C_Scene.LoadScene((int)SceneId.MainScene);
+                Game.C_Scene.LoadScene((int)SceneId.LogonScene);
             });
 
             RigisterButtonObjectEvent("btn_Network", p =>

@@ -51,7 +51,7 @@ namespace WELRINOR
             StartCoroutine(ResourceP(Resources.LoadAll("Prefab_Battle/Unit/")));
             Screen.orientation = ScreenOrientation.LandscapeLeft; //设置游戏横屏
             SceneManager.sceneLoaded += Game.C_Scene.OnSceneLoaded;
-            Game.C_Scene.LoadScene(1);
+            Game.C_Scene.LoadScene((int)SceneId.LogonScene);
 
         }
         public bool daytime()
