@@ -521,7 +521,7 @@ namespace WELRINOR
 
                     foreach (var item in C_PlayerData.Desk.Dic_CardsDeskData)
                     {
-                        if (item.Value.CardCfgId == Con[i + 1] || item.Value.CardCfgId == Con[i + 1] + 20000)
+                        if (item.Value.CardCfgId == Con[i + 1] || item.Value.CardCfgId == Con[i + 1] + ConstPro.Card_Up_Change)
                         {
                             haveCard = true;
                         }

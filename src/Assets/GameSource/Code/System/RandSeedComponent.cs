@@ -32,7 +32,7 @@ namespace WELRINOR
             ulong B = 536843;
             ulong M = 986783913702534239;
             m_Seed = (A * m_Seed + B) % M;
-            float result = ((float)m_Seed) / 986783913702534239;
+            float result = (float)m_Seed / M;
             return result;
         }
         public ulong UesSeed()

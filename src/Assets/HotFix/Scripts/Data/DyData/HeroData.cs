@@ -117,7 +117,7 @@ namespace WELRINOR
         Dictionary<Enum_HeroBattleAtt, int> IniHeroBattleAtt()
         {
             Dictionary<Enum_HeroBattleAtt, int> HeroBatleAtt = new Dictionary<Enum_HeroBattleAtt, int>();
-            for (int i = 0; i <= 30; i++)
+            for (int i = 0; i <= ConstPro.Battle_Hero_AttMax; i++)
             {
                 HeroBatleAtt.Add((Enum_HeroBattleAtt)i, 0);
             }
@@ -180,7 +180,7 @@ namespace WELRINOR
                 int temp = seedRand2[i];
                 if (Game.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[(Enum_HeroMazeAtt)Game.C_CfgData.DataCfg_Card[temp].Type] > 0)
                 {
-                    temp += 20000;
+                    temp += ConstPro.Card_Up_Change;
                 }
                 ts2.Add(temp);
                 ts2.Add(temp);

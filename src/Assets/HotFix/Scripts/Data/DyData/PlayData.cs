@@ -194,7 +194,7 @@ namespace WELRINOR
         public void AddHeroGameLevel(int Heroid)
         {
             //已经满级了，返回
-            if (playSaveData.HeroGameLevel[Heroid] >= 14)
+            if (playSaveData.HeroGameLevel[Heroid] >= ConstPro.Hero_Hard_Level)
             {
                 return;
             }
