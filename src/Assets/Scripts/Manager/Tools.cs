@@ -206,10 +206,7 @@ namespace WELRINOR
             }
 
             //读取到文本
-            StreamReader r = null;
-
-
-            r = File.OpenText(assetName);
+            StreamReader r = File.OpenText(assetName);
             if (r == null)
             {
                 Debug.Log("文件读取不成功=" + assetName);
@@ -326,9 +323,7 @@ namespace WELRINOR
             }
             else
             {
-                Award_item Award_Item = new Award_item();
-
-                Award_Item = WightItem(id);
+                Award_item Award_Item = WightItem(id);
 
                 Award.Add(Award_Item);
             }

@@ -19,9 +19,7 @@ namespace WELRINOR
             string path = "01_Config/CfgTable/" + name;
             TextAsset data = Resources.Load<TextAsset>(path);
 
-            string data2 = "";
-            data2 = data + "";
-            string[] alllines = data2.Split('\n');
+            string[] alllines = (data + "").Split('\n');
             return alllines;
         }
 

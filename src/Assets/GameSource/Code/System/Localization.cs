@@ -16,9 +16,8 @@ namespace WELRINOR
             {
                 if (train.name != "Text" && train.name.Split('_')[0] == "Text")
                 {
-                    string txt = "";
                     var id = int.Parse(train.name.Split('_')[1]);
-                    txt = GetLanguageTxt(id);
+                    string txt = GetLanguageTxt(id);
                     if (Textdata != null)
                     {
                         for (int i = 0; i < Textdata.Length; i++)

@@ -22,7 +22,7 @@ namespace WELRINOR
         public void iniSeed()
         {
             DateTime now_time = System.DateTime.Now;
-            m_Seed = ulong.Parse(now_time.ToFileTime().ToString());
+            m_Seed = (ulong)now_time.ToFileTime();
             RandUesSeed();
         }
         public float RandUesSeed()

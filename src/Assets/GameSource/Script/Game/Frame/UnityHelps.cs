@@ -10,8 +10,7 @@ namespace WELRINOR
         /// </summary>
         public static Transform FindTheChild(GameObject goParent, string chiildName)
         {
-            Transform searchTrans = null;
-            searchTrans = goParent.transform.Find(chiildName);
+            Transform searchTrans = goParent.transform.Find(chiildName);
             if (null == searchTrans)
             {
                 foreach (Transform trans in goParent.transform)
@@ -30,8 +29,7 @@ namespace WELRINOR
         /// </summary>
         public static T GetTheChildScripts<T>(GameObject goParent, string ChildName)
         {
-            Transform searchTrans = null;
-            searchTrans = FindTheChild(goParent, ChildName);
+            Transform searchTrans = FindTheChild(goParent, ChildName);
 
             if (null != searchTrans)
             {
@@ -49,8 +47,7 @@ namespace WELRINOR
         /// </summary>
         public static T AddChildComponent<T>(GameObject goParent, string childName) where T : Component
         {
-            Transform searchTrans = null;
-            searchTrans = FindTheChild(goParent, childName);
+            Transform searchTrans = FindTheChild(goParent, childName);
             if (null != searchTrans)
             {
                 //如果查询子物体上是否有存在的脚本，如果有 就移除

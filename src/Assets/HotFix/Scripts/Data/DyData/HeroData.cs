@@ -47,7 +47,6 @@ namespace WELRINOR
             //加载存档
             if (Tools.ExistPersistentData("SaveHero"))
             {
-                heroSaveData = new HeroSaveData();
                 heroSaveData = JsonConvert.DeserializeObject<HeroSaveData>(Tools.LoadPersistentData("SaveHero"));
                 Game.C_RandSeed.Seed = heroSaveData.m_NowSeed;
                 return;
