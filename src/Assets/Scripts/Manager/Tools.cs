@@ -141,8 +141,8 @@ namespace WELRINOR
         /// <returns></returns>
         public static string[] GetData(string name)
         {
-            string IO = "01_Config/CfgTable/" + name;
-            TextAsset Txt = Resources.Load<TextAsset>(IO);
+            string path = "01_Config/CfgTable/" + name;
+            TextAsset Txt = Resources.Load<TextAsset>(path);
 
             return Txt != null ? Txt.ToString().Split('\n') : new string[0];
         }
@@ -231,10 +231,10 @@ namespace WELRINOR
         /// <returns></returns>
         public static string LoadRankData()
         {
-            string IO = "01_Config/Rank/SaveRank";
-            Debug.Log("读取=" + IO);
+            string path = "01_Config/Rank/SaveRank";
+            Debug.Log("读取=" + path);
       
-            TextAsset Txt = Resources.Load<TextAsset>(IO);
+            TextAsset Txt = Resources.Load<TextAsset>(path);
 
             return Txt != null ? Txt.ToString() : null;
         }
@@ -259,11 +259,11 @@ namespace WELRINOR
             //赋值数据
             assetName = Application.persistentDataPath + "/" + assetName + ".json";
             Debug.Log("储存" + assetName);
-            string Len = JsonConvert.SerializeObject(Instance);
+            string json = JsonConvert.SerializeObject(Instance);
 
             FileInfo file = new FileInfo(assetName);
             StreamWriter write = file.CreateText();
-            write.WriteLine(Len);
+            write.WriteLine(json);
             write.Close();
             write.Dispose();
         }
@@ -467,7 +467,7 @@ namespace WELRINOR
         /// </summary>
         public static bool ConEven(int[] Con)
         {
-            bool Type = true;
+            bool cardTypeMet = true;
             //0,0,代表判断前置事件
             if (Con[0]==-1)
             {
@@ -481,9 +481,9 @@ namespace WELRINOR
             for (int i = 0; i < Con.Length; i = i + 2)
             {
                 //基础数据判断-卡牌
-                if (Con[i] <= 4 && Type)
+                if (Con[i] <= 4 && cardTypeMet)
                 {
-                    Type = false;
+                    cardTypeMet = false;
                     //判断类型
                     foreach (var item in C_PlayerData.Desk.Dic_CardsDeskData)
                     {
@@ -491,7 +491,7 @@ namespace WELRINOR
                         {
                             if (Con[i + 1] == 0 || C_CfgData.DataCfg_Card[item.Value.CardCfgId].UpCard == 0)
                             {
-                                Type = true;
+                                cardTypeMet = true;
                             }
                         }
                     }
@@ -530,7 +530,7 @@ namespace WELRINOR
             }
 
 
-            return Type;
+            return cardTypeMet;
         }
 
         /// <summary>
@@ -552,19 +552,19 @@ namespace WELRINOR
 
             _Btn.gameObject.SetActive(true);
 
-            Text Types = _Btn.transform.Find("Text").GetComponent<Text>();
+            Text label = _Btn.transform.Find("Text").GetComponent<Text>();
             if (ConEven(con))
             {
 
                 _Btn.interactable = true;
-                Types.color = Color.white;
+                label.color = Color.white;
                 _Btn.GetComponent<Image>().raycastTarget = true;
             }
             else
             {
 
                 _Btn.interactable = false;
-                Types.color = Color.gray;
+                label.color = Color.gray;
                 _Btn.GetComponent<Image>().raycastTarget = false;
             }
 
@@ -613,7 +613,7 @@ namespace WELRINOR
             }
 
             //显示文本
-            C_Localization.BulitTexts(Types, txt, tag, 2, des);
+            C_Localization.BulitTexts(label, txt, tag, 2, des);
         }
 
         /// <summary>

@@ -12,11 +12,11 @@ namespace WELRINOR
         {
             List<Transform> tf = new List<Transform>();
             tf.AddRange(goParent.GetComponentsInChildren<Transform>(true));
-            foreach (Transform train in tf)
+            foreach (Transform child in tf)
             {
-                if (train.name != "Text" && train.name.Split('_')[0] == "Text")
+                if (child.name != "Text" && child.name.Split('_')[0] == "Text")
                 {
-                    var id = int.Parse(train.name.Split('_')[1]);
+                    var id = int.Parse(child.name.Split('_')[1]);
                     string txt = GetLanguageTxt(id);
                     if (Textdata != null)
                     {
@@ -29,8 +29,8 @@ namespace WELRINOR
                             }
                         }
                     }
-                    train.GetComponent<Text>().text = txt;
-                    train.GetComponent<Text>().font = font;
+                    child.GetComponent<Text>().text = txt;
+                    child.GetComponent<Text>().font = font;
                 }
             }
         }
