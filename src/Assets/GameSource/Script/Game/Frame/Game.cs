@@ -47,8 +47,8 @@ namespace WELRINOR
             Game.C_Localization = new Localization();
             Game.C_Network = NetworkComponent.Instance;
 
-            StartCoroutine(ResourceP(Resources.LoadAll("IconSprite/")));
-            StartCoroutine(ResourceP(Resources.LoadAll("Prefab_Battle/Unit/")));
+            StartCoroutine(PreloadResources(Resources.LoadAll("IconSprite/")));
+            StartCoroutine(PreloadResources(Resources.LoadAll("Prefab_Battle/Unit/")));
             Screen.orientation = ScreenOrientation.LandscapeLeft; //设置游戏横屏
             SceneManager.sceneLoaded += Game.C_Scene.OnSceneLoaded;
             Game.C_Scene.LoadScene((int)SceneId.LogonScene);
@@ -70,7 +70,7 @@ namespace WELRINOR
             }
             return result;
         }
-        IEnumerator ResourceP(UnityEngine.Object[] objs)
+        IEnumerator PreloadResources(UnityEngine.Object[] objs)
         {
             foreach (var item in objs)
             {

@@ -138,45 +138,45 @@ namespace WELRINOR
             Game.C_PlayerData.Hero.heroSaveData.m_Bless = Game.C_SetData.BossBless == 1 ? true : false;
             Game.C_SetData.BossBless = 0;
 
-            int[] seedRand = Game.C_CfgData.DataCfg_MazeArea[20].TreasureAward;
-            int[] seedRand2 = Game.C_CfgData.DataCfg_MazeArea[20].CardsAward;
+            int[] treasureAward = Game.C_CfgData.DataCfg_MazeArea[20].TreasureAward;
+            int[] cardsAward = Game.C_CfgData.DataCfg_MazeArea[20].CardsAward;
 
             List<int> ts = new List<int>();
             List<int> ts2 = new List<int>();
-            for (int i = 0; i < seedRand.Length; i++)
+            for (int i = 0; i < treasureAward.Length; i++)
             {
                 if (Game.C_PlayerData.Trea.Dic_TreasureDeskData != null)
                 {
-                    if (Game.C_PlayerData.Trea.Dic_TreasureDeskData.ContainsKey(seedRand[i]))
+                    if (Game.C_PlayerData.Trea.Dic_TreasureDeskData.ContainsKey(treasureAward[i]))
                     {
                         continue;
                     }
                 }
-                if (Game.C_CfgData.DataCfg_Treasure[seedRand[i]].Lock == 1)
+                if (Game.C_CfgData.DataCfg_Treasure[treasureAward[i]].Lock == 1)
                 {
-                    if (Game.C_PlayerData.Play.playSaveData.UnLockTrea.Contains(seedRand[i]) == false)
+                    if (Game.C_PlayerData.Play.playSaveData.UnLockTrea.Contains(treasureAward[i]) == false)
                     {
                         continue;
                     }
                 }
-                ts.Add(seedRand[i]);
+                ts.Add(treasureAward[i]);
             }
-            for (int i = 0; i < seedRand2.Length; i++)
+            for (int i = 0; i < cardsAward.Length; i++)
             {
-                Cfg_Card cfg_Card = Game.C_CfgData.DataCfg_Card[seedRand2[i]];
+                Cfg_Card cfg_Card = Game.C_CfgData.DataCfg_Card[cardsAward[i]];
                 if (cfg_Card.Class != 0 && Game.C_PlayerData.Hero.heroSaveData.m_HeroId != cfg_Card.Class)
                 {
                     continue;
                 }
                 if (cfg_Card.Lock == 1)
                 {
-                    if (Game.C_PlayerData.Play.playSaveData.UnLockCard.Contains(seedRand2[i]) == false)
+                    if (Game.C_PlayerData.Play.playSaveData.UnLockCard.Contains(cardsAward[i]) == false)
                     {
                         continue;
                     }
 
                 }
-                int temp = seedRand2[i];
+                int temp = cardsAward[i];
                 if (Game.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[(Enum_HeroMazeAtt)Game.C_CfgData.DataCfg_Card[temp].Type] > 0)
                 {
                     temp += ConstPro.Card_Up_Change;
