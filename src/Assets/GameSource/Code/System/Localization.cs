@@ -12,13 +12,12 @@ namespace WELRINOR
         {
             List<Transform> tf = new List<Transform>();
             tf.AddRange(goParent.GetComponentsInChildren<Transform>(true));
-            foreach (Transform train in tf)
+            foreach (Transform child in tf)
             {
-                if (train.name != "Text" && train.name.Split('_')[0] == "Text")
+                if (child.name != "Text" && child.name.Split('_')[0] == "Text")
                 {
-                    string txt = "";
-                    var id = int.Parse(train.name.Split('_')[1]);
-                    txt = GetLanguageTxt(id);
+                    var id = int.Parse(child.name.Split('_')[1]);
+                    string txt = GetLanguageTxt(id);
                     if (Textdata != null)
                     {
                         for (int i = 0; i < Textdata.Length; i++)
@@ -30,8 +29,8 @@ namespace WELRINOR
                             }
                         }
                     }
-                    train.GetComponent<Text>().text = txt;
-                    train.GetComponent<Text>().font = font;
+                    child.GetComponent<Text>().text = txt;
+                    child.GetComponent<Text>().font = font;
                 }
             }
         }

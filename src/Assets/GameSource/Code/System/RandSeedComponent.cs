@@ -22,7 +22,7 @@ namespace WELRINOR
         public void iniSeed()
         {
             DateTime now_time = System.DateTime.Now;
-            m_Seed = ulong.Parse(now_time.ToFileTime().ToString());
+            m_Seed = (ulong)now_time.ToFileTime();
             RandUesSeed();
         }
         public float RandUesSeed()
@@ -32,7 +32,7 @@ namespace WELRINOR
             ulong B = 536843;
             ulong M = 986783913702534239;
             m_Seed = (A * m_Seed + B) % M;
-            float result = ((float)m_Seed) / 986783913702534239;
+            float result = (float)m_Seed / M;
             return result;
         }
         public ulong UesSeed()
