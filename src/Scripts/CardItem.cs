@@ -297,7 +297,7 @@ namespace WELRINOR
             {
                 PriceBg.gameObject.SetActive(value: false);
             }
-            ShowAtt(Lock: ((Lock && GoldR == 0) ? true : false), ShowAreaAtt, cardCfg);
+            ShowAtt(Lock: Lock && GoldR == 0, ShowAreaAtt, cardCfg);
             if (cardCfgOld != null)
             {
                 if (cardCfgOld.Attack < cardCfg.Attack)
@@ -487,7 +487,7 @@ namespace WELRINOR
             Vector2 anchoredPosition = this.CardTipPanel_R.GetComponent<RectTransform>().anchoredPosition;
             if (base.transform.GetComponent<RectTransform>().anchoredPosition.x > 0f)
             {
-                this.CardTipPanel_R.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f - Mathf.Abs(anchoredPosition.x), anchoredPosition.y);
+                this.CardTipPanel_R.GetComponent<RectTransform>().anchoredPosition = new Vector2(-Mathf.Abs(anchoredPosition.x), anchoredPosition.y);
             }
             else
             {

@@ -41,8 +41,8 @@ namespace WELRINOR
         public static Vector3 TileToTransform(BattleTile tile)
         {
             Vector3 pos = new Vector3();
-            pos.x = ((float)tile._x -2)/5;
-            pos.z = (float)tile._z / 2;
+            pos.x = (tile._x -2)/5;
+            pos.z = tile._z / 2;
             return pos;
         }
 

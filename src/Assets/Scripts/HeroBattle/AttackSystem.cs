@@ -569,14 +569,14 @@ namespace WELRINOR
                 {
                     if (item.EntityAttack.TargetNow.m_Id == itemUnder.EntityBase.UnitId)
                     {
-                        Target_Z = (float) itemUnder.transform.localPosition.x;
+                        Target_Z = itemUnder.transform.localPosition.x;
                         TakeTarget(item, itemUnder.EntityBase.UnitId);
                     }
                 }   
             }
             else
             {
-                Target_Z = (float) item.transform.localPosition.x;
+                Target_Z = item.transform.localPosition.x;
             }
             UnitIniData CarrySkill = new UnitIniData();
             CarrySkill.Carp = item.EntityBase.Carp;
@@ -751,8 +751,8 @@ namespace WELRINOR
         //抽卡
         private void  DrawCard(Components item,bool Own=true)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             int player = 0;
             int opplayer = 0;
             if (Own)
@@ -828,8 +828,8 @@ namespace WELRINOR
 
         private void DeskAddCard(Components item,bool Own=true)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             int player = 0;
             if (Own)
             {
@@ -890,8 +890,8 @@ namespace WELRINOR
 
         private void CopyAddCard(Components item,bool hand=true)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             Debug.Log(Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count+"  "+Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard]);
             if (hand && item.EntityAttack.Attack_Val_1>=0 && Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count >= 10 + Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard])
             {
@@ -1062,8 +1062,8 @@ namespace WELRINOR
 
         private void TakeCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             BattleCardIniData battleCard = new BattleCardIniData();
             if (item.EntityAttack.Attack_Val_1==-1)
             {
@@ -1123,8 +1123,8 @@ namespace WELRINOR
 
         private void EntityCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count >= 10+ Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard])
             {
                 if (own==1 )         // 玩家手牌已满
@@ -1153,7 +1153,7 @@ namespace WELRINOR
 
         private void DeskAtt(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             foreach (var card in Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk)
             {
                 if (item.EntityAttack.Attack_Val_1 == 0 || 
@@ -1166,7 +1166,7 @@ namespace WELRINOR
 
         private void HardAtt(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             if (item.EntityAttack.Attack_Val_1==-2)
             {
                 int key = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].UId;
@@ -1223,7 +1223,7 @@ namespace WELRINOR
 
         private void DiscardCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             int count = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count;
             if (item.EntityAttack.Attack_Val_1==0)
             {
@@ -1247,8 +1247,8 @@ namespace WELRINOR
 
         private void RandCard(Components item,bool Own=true)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             int player = 0;
             int opplayer = 0;
             if (Own)
@@ -1305,8 +1305,8 @@ namespace WELRINOR
 
         private void DiscoveryCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count >= 10+ Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard])
             {
                 if (own == 1) // 玩家手牌已满
@@ -1361,8 +1361,8 @@ namespace WELRINOR
 
         private void DiscoveryCopyCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count >= 10+ Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard])
             {
                 if (own == 1) // 玩家手牌已满
@@ -1431,7 +1431,7 @@ namespace WELRINOR
         
         private void ManaGrow(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             Game.C_TempData.Battle.List_Player[own].M_ManaMax = Game.C_TempData.Battle.List_Player[own].M_ManaMax+item.EntityAttack.Attack_Val_1;
 
             Game.C_TempData.Battle.List_Player[own].M_ManaMax = Mathf.Min(Mathf.Max(Game.C_TempData.Battle.List_Player[own].M_ManaMax,1),10+ Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_Mana]);
@@ -1457,7 +1457,7 @@ namespace WELRINOR
         }
         private void HeroOtherAdd(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             EntityUnderFireData entityUnderFireData = Game.C_TempData.Battle.List_Player[own].M_HeroUnderFireData;
             string id = entityUnderFireData.gameObject.GetComponent<EntityBaseData>().UnitId.ToString();
             switch (item.EntityAttack.Attack_Val_1)
@@ -1504,7 +1504,7 @@ namespace WELRINOR
 
         private void DamageAdd(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             EntityAttackData entityAttackData = Game.C_TempData.Battle.List_Player[own].M_HeroUnderFireData
                 .GetComponent<EntityAttackData>();
             entityAttackData.Damage += item.EntityAttack.Attack_Val_1;
@@ -1521,14 +1521,14 @@ namespace WELRINOR
         
         private void BaseCardChange(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             Game.C_TempData.Battle.List_Player[own].M_BaseCard = item.EntityAttack.Attack_Val_1;
             Debug.Log("玩家"+own+" 基础卡改变="+item.EntityAttack.Attack_Val_1);
         }
         // 英雄属性
         private void HeroAtt(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             int key = 0;
             if (item.EntityAttack.Attack_Val_1 == -4)
             {
@@ -1668,7 +1668,7 @@ namespace WELRINOR
         // 父单位属性
         private void PantAtt(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             GameObject pant = item.transform.parent.gameObject;
             EntityBaseData entityBase = pant.GetComponent<EntityBaseData>();
             int attValue = 0;
@@ -1793,7 +1793,7 @@ namespace WELRINOR
         //自动使用 卡牌库 
         private void AutoUesCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             List<BattleCardIniData> Cards = new List<BattleCardIniData>();
             if (item.EntityAttack.Attack_Val_1==-1)
             {
@@ -1864,16 +1864,16 @@ namespace WELRINOR
 
         private void BattleDialogue(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             int[] val = new int[2];
             if (item.EntityAttack.Attack_Val_1==0)
             {
-                val[0] = (int) item.EntityBase.Carp;
+                val[0] = item.EntityBase.Carp;
                 val[1] = item.EntityAttack.Attack_Val_2;
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.Dialogue, new KeyValuesUpdate("ShowDialogue", val));
             }else if (item.EntityAttack.Attack_Val_1==1)
             {
-                val[0] = (int) item.EntityBase.Carp;
+                val[0] = item.EntityBase.Carp;
                 if (item.EntityAttack.Attack_Val_2==0)
                 {
                     int pet = Game.C_TempData.Battle.List_Player[own].M_Pet;
@@ -1886,7 +1886,7 @@ namespace WELRINOR
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.Dialogue, new KeyValuesUpdate("ShowPetDialogue", val));
             }else if (item.EntityAttack.Attack_Val_1==2)
             {
-                val[0] = (int) item.EntityBase.Carp;
+                val[0] = item.EntityBase.Carp;
                 if (item.EntityAttack.Attack_Val_2==0)
                 {
                     int pet = Game.C_TempData.Battle.List_Player[own].M_Talent_Pet;
@@ -2337,7 +2337,7 @@ namespace WELRINOR
         
         private bool DamageBack(Components item,UnderComponents itemUnder)
         {
-            int own = Mathf.Max((int)itemUnder.EntityBase.Carp, 0);
+            int own = Mathf.Max(itemUnder.EntityBase.Carp, 0);
             if (item.EntityAttack.Attack_Val_3 == 5 && 
                 Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.EndDay]>=1)        //伤害无效
             {
@@ -2378,7 +2378,7 @@ namespace WELRINOR
 
         private bool CritJudge(Components item,UnderComponents itemUnder,int DamageType)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             float val = 0;
             float Range = 0;
             //暴击
@@ -2410,8 +2410,8 @@ namespace WELRINOR
         private int DamageVal(Components item,UnderComponents itemUnder,bool Crit,int DamageType) 
         {
             int val = item.EntityAttack.Damage;                             // 原始伤害              
-            int own = Mathf.Max((int)itemUnder.EntityBase.Carp, 0);
-            int player = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(itemUnder.EntityBase.Carp, 0);
+            int player = Mathf.Max(item.EntityBase.Carp, 0);
             Dictionary<Enum_HeroBattleAtt, int> Mine = Game.C_TempData.Battle.List_Player[player].M_Dic_AttBatle;
             Dictionary<Enum_HeroBattleAtt, int> UesEr = Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle;
             // 战意  
@@ -2462,7 +2462,7 @@ namespace WELRINOR
         private void DamageLifeSteal(Components item,UnderComponents itemUnder,int DamageType,int DamageVal)
         {
             int val = 0;
-            int player = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int player = Mathf.Max(item.EntityBase.Carp, 0);
             if (DamageType==0)
             {
                 val = (int) (DamageVal * (item.EntityAttack.LifeSteal + Game.C_TempData.Battle.List_Player[player].M_Dic_AttBatle[Enum_HeroBattleAtt.LifeSteal_Unit]/100f));
@@ -2623,7 +2623,7 @@ namespace WELRINOR
         {
             if (item.AddAttHero!=null)
             {
-                int player = Mathf.Max((int)item.Carp, 0);
+                int player = Mathf.Max(item.Carp, 0);
                 foreach (var val in item.AddAttHero)
                 {
                     Game.C_TempData.Battle.List_Player[player].M_Dic_AttBatle[val.Key] -= val.Value; 
@@ -2660,7 +2660,7 @@ namespace WELRINOR
             }
             if (item.AddAttHero!=null)
             {
-                int player = Mathf.Max((int)item.Carp, 0);
+                int player = Mathf.Max(item.Carp, 0);
                 foreach (var val in item.AddAttHero)
                 {
                     Game.C_TempData.Battle.List_Player[player].M_Dic_AttBatle[val.Key] += val.Value; 

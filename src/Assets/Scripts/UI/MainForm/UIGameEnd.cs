@@ -178,7 +178,7 @@ namespace WELRINOR
                 else
                 {
                     Exp.text = (expAnimVal - expAnimLast) + "/" + (expAnimMax - expAnimLast);
-                    ExpSlider.value = (float)(expAnimVal - expAnimLast) / (float)(expAnimMax - expAnimLast);
+                    ExpSlider.value = (float)(expAnimVal - expAnimLast) / (expAnimMax - expAnimLast);
                 }
             }
             else
@@ -243,7 +243,7 @@ namespace WELRINOR
             }
             ScoreSum.GetComponent<Text>().enabled = true;
             ScoreSum.Find("Text_403").GetComponent<Text>().enabled = true;
-            ScoreSum.GetComponent<Text>().text = ((int)(ScoreSumval * (1 + ((float)ScoreSumtwo) / 100f))).ToString();
+            ScoreSum.GetComponent<Text>().text = ((int)(ScoreSumval * (1 + ScoreSumtwo / 100f))).ToString();
         }
 
 
@@ -295,7 +295,7 @@ namespace WELRINOR
                 expAnimLast = expvals[nowCfgID];
             }
             Exp.text = val + "/" + max;
-            ExpSlider.value = (float)val / (float)max;
+            ExpSlider.value = (float)val / max;
             expAnimVal = palyerExp;
             expAnimMax = expvals[nowCfgID + 1];
 

@@ -105,7 +105,7 @@ namespace WELRINOR
             {
                 Destroy(Panel.transform.GetChild(i).gameObject);
             }
-            int sizety = Mathf.Max((RanksData.Count / 1) - 5, 0) * -70;
+            int sizety = Mathf.Max(RanksData.Count - 5, 0) * -70;
 
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, sizety);
 

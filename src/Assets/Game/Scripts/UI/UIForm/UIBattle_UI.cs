@@ -97,9 +97,9 @@ namespace WELRINOR
             {
                 if (p.Key == "Create")
                 {
-                    int id = (int)((int[])p.Values)[0];
-                    int index = (int)((int[])p.Values)[1];
-                    int CardOwner = (int)((int[])p.Values)[2];
+                    int id = ((int[])p.Values)[0];
+                    int index = ((int[])p.Values)[1];
+                    int CardOwner = ((int[])p.Values)[2];
 
                     Transform trea = Instantiate(TreaShow);
                     if (CardOwner == 1)
@@ -453,7 +453,7 @@ namespace WELRINOR
                 }
                 else
                 {
-                    List_CardsHand[i].GetComponent<RectTransform>().DOLocalMove(new Vector3(-(width * ((Count - 1) / 2f - i)), 0 - 0, 0), 0.3f);
+                    List_CardsHand[i].GetComponent<RectTransform>().DOLocalMove(new Vector3(-(width * ((Count - 1) / 2f - i)), 0, 0), 0.3f);
                     List_CardsHand[i].GetComponent<RectTransform>().localEulerAngles = Vector3.zero;
                 }
             }

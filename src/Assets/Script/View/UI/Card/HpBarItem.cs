@@ -60,16 +60,16 @@ namespace WELRINOR
 					Tile.SetParent(TilePanle);
 					Tile.localScale = Vector3.one;
 					Tile.eulerAngles = new Vector3(45, 0, 0);
-					Tile.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)(i * 100) / (float)hpmax * 90 - 45, 1.5f, 0);
+					Tile.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)(i * 100) / hpmax * 90 - 45, 1.5f, 0);
 
 					if (hpmax > 1000)
 					{
 						Tile.GetComponent<Image>().color = Color.white;
-						Tile.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)(i * 1000) / (float)hpmax * 90 - 45, 1.5f, 0);
+						Tile.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)(i * 1000) / hpmax * 90 - 45, 1.5f, 0);
 					}
 					else
 					{
-						Tile.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)(i * 100) / (float)hpmax * 90 - 45, 1.5f, 0);
+						Tile.GetComponent<RectTransform>().anchoredPosition3D = new Vector3((float)(i * 100) / hpmax * 90 - 45, 1.5f, 0);
 					}
 				}
 			}
