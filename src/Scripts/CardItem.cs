@@ -96,7 +96,7 @@ namespace WELRINOR
             Cfg_Card cardCfgOld = null;
             if (Up)
             {
-                cardCfgOld = Game.C_CfgData.DataCfg_Card[data.CardCfgId - 20000];
+                cardCfgOld = Game.C_CfgData.DataCfg_Card[data.CardCfgId - ConstPro.Card_Up_Change];
             }
             Uid = data.CardId;
             CardCfgId = data.CardCfgId;

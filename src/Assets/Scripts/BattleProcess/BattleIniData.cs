@@ -166,7 +166,7 @@ namespace WELRINOR
             {
                 Game.C_TempData.Battle.List_Player[0].M_BaseCard = _team.BaseCard;
             }
-            for (int i = 0; i <= 30; i++)
+            for (int i = 0; i <= ConstPro.Battle_Hero_AttMax; i++)
             {
                 Game.C_TempData.Battle.List_Player[0].M_Dic_AttBatle.Add((Enum_HeroBattleAtt)i, 0);
             }
@@ -285,7 +285,7 @@ namespace WELRINOR
             WallHp_Player.pos = new Vector3(5, 0, wallLine);
 
 
-            for (int i = 0; i <= 30; i++)
+            for (int i = 0; i <= ConstPro.Battle_Hero_AttMax; i++)
             {
                 Game.C_TempData.Battle.List_Player[1].M_Dic_AttBatle.Add((Enum_HeroBattleAtt)i, 0);
             }
@@ -364,7 +364,7 @@ namespace WELRINOR
             WallHp_Monster.pos = new Vector3(21f, 0, wallLine);
 
 
-            for (int i = 0; i <= 30; i++)
+            for (int i = 0; i <= ConstPro.Battle_Hero_AttMax; i++)
             {
                 Game.C_TempData.Battle.List_Player[0].M_Dic_AttBatle.Add((Enum_HeroBattleAtt)i, 0);
             }

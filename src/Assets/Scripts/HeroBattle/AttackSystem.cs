@@ -1607,7 +1607,7 @@ namespace WELRINOR
                 }
                 Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[(Enum_HeroBattleAtt) key] += item.EntityAttack.Attack_Val_2;
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("CardUpAtt", 0));
-                if (key==1)
+                if (key == (int)Enum_HeroBattleAtt.Attack)
                 {
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.AttText,
                         new KeyValuesUpdate("Hero", 
@@ -1615,7 +1615,7 @@ namespace WELRINOR
                                 .GetComponent<Transform>().position, item.EntityAttack.Attack_Val_2,
                                 10101, false)));  
                 }
-                if (key==2)
+                if (key == (int)Enum_HeroBattleAtt.Defend)
                 {
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.AttText,
                         new KeyValuesUpdate("Hero", 
@@ -1623,7 +1623,7 @@ namespace WELRINOR
                                 .GetComponent<Transform>().position, item.EntityAttack.Attack_Val_2,
                                 10102, false)));  
                 }
-                if (key == 3)
+                if (key == (int)Enum_HeroBattleAtt.Power)
                 {
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.AttText,
                         new KeyValuesUpdate("Hero", 
@@ -1632,7 +1632,7 @@ namespace WELRINOR
                                 10103, false)));  
                 }
 
-                if (key == 4)
+                if (key == (int)Enum_HeroBattleAtt.Defence_Magic)
                 {
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.AttText,
                         new KeyValuesUpdate("Hero", 

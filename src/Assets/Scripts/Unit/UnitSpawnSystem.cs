@@ -31,7 +31,7 @@ namespace WELRINOR
                         }
                         Cfg_Entity cfg_Entity = Game.C_CfgData.DataCfg_Entity[item.UnitId_Cfg];
                         int UnitId = entity.unitSpawnData.Uid++;
-                        if (cfg_Entity.Type == 2)
+                        if (cfg_Entity.Type == (int)Enum_UnitType.Unit)
                         {
                             EvenData args = new EvenData(5,0,0,Enum_UnitType.Unknown,null,0,0);
                             args._Carp = item.Carp;
@@ -73,7 +73,7 @@ namespace WELRINOR
                                 cfgList.Add(cfg_Entity.SubEntity[i]);
                             }
                         }
-                        if(cfg_Entity.Type == 2 && item.AddUnitSub != 0)
+                        if(cfg_Entity.Type == (int)Enum_UnitType.Unit && item.AddUnitSub != 0)
                         {
                             cfgList.Add(item.AddUnitSub);
                         }
@@ -126,7 +126,7 @@ namespace WELRINOR
                 EntityAttack(unitData, cfg_Entity, unitEntity, UnitId);
             }
             
-            if ((cfg_Entity.HP > 0) || cfg_Entity.Type == 1)
+            if ((cfg_Entity.HP > 0) || cfg_Entity.Type == (int)Enum_UnitType.Hero)
             {
                 EntityUnderFire(unitData, cfg_Entity, unitEntity, UnitId, spawnData.unitSpawnData.m_HPbar);
             }
@@ -207,7 +207,7 @@ namespace WELRINOR
             }
 
             int _Att = 0;
-            if (cfg_Entity.Type == 2)
+            if (cfg_Entity.Type == (int)Enum_UnitType.Unit)
             {
                 _Att += Game.C_TempData.Battle.List_Player[_Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.UnitAtt];
             }
@@ -331,16 +331,16 @@ namespace WELRINOR
 
             if(cfg_Entity.Target[2] == 0)   //英雄单位
             {
-                entityTargetData.Type_List.Add(1);
-                entityTargetData.Type_List.Add(2);
+                entityTargetData.Type_List.Add((int)Enum_UnitType.Hero);
+                entityTargetData.Type_List.Add((int)Enum_UnitType.Unit);
             }
             if(cfg_Entity.Target[2] == 1)   //英雄
             {
-                entityTargetData.Type_List.Add(1);
+                entityTargetData.Type_List.Add((int)Enum_UnitType.Hero);
             }
             if (cfg_Entity.Target[2] == 2)   //单位
             {
-                entityTargetData.Type_List.Add(2);
+                entityTargetData.Type_List.Add((int)Enum_UnitType.Unit);
             }
             entityTargetData.RangeX = cfg_Entity.RangeX;
             entityTargetData.RangeZ = cfg_Entity.RangeZ;
@@ -373,12 +373,12 @@ namespace WELRINOR
             {
                 _Damage += Game.C_TempData.Battle.List_Player[_Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.MoGuAtt] * Game.C_TempData.Battle.List_Player[_Carp].M_PetLevel;
             }
-            if(cfg_Entity.Type == 2)
+            if(cfg_Entity.Type == (int)Enum_UnitType.Unit)
             {
                 _Damage += Game.C_TempData.Battle.List_Player[_Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.UnitAtt];
                 _Damage = Mathf.Max(_Damage, 1);
             }
-            if(cfg_Entity.Type == 1)
+            if(cfg_Entity.Type == (int)Enum_UnitType.Hero)
             {
                 _Damage += Game.C_TempData.Battle.List_Player[_Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.HeroAddDamage];
             }
@@ -571,11 +571,11 @@ namespace WELRINOR
                                 int _IdUp;
                                 if(Game.C_CfgData.DataCfg_Card[_Id].UpCard == 0)
                                 {
-                                    _IdUp = _Id + 20000;
+                                    _IdUp = _Id + ConstPro.Card_Up_Change;
                                 }
                                 else
                                 {
-                                    _IdUp = _Id - 20000;
+                                    _IdUp = _Id - ConstPro.Card_Up_Change;
                                 }
                                 entityTriggerData.CfgId_List.Add(_Id);
                                 entityTriggerData.CfgId_List.Add(_IdUp);
@@ -583,13 +583,13 @@ namespace WELRINOR
                             else
                             {
                                 entityTriggerData.CfgId_List.Add(-cfg_Entity.TriggerMask[4]);
-                                entityTriggerData.CfgId_List.Add(-cfg_Entity.TriggerMask[4] + 20000);
+                                entityTriggerData.CfgId_List.Add(-cfg_Entity.TriggerMask[4] + ConstPro.Card_Up_Change);
                             }
                         }
                         else
                         {
                             entityTriggerData.CfgId_List.Add(cfg_Entity.TriggerMask[4]);
-                            entityTriggerData.CfgId_List.Add(cfg_Entity.TriggerMask[4] + 1000);
+                            entityTriggerData.CfgId_List.Add(cfg_Entity.TriggerMask[4] + ConstPro.Unit_Up_Change);
                         }
                     }
                 }
@@ -622,7 +622,7 @@ namespace WELRINOR
                 _Att += Game.C_TempData.Battle.List_Player[_Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.MoGuAtt] * Game.C_TempData.Battle.List_Player[_Carp].M_PetLevel;
             }
             
-            if (cfg_Entity.Type == 2)
+            if (cfg_Entity.Type == (int)Enum_UnitType.Unit)
             {
                 _Att += Game.C_TempData.Battle.List_Player[_Carp].M_Dic_AttBatle[Enum_HeroBattleAtt.UnitAtt];
             }

@@ -761,11 +761,11 @@ namespace WELRINOR
             {
                 Game.C_PlayerData.Play.TryAchievePass(100, heroId);
             }
-            if (preHeroLevel == 7 && deckId != 0)
+            if (preHeroLevel == ConstPro.Hero_Up_Level && deckId != 0)
             {
                 Game.C_PlayerData.Play.TryAchievePass(200, deckId);
             }
-            if (preHeroLevel == 14 && deckId != 0)
+            if (preHeroLevel == ConstPro.Hero_Hard_Level && deckId != 0)
             {
                 Game.C_PlayerData.Play.TryAchievePass(300, deckId);
             }
@@ -927,7 +927,7 @@ namespace WELRINOR
             if (Game.C_PlayerData.Maze.mazeMapData.NowIntoArea.AreaType == MazeAreaType.Unknown)
             {
                 int GetAwardArea = Game.C_PlayerData.Maze.mazeMapData.GetAwardArea.AreaId;
-                if (Game.C_CfgData.DataCfg_MazeArea[GetAwardArea].AreaType == 3)
+                if (Game.C_CfgData.DataCfg_MazeArea[GetAwardArea].AreaType == (int)MazeAreaType.Boss)
                 {
                     isHaveBoss = true;
                 }
