@@ -3,7 +3,7 @@ using UnityEngine;
 namespace WELRINOR
 {
     /// <summary>
-    /// 生成点位置与旋转(AttackSystem.ConterPoint)
+    /// 生成点位置与旋转(AttackSystem.SpawnPoint)
     /// </summary>
     public struct UnitIniPosRot
     {

@@ -36,7 +36,7 @@ namespace WELRINOR
             {
                 //近战
                 case 1:
-                    AttackMeet(item);
+                    AttackMelee(item);
                     break;
                 //范围
                 case 2:
@@ -115,7 +115,7 @@ namespace WELRINOR
                     break;
                 // 增加手牌属性
                 case 205:
-                    HardAtt(item);
+                    HandAtt(item);
                     break;
                 //复制加入卡
                 case 206:
@@ -198,7 +198,7 @@ namespace WELRINOR
             }
         }
         //近战攻击
-        private void AttackMeet(Components item)
+        private void AttackMelee(Components item)
         {
             EntityTargetData entityTarget = item.transform.GetComponent<EntityTargetData>();
             foreach (var itemUnder in GetEntities<UnderComponents>())
@@ -588,7 +588,7 @@ namespace WELRINOR
             CarrySkill.PantUnderFire = item.transform.GetComponent<EntityUnderFireData>();
             CarrySkill.PantBaseData = item.transform.GetComponent<EntityBaseData>();
             CarrySkill.UnitSpawnType = Enum_UnitSpawnType.Bullet;
-            UnitIniPosRot unitPoint = ConterPoint(item);
+            UnitIniPosRot unitPoint = SpawnPoint(item);
             CarrySkill.pos = unitPoint.Pos + new Vector3(0, 0.5f, 0);
             if (Target_Z<unitPoint.Pos.x)
             {
@@ -619,7 +619,7 @@ namespace WELRINOR
             CarrySkill.AddSteal = item.EntityBase.AddSteal;
             CarrySkill.Add_Effect_Rand = item.EntityBase.Add_Effect_Rand;
             CarrySkill.UnitSpawnType = Enum_UnitSpawnType.Bullet;
-            UnitIniPosRot unitPoint = ConterPoint(item);
+            UnitIniPosRot unitPoint = SpawnPoint(item);
             CarrySkill.pos = unitPoint.Pos;
             CarrySkill.RotateCarp_Y = unitPoint.RotateCarp_Y;
             CarrySkill.Rotate_X = unitPoint.Rotate_X;
@@ -638,7 +638,7 @@ namespace WELRINOR
             CarrySkill.AddSteal = item.EntityBase.AddSteal;
             CarrySkill.Add_Effect_Rand = item.EntityBase.Add_Effect_Rand;
             CarrySkill.UnitSpawnType = Enum_UnitSpawnType.Bullet;
-            UnitIniPosRot unitPoint = ConterPoint(item);
+            UnitIniPosRot unitPoint = SpawnPoint(item);
             CarrySkill.pos = unitPoint.Pos;
             CarrySkill.RotateCarp_Y =  unitPoint.RotateCarp_Y;
             CarrySkill.Rotate_X = unitPoint.Rotate_X;
@@ -704,7 +704,7 @@ namespace WELRINOR
             CarrySkill.Add_Effect_Rand = item.EntityBase.Add_Effect_Rand;
             CarrySkill.AddUnitSub = item.EntityBase.AddUnitSub;
             CarrySkill.UnitSpawnType = Enum_UnitSpawnType.Unit;
-            UnitIniPosRot unitPoint = ConterPoint(item, Enemy);
+            UnitIniPosRot unitPoint = SpawnPoint(item, Enemy);
             CarrySkill.pos = unitPoint.Pos;
             CarrySkill.RotateCarp_Y = unitPoint.RotateCarp_Y;
             CarrySkill.Rotate_X = unitPoint.Rotate_X;
@@ -741,7 +741,7 @@ namespace WELRINOR
             CarrySkill.UnitSpawnType = Enum_UnitSpawnType.Skill;
             CarrySkill.UnitBattle = Enum_UnitBattle.Attack;
             CarrySkill.World = true;
-            UnitIniPosRot unitPoint = ConterPoint(item);
+            UnitIniPosRot unitPoint = SpawnPoint(item);
             CarrySkill.pos.x = unitPoint.Pos.x-13;
             CarrySkill.pos.z = unitPoint.Pos.z-2;
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.Unit,
@@ -1164,7 +1164,7 @@ namespace WELRINOR
             }
         }
 
-        private void HardAtt(Components item)
+        private void HandAtt(Components item)
         {
             int own = Mathf.Max(item.EntityBase.Carp, 0);
             if (item.EntityAttack.Attack_Val_1==-2)
@@ -1965,7 +1965,7 @@ namespace WELRINOR
             }
         }
         //召唤单位位置
-        private UnitIniPosRot ConterPoint(Components item,bool Enemy=false)
+        private UnitIniPosRot SpawnPoint(Components item,bool Enemy=false)
         {
             UnitIniPosRot point;
             point = new UnitIniPosRot();
