@@ -553,14 +553,14 @@ namespace WELRINOR
         //抛射攻击
         private void AttackThrowBullet(Components item)
         {
-            float Target_Z = 0;
+            float Target_X = 0;
             if (item.EntityBase.Carp == 1)
             {
-                Target_Z = 21;
+                Target_X = 21;
             }
             else
             {
-                Target_Z = 5;
+                Target_X = 5;
             }
             if (item.EntityAttack.Attack_Val_1>0)
             {
@@ -569,14 +569,14 @@ namespace WELRINOR
                 {
                     if (item.EntityAttack.TargetNow.m_Id == itemUnder.EntityBase.UnitId)
                     {
-                        Target_Z = itemUnder.transform.localPosition.x;
+                        Target_X = itemUnder.transform.localPosition.x;
                         TakeTarget(item, itemUnder.EntityBase.UnitId);
                     }
                 }   
             }
             else
             {
-                Target_Z = item.transform.localPosition.x;
+                Target_X = item.transform.localPosition.x;
             }
             UnitIniData CarrySkill = new UnitIniData();
             CarrySkill.Carp = item.EntityBase.Carp;
@@ -590,7 +590,7 @@ namespace WELRINOR
             CarrySkill.UnitSpawnType = Enum_UnitSpawnType.Bullet;
             UnitIniPosRot unitPoint = SpawnPoint(item);
             CarrySkill.pos = unitPoint.Pos + new Vector3(0, 0.5f, 0);
-            if (Target_Z<unitPoint.Pos.x)
+            if (Target_X<unitPoint.Pos.x)
             {
                 CarrySkill.RotateCarp_Y = -90;
             }
@@ -601,9 +601,9 @@ namespace WELRINOR
             CarrySkill.Rotate_X = unitPoint.Rotate_X;
             CarrySkill.AutoAttack = false;
             CarrySkill.NoTargetAttack = true;
-            CarrySkill.AttackTargetPos.Add(new Vector3(Target_Z, 0.5f, item.transform.position.z + 2));
+            CarrySkill.AttackTargetPos.Add(new Vector3(Target_X, 0.5f, item.transform.position.z + 2));
             CarrySkill.Jump = true;
-            CarrySkill.moveTargetPos.Add(new Vector3(Target_Z, 0.5f, item.transform.position.z + 2));
+            CarrySkill.moveTargetPos.Add(new Vector3(Target_X, 0.5f, item.transform.position.z + 2));
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.Bullet,
                 new KeyValuesUpdate("CreateBullet", CarrySkill));
             Debug.Log("召唤=" + item.EntityBase.CfgId);
@@ -1694,8 +1694,8 @@ namespace WELRINOR
             }
             else if (item.EntityAttack.Attack_Val_1==3)
             {
-                int AttDown = 0;
-                int HpTop = 0;
+                int CardAtt = 0;
+                int CardHp = 0;
                 List<BattleCardIniData> Cards = new List<BattleCardIniData>();
                 foreach (var card in Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk)
                 {
@@ -1707,24 +1707,24 @@ namespace WELRINOR
                 if (Cards.Count==0)
                 {
                     int val = Game.C_TempData.Battle.List_Player[own].M_BaseCard;
-                    AttDown = Game.C_CfgData.DataCfg_Card[val].Attack;
-                    HpTop = Game.C_CfgData.DataCfg_Card[val].Hp;
+                    CardAtt = Game.C_CfgData.DataCfg_Card[val].Attack;
+                    CardHp = Game.C_CfgData.DataCfg_Card[val].Hp;
                     Card.CfgId = val;
                     Card.Carp = item.EntityBase.Carp;
                 }
                 else
                 {
                     int val = Cards[0].CfgId;
-                    AttDown = Cards[0].AddAttack+Game.C_CfgData.DataCfg_Card[val].Attack;
-                    HpTop = Cards[0].AddHp+Game.C_CfgData.DataCfg_Card[val].Hp;
+                    CardAtt = Cards[0].AddAttack+Game.C_CfgData.DataCfg_Card[val].Attack;
+                    CardHp = Cards[0].AddHp+Game.C_CfgData.DataCfg_Card[val].Hp;
                     Card = Cards[0].CpoyData(item.EntityBase.Carp);
                     Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Remove(Cards[0]);
                 }
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("ShowDeckCard", Card));
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.BattlePlayerAtt,
                     new KeyValuesUpdate("playerDeck", own));
-                attValue = AttDown * item.EntityAttack.Attack_Val_2 ; 
-                HpValue = HpTop *item.EntityAttack.Attack_Val_3; 
+                attValue = CardAtt * item.EntityAttack.Attack_Val_2 ; 
+                HpValue = CardHp *item.EntityAttack.Attack_Val_3; 
             }else if (item.EntityAttack.Attack_Val_1==4)
             {
                 int key_ = 0;
@@ -2413,7 +2413,7 @@ namespace WELRINOR
             int own = Mathf.Max(itemUnder.EntityBase.Carp, 0);
             int player = Mathf.Max(item.EntityBase.Carp, 0);
             Dictionary<Enum_HeroBattleAtt, int> Mine = Game.C_TempData.Battle.List_Player[player].M_Dic_AttBatle;
-            Dictionary<Enum_HeroBattleAtt, int> UesEr = Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle;
+            Dictionary<Enum_HeroBattleAtt, int> Theirs = Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle;
             // 战意  
             if (item.EntityAttack.Attack_Val_3==3 ||item.EntityAttack.Attack_Val_3==4) 
             {
@@ -2432,11 +2432,11 @@ namespace WELRINOR
                 int num = 0;
                 if (DamageType == 0 || DamageType == -2)
                 {
-                    num= Mine[Enum_HeroBattleAtt.Attack] - UesEr[Enum_HeroBattleAtt.Defend];
+                    num= Mine[Enum_HeroBattleAtt.Attack] - Theirs[Enum_HeroBattleAtt.Defend];
                 }
                 else
                 {
-                    num = Mine[Enum_HeroBattleAtt.Power] -  UesEr[Enum_HeroBattleAtt.Defence_Magic];
+                    num = Mine[Enum_HeroBattleAtt.Power] -  Theirs[Enum_HeroBattleAtt.Defence_Magic];
                 }
 
                 if (num > 0)
