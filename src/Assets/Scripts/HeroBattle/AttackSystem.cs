@@ -911,8 +911,7 @@ namespace WELRINOR
                         Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("ClearCard", own));
                         foreach (var card in Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand)
                         {
-                            BattleCardIniData battleCard = new BattleCardIniData();
-                            battleCard = card.CpoyData(item.EntityBase.Carp);
+                            BattleCardIniData battleCard = card.CpoyData(item.EntityBase.Carp);
                             ChangeCardAtt(battleCard,item,true);
                             Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Add(battleCard);
                             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard,
@@ -926,8 +925,7 @@ namespace WELRINOR
                         int index = 0;
                         foreach (var card in Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk)
                         {
-                            BattleCardIniData battleCard = new BattleCardIniData();
-                            battleCard = card.CpoyData(item.EntityBase.Carp);
+                            BattleCardIniData battleCard = card.CpoyData(item.EntityBase.Carp);
                             ChangeCardAtt(battleCard,item,true);
                             int key = Random.Range(0, Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count);
                             Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Insert(key,battleCard);
@@ -946,8 +944,7 @@ namespace WELRINOR
                 {
                     foreach (var card in Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand)
                     {
-                        BattleCardIniData battleCard = new BattleCardIniData();
-                        battleCard = card.CpoyData(item.EntityBase.Carp);
+                        BattleCardIniData battleCard = card.CpoyData(item.EntityBase.Carp);
                         ChangeCardAtt(battleCard,item,true);
                         if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count==0)
                         {
@@ -1229,8 +1226,7 @@ namespace WELRINOR
             {
                 if (count>0)
                 {
-                    BattleCardIniData battleCard = new BattleCardIniData();
-                    battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[count - 1];
+                    BattleCardIniData battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[count - 1];
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.Player, new KeyValuesUpdate("DiscardCard", battleCard));
                 }
             }
@@ -1238,8 +1234,7 @@ namespace WELRINOR
             {
                 for (int i = 0; i < count; i++)
                 {
-                    BattleCardIniData battleCard = new BattleCardIniData();
-                    battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[0];
+                    BattleCardIniData battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[0];
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.Player, new KeyValuesUpdate("DiscardCard", battleCard));
                 }
             }
@@ -1392,8 +1387,7 @@ namespace WELRINOR
             int num_ = Mathf.Min(3, num);
             for (int i = 0; i < num_; i++)
             {
-                BattleCardIniData battleCardIni = new BattleCardIniData();
-                battleCardIni = Game.C_TempData.Battle.List_Player[key].M_List_Cards_Desk[list[i]].CpoyData(item.EntityBase.Carp);
+                BattleCardIniData battleCardIni = Game.C_TempData.Battle.List_Player[key].M_List_Cards_Desk[list[i]].CpoyData(item.EntityBase.Carp);
                 battleCardIni.Carp = item.EntityBase.Carp;
                 ChangeCardAtt(battleCardIni,item,true);
                 battleCardIni.Type = Game.C_CfgData.DataCfg_Card[battleCardIni.CfgId].Type;
@@ -1815,9 +1809,8 @@ namespace WELRINOR
             {
                 return;
             }
-            BattleCardIniData battleCard = new BattleCardIniData();
             int key = Random.Range(0,Cards.Count);
-            battleCard = Cards[key].CpoyData(item.EntityBase.Carp);
+            BattleCardIniData battleCard = Cards[key].CpoyData(item.EntityBase.Carp);
             battleCard.Trigger = true;
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.AutoUesCard,
                 new KeyValuesUpdate("AutoUesCard",battleCard));
@@ -1967,8 +1960,7 @@ namespace WELRINOR
         //召唤单位位置
         private UnitIniPosRot SpawnPoint(Components item,bool Enemy=false)
         {
-            UnitIniPosRot point;
-            point = new UnitIniPosRot();
+            UnitIniPosRot point = new UnitIniPosRot();
             int own = 0;
             if (Enemy)
             {

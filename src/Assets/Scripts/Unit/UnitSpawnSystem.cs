@@ -79,8 +79,7 @@ namespace WELRINOR
                         }
                         for (int d = 0; d < cfgList.Count; d++)
                         {
-                            Transform SubSpawnEntity = null;
-                            SubSpawnEntity = GameObject.Instantiate(entity.unitSpawnData.m_Skills[0]);
+                            Transform SubSpawnEntity = GameObject.Instantiate(entity.unitSpawnData.m_Skills[0]);
                             SubSpawnEntity.SetParent(_SpawnEntity);
                             UnitIniData subItem = new UnitIniData();
                             subItem.UnitId_Cfg = cfgList[d];

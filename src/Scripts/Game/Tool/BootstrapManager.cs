@@ -129,7 +129,6 @@ namespace WELRINOR
                 }
             });
             Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.Effect, (KeyValuesUpdate p) => {
-                var awards = (EffectIniData)p.Values;
                 EffectSpawnData.List_EffectSpawn.Add((EffectIniData)p.Values);           
             });
             Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.AutoUesCard, (KeyValuesUpdate p) =>

@@ -14,8 +14,7 @@ namespace WELRINOR
         /// <param name="time">特效存留时间</param>
         public void Play(string Path, Vector3 start, float time, Vector3 end,float power=1)
         {
-            Transform ObjPanlet = null;
-            ObjPanlet = UnityHelps.FindTheChild(GameObject.FindGameObjectWithTag(ConstPro.SYS_TAG_CANVAS).transform.gameObject, "");
+            Transform ObjPanlet = UnityHelps.FindTheChild(GameObject.FindGameObjectWithTag(ConstPro.SYS_TAG_CANVAS).transform.gameObject, "");
             GameObject obj = Game.C_Resource.LoadAsset(Path, false);
             obj.transform.SetParent(ObjPanlet, false);
             obj.transform.localPosition = start;        
