@@ -367,14 +367,14 @@ namespace WELRINOR
 
         private void ShowCost(int[] costData)
         {
-            int num = costData[0];
-            int num2 = costData[1];
-            Cost.text = Mathf.Max(num + num2, 0).ToString();
-            if (num2 > 0)
+            int cardCost = costData[0];
+            int costChange = costData[1];
+            Cost.text = Mathf.Max(cardCost + costChange, 0).ToString();
+            if (costChange > 0)
             {
                 Cost.color = Color.red;
             }
-            else if (num2 < 0)
+            else if (costChange < 0)
             {
                 Cost.color = Color.green;
             }
@@ -386,24 +386,24 @@ namespace WELRINOR
 
         private void ShowAtt(bool Lock, bool ShowAreaAtt, Cfg_Card cardCfg)
         {
-            int num = 0;
+            int attBonus = 0;
             if (ShowAreaAtt && cardCfg.AreaAtt == 1)
             {
-                num += Game.C_TempData.Battle.List_Player[1].M_Dic_AttBatle[Enum_HeroBattleAtt.AppleAtt];
+                attBonus += Game.C_TempData.Battle.List_Player[1].M_Dic_AttBatle[Enum_HeroBattleAtt.AppleAtt];
             }
             if (ShowAreaAtt && cardCfg.Type == 3)
             {
-                num += Game.C_TempData.Battle.List_Player[1].M_Dic_AttBatle[Enum_HeroBattleAtt.UnitAtt];
+                attBonus += Game.C_TempData.Battle.List_Player[1].M_Dic_AttBatle[Enum_HeroBattleAtt.UnitAtt];
             }
             if (cardCfg.Attack > 0 && !Lock)
             {
                 AttackBg.gameObject.SetActive(value: true);
-                Attack.text = (Mathf.Max(cardCfg.Attack + num, 1) + AddAttack).ToString();
-                if (AddAttack + num > 0)
+                Attack.text = (Mathf.Max(cardCfg.Attack + attBonus, 1) + AddAttack).ToString();
+                if (AddAttack + attBonus > 0)
                 {
                     Attack.color = Color.green;
                 }
-                else if (AddAttack + num < 0)
+                else if (AddAttack + attBonus < 0)
                 {
                     Attack.color = Color.red;
                 }
@@ -419,12 +419,12 @@ namespace WELRINOR
             if (cardCfg.Hp > 0 && !Lock)
             {
                 HpBg.gameObject.SetActive(value: true);
-                Hp.text = (Mathf.Max(cardCfg.Hp + num * 10, 10) + AddHp).ToString();
-                if (AddHp + num * 10 > 0)
+                Hp.text = (Mathf.Max(cardCfg.Hp + attBonus * 10, 10) + AddHp).ToString();
+                if (AddHp + attBonus * 10 > 0)
                 {
                     Hp.color = Color.green;
                 }
-                else if (AddHp + num * 10 < 0)
+                else if (AddHp + attBonus * 10 < 0)
                 {
                     Hp.color = Color.red;
                 }
@@ -474,10 +474,10 @@ namespace WELRINOR
             }
             for (int j = 0; j < list.Count; j++)
             {
-                Transform transform = Instantiate(CardTipPrefab);
-                transform.SetParent(CardTipPanel_R);
-                transform.localScale = Vector3.one;
-                transform.GetComponent<CardTipShow>().ShowText(list[j]);
+                Transform tip = Instantiate(CardTipPrefab);
+                tip.SetParent(CardTipPanel_R);
+                tip.localScale = Vector3.one;
+                tip.GetComponent<CardTipShow>().ShowText(list[j]);
             }
         }
 

@@ -88,8 +88,8 @@ namespace WELRINOR
 
             };
 
-            string cureng = Game.C_PlayerData.Logs.List_LogRecordData[Game.C_PlayerData.Logs.List_LogRecordData.Count - 1].time;
-            Game.C_Network.GetMyRank(Game.C_PlayerData.Play.playSaveData.SysUId + "_" + cureng, allok, allerror);
+            string runTime = Game.C_PlayerData.Logs.List_LogRecordData[Game.C_PlayerData.Logs.List_LogRecordData.Count - 1].time;
+            Game.C_Network.GetMyRank(Game.C_PlayerData.Play.playSaveData.SysUId + "_" + runTime, allok, allerror);
         }
 
         private void ReturnMyRank(string s)
@@ -117,8 +117,8 @@ namespace WELRINOR
                 t.transform.localScale = Vector3.one;
                 bool my = false;
                 bool fight = false;
-                string ss = (Game.C_PlayerData.Play.playSaveData.SysUId + "_" + Game.C_PlayerData.Logs.List_LogRecordData[Game.C_PlayerData.Logs.List_LogRecordData.Count - 1].time);
-                if (RanksData[i].uid == ss)
+                string myUid = (Game.C_PlayerData.Play.playSaveData.SysUId + "_" + Game.C_PlayerData.Logs.List_LogRecordData[Game.C_PlayerData.Logs.List_LogRecordData.Count - 1].time);
+                if (RanksData[i].uid == myUid)
                 {
                     my = true;
                 }
@@ -152,8 +152,8 @@ namespace WELRINOR
             {
                 ReturnMyRank(s);
             };
-            string cureng = Game.C_PlayerData.Logs.List_LogRecordData[Game.C_PlayerData.Logs.List_LogRecordData.Count - 1].time;
-            Game.C_Network.GetMyRank(Game.C_PlayerData.Play.playSaveData.SysUId + "_" + cureng, allok, allerror);
+            string runTime = Game.C_PlayerData.Logs.List_LogRecordData[Game.C_PlayerData.Logs.List_LogRecordData.Count - 1].time;
+            Game.C_Network.GetMyRank(Game.C_PlayerData.Play.playSaveData.SysUId + "_" + runTime, allok, allerror);
             yield return null;
         }
 
