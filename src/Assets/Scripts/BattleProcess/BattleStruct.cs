@@ -55,7 +55,7 @@ namespace WELRINOR
 
         public bool Trigger;
 
-        public BattleCardIniData CpoyData(int CarpId = 0)
+        public BattleCardIniData CopyData(int CarpId = 0)
         {
             BattleCardIniData _Card = new BattleCardIniData();
 

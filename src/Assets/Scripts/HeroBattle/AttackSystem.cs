@@ -791,7 +791,7 @@ namespace WELRINOR
             BattleCardIniData battleCard = new BattleCardIniData();
             if (Cards.Count > 0)
             {
-                battleCard = Cards[0].CpoyData(item.EntityBase.Carp);
+                battleCard = Cards[0].CopyData(item.EntityBase.Carp);
                 Game.C_TempData.Battle.List_Player[player].M_List_Cards_Desk.Remove(Cards[0]);
                 ChangeCardAtt(battleCard,item,true);
                 Game.C_TempData.Battle.List_Player[player].M_List_Cards_Hand.Add(battleCard);
@@ -810,13 +810,13 @@ namespace WELRINOR
             {
                 battleCard.Carp = item.EntityBase.Carp;
                 draw._Carp = item.EntityBase.Carp;
-                draw._CardIniData = battleCard.CpoyData(item.EntityBase.Carp);
+                draw._CardIniData = battleCard.CopyData(item.EntityBase.Carp);
             }
             else
             {
                 battleCard.Carp = -item.EntityBase.Carp;
                 draw._Carp = -item.EntityBase.Carp;
-                draw._CardIniData = battleCard.CpoyData(-item.EntityBase.Carp);
+                draw._CardIniData = battleCard.CopyData(-item.EntityBase.Carp);
             }
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard,
                 new KeyValuesUpdate("GetCard", battleCard)); 
@@ -911,7 +911,7 @@ namespace WELRINOR
                         Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("ClearCard", own));
                         foreach (var card in Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand)
                         {
-                            BattleCardIniData battleCard = card.CpoyData(item.EntityBase.Carp);
+                            BattleCardIniData battleCard = card.CopyData(item.EntityBase.Carp);
                             ChangeCardAtt(battleCard,item,true);
                             Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Add(battleCard);
                             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard,
@@ -925,7 +925,7 @@ namespace WELRINOR
                         int index = 0;
                         foreach (var card in Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk)
                         {
-                            BattleCardIniData battleCard = card.CpoyData(item.EntityBase.Carp);
+                            BattleCardIniData battleCard = card.CopyData(item.EntityBase.Carp);
                             ChangeCardAtt(battleCard,item,true);
                             int key = Random.Range(0, Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count);
                             Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Insert(key,battleCard);
@@ -944,7 +944,7 @@ namespace WELRINOR
                 {
                     foreach (var card in Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand)
                     {
-                        BattleCardIniData battleCard = card.CpoyData(item.EntityBase.Carp);
+                        BattleCardIniData battleCard = card.CopyData(item.EntityBase.Carp);
                         ChangeCardAtt(battleCard,item,true);
                         if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count==0)
                         {
@@ -967,7 +967,7 @@ namespace WELRINOR
                 if (item.EntityAttack.Attack_Val_1==0)
                 {
                     BattleCardIniData Cards = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0];
-                    battleCard = Cards.CpoyData(item.EntityBase.Carp);
+                    battleCard = Cards.CopyData(item.EntityBase.Carp);
                     item.transform.GetComponent<EntityAmmoData>()._CardIniData.RemoveAt(0);
                 }
                 else if (item.EntityAttack.Attack_Val_1==1)
@@ -975,7 +975,7 @@ namespace WELRINOR
                     if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count>0)
                     {
                         int key = Random.Range(0, Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count);
-                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk[key].CpoyData(item.EntityBase.Carp);
+                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk[key].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
@@ -987,7 +987,7 @@ namespace WELRINOR
                     if (Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk.Count>0)
                     {
                         int key = Random.Range(0, Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk.Count);
-                        battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk[key].CpoyData(item.EntityBase.Carp);
+                        battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk[key].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
@@ -999,7 +999,7 @@ namespace WELRINOR
                     if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count>0)
                     {
                         int key = Random.Range(0, Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count);
-                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[key].CpoyData(item.EntityBase.Carp);
+                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[key].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
@@ -1011,7 +1011,7 @@ namespace WELRINOR
                     if (Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand.Count>0)
                     {
                         int key = Random.Range(0, Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand.Count);
-                        battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand[key].CpoyData(item.EntityBase.Carp);
+                        battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand[key].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
@@ -1028,7 +1028,7 @@ namespace WELRINOR
                     }
                     else
                     {
-                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[key].CpoyData(item.EntityBase.Carp);
+                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[key].CopyData(item.EntityBase.Carp);
                     }
                 }
                 battleCard.Carp = item.EntityBase.Carp;
@@ -1068,7 +1068,7 @@ namespace WELRINOR
                 if (Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand.Count>0)
                 {
                     int key = Random.Range(0, Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand.Count);
-                    battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand[key].CpoyData(item.EntityBase.Carp);
+                    battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand[key].CopyData(item.EntityBase.Carp);
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard,new KeyValuesUpdate("DiscardCard",Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand[key]));
                     Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand.RemoveAt(key);
                 }
@@ -1097,7 +1097,7 @@ namespace WELRINOR
                 if (Cards.Count > 0)
                 {
                     int key = Random.Range(0, Cards.Count);
-                    battleCard = Cards[key].CpoyData(item.EntityBase.Carp);
+                    battleCard = Cards[key].CopyData(item.EntityBase.Carp);
                     ChangeCardAtt(battleCard,item,true);
                     Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk.Remove(Cards[key]);
                 }
@@ -1387,7 +1387,7 @@ namespace WELRINOR
             int num_ = Mathf.Min(3, num);
             for (int i = 0; i < num_; i++)
             {
-                BattleCardIniData battleCardIni = Game.C_TempData.Battle.List_Player[key].M_List_Cards_Desk[list[i]].CpoyData(item.EntityBase.Carp);
+                BattleCardIniData battleCardIni = Game.C_TempData.Battle.List_Player[key].M_List_Cards_Desk[list[i]].CopyData(item.EntityBase.Carp);
                 battleCardIni.Carp = item.EntityBase.Carp;
                 ChangeCardAtt(battleCardIni,item,true);
                 battleCardIni.Type = Game.C_CfgData.DataCfg_Card[battleCardIni.CfgId].Type;
@@ -1711,7 +1711,7 @@ namespace WELRINOR
                     int val = Cards[0].CfgId;
                     CardAtt = Cards[0].AddAttack+Game.C_CfgData.DataCfg_Card[val].Attack;
                     CardHp = Cards[0].AddHp+Game.C_CfgData.DataCfg_Card[val].Hp;
-                    Card = Cards[0].CpoyData(item.EntityBase.Carp);
+                    Card = Cards[0].CopyData(item.EntityBase.Carp);
                     Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Remove(Cards[0]);
                 }
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("ShowDeckCard", Card));
@@ -1732,7 +1732,7 @@ namespace WELRINOR
                 {
                     int key = Random.Range(0,Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count);
                     key_ = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk[key].CfgId;
-                    Card = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk[key].CpoyData(item.EntityBase.Carp);
+                    Card = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk[key].CopyData(item.EntityBase.Carp);
                 }
                 int val = Game.C_CfgData.DataCfg_Card[key_].Cost;
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("ShowDeckCard", Card));
@@ -1778,7 +1778,7 @@ namespace WELRINOR
         private void CallUesCard(Components item)
         {
             BattleCardIniData battleCard 
-                = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].CpoyData(item.EntityBase.Carp);
+                = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].CopyData(item.EntityBase.Carp);
             battleCard.Trigger = true;
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.Player,
                 new KeyValuesUpdate("CastSkill",battleCard));
@@ -1810,7 +1810,7 @@ namespace WELRINOR
                 return;
             }
             int key = Random.Range(0,Cards.Count);
-            BattleCardIniData battleCard = Cards[key].CpoyData(item.EntityBase.Carp);
+            BattleCardIniData battleCard = Cards[key].CopyData(item.EntityBase.Carp);
             battleCard.Trigger = true;
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.AutoUesCard,
                 new KeyValuesUpdate("AutoUesCard",battleCard));

@@ -305,7 +305,7 @@ namespace WELRINOR
                     even._CardIniData = skillData;
                     AddEven(even);
                 }      
-                var copyData = skillData.CpoyData(skillData.Carp);
+                var copyData = skillData.CopyData(skillData.Carp);
                 if (skillData.Carp == 1)
                 {
                     Game.C_TempData.Battle.List_Player[1].M_List_Cards_Ues.Add(copyData);
@@ -384,7 +384,7 @@ namespace WELRINOR
             even._UnitClass = Game.C_CfgData.DataCfg_Card[CardData.CfgId].Class;
             even._CardIniData = CardData;
             AddEven(even);
-            var copyData = CardData.CpoyData(CardData.Carp);
+            var copyData = CardData.CopyData(CardData.Carp);
             if (CardData.Carp == 1)
             {
                 Game.C_TempData.Battle.List_Player[1].M_List_Cards_Discard.Add(copyData);
