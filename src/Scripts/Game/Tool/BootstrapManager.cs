@@ -13,7 +13,7 @@ namespace WELRINOR
         public UesCardSpawnData UesCardSpawnData;
 
         private float cardDrawTime = 10f;
-        private float AiPalyCardTime = 1f;
+        private float AiPlayCardTime = 1f;
 
         private BattleIniData _InstanceBattle = new BattleIniData();
 
@@ -149,11 +149,11 @@ namespace WELRINOR
             float time = Time.deltaTime;
             if (Game.C_TempData.Battle.Pause) return;
             cardDrawTime -= time;
-            AiPalyCardTime -= time;
-            if (AiPalyCardTime <= 0)
+            AiPlayCardTime -= time;
+            if (AiPlayCardTime <= 0)
             {
                 Game.C_TempData.Battle.AiPlayCard = true;
-                AiPalyCardTime = 1f;
+                AiPlayCardTime = 1f;
             }
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.DrawCardTime, new KeyValuesUpdate("DrawCardTime", (10 - cardDrawTime) / 10));
             if (cardDrawTime <= 0)
@@ -167,12 +167,12 @@ namespace WELRINOR
         private void UesCard(BattleCardIniData skillData)
         {
             var cardCfg = Game.C_CfgData.DataCfg_Card[skillData.CfgId];
-            var List = new List<int>();
+            var entityIds = new List<int>();
             for (int i = 0; i < cardCfg.Entity.Length; i++)
             {
                 if (cardCfg.Entity[i] != 0)
                 {
-                    List.Add(cardCfg.Entity[i]);
+                    entityIds.Add(cardCfg.Entity[i]);
                 }
             }
             if (skillData.Bless > 0)
@@ -182,13 +182,13 @@ namespace WELRINOR
                 {
                     if (blessCard.Entity[i] != 0)
                     {
-                        List.Add(blessCard.Entity[i]);
+                        entityIds.Add(blessCard.Entity[i]);
                     }
                 }
             }
-            if (List.Count != 0)
+            if (entityIds.Count != 0)
             {
-                for (int i = 0; i < List.Count; i++)
+                for (int i = 0; i < entityIds.Count; i++)
                 {
                     UnitIniData data = new UnitIniData();
                     data.AddAttack = skillData.AddAttack;
@@ -196,7 +196,7 @@ namespace WELRINOR
                     data.AddHpMax = skillData.AddHp;
                     data.NoTargetAttack = true;
                     data.pos = skillData.pos;
-                    data.UnitId_Cfg = List[i];
+                    data.UnitId_Cfg = entityIds[i];
                     data.Carp = skillData.Carp;
                     data.UnitBattle = Enum_UnitBattle.Attack;
                     data.UnitSpawnType = Enum_UnitSpawnType.Skill;
@@ -356,22 +356,22 @@ namespace WELRINOR
         {
             int theCarp = Mathf.Max(CardData.Carp, 0);
             var cardCfg = Game.C_CfgData.DataCfg_Card[CardData.CfgId];
-            var List = new List<int>();
+            var entityIds = new List<int>();
             for (int i = 0; i < cardCfg.DiscardEntity.Length; i++)
             {
                 if (cardCfg.DiscardEntity[i] != 0)
                 {
-                    List.Add(cardCfg.DiscardEntity[i]);
+                    entityIds.Add(cardCfg.DiscardEntity[i]);
                 }
             }
-            for (int i = 0; i < List.Count; i++)
+            for (int i = 0; i < entityIds.Count; i++)
             {
                 UnitIniData data = new UnitIniData();
                 data.AddAttack = CardData.AddAttack;
                 data.AddHp = CardData.AddHp;
                 data.AddHpMax = CardData.AddHp;
                 data.pos = CardData.pos;
-                data.UnitId_Cfg = List[i];
+                data.UnitId_Cfg = entityIds[i];
                 data.Carp = CardData.Carp;
                 data.UnitBattle = Enum_UnitBattle.Attack;
                 data.UnitSpawnType = Enum_UnitSpawnType.Skill;
@@ -420,17 +420,17 @@ namespace WELRINOR
             {
                 Level = 0;
             }
-            var List = new List<int>();
+            var entityIds = new List<int>();
             for (int i = 0; i < cardCfg.Entity.Length; i++)
             {
                 if (cardCfg.Entity[i] != 0)
                 {
-                    List.Add(cardCfg.Entity[i]);
+                    entityIds.Add(cardCfg.Entity[i]);
                 }
             }
-            if (List.Count != 0)
+            if (entityIds.Count != 0)
             {
-                for (int i = 0; i < List.Count; i++)
+                for (int i = 0; i < entityIds.Count; i++)
                 {
                     UnitIniData data = new UnitIniData();
                     data.NoTargetAttack = true;
@@ -442,7 +442,7 @@ namespace WELRINOR
                     {
                         data.pos = new Vector3(0, 0, 2.5f);
                     }              
-                    data.UnitId_Cfg = List[i];
+                    data.UnitId_Cfg = entityIds[i];
                     data.Carp = Carp;
                     data.UnitBattle = Enum_UnitBattle.Attack;
                     data.UnitSpawnType = Enum_UnitSpawnType.Skill;
