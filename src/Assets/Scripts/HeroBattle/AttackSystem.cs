@@ -388,12 +388,12 @@ namespace WELRINOR
                         }
                     }
                     TakeTarget(item, itemUnder.EntityBase.UnitId);
-                    EvenData hp = new EvenData(Enum_EvenType.UnitChangeAtt);
-                    hp._Carp = item.EntityBase.Carp;
-                    hp._UnitId = item.EntityBase.UnitId;
-                    hp._UnitType = item.EntityBase.Type;
-                    hp._UnitClass = item.EntityBase.Class;
-                    Game.C_MsgEvent.SendMessage(Enum_EvenKey.BattleEven, new KeyValuesUpdate("BattleEven", hp));
+                    EvenData att = new EvenData(Enum_EvenType.UnitChangeAtt);
+                    att._Carp = item.EntityBase.Carp;
+                    att._UnitId = item.EntityBase.UnitId;
+                    att._UnitType = item.EntityBase.Type;
+                    att._UnitClass = item.EntityBase.Class;
+                    Game.C_MsgEvent.SendMessage(Enum_EvenKey.BattleEven, new KeyValuesUpdate("BattleEven", att));
                 }   
             }
         }

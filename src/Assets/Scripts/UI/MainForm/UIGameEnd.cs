@@ -227,16 +227,16 @@ namespace WELRINOR
                     }
                     if (cfg.ValArray[4] != 0)
                     {
-                        int[] ss = new int[1];
+                        int[] textIds = new int[1];
                         if (cfg.ValArray[0] == 999)
                         {
-                            ss[0] = cfg.Name[0] + cfg.ValArray[4];
+                            textIds[0] = cfg.Name[0] + cfg.ValArray[4];
                         }
                         else
                         {
-                            ss[0] = cfg.Name[ScoreNum - 1] + cfg.ValArray[4];
+                            textIds[0] = cfg.Name[ScoreNum - 1] + cfg.ValArray[4];
                         }
-                        ts.gameObject.AddComponent<TouchShowItem>().IdText = ss;
+                        ts.gameObject.AddComponent<TouchShowItem>().IdText = textIds;
                     }
                     ts.Find("Num").GetComponent<Text>().text = (ScoreNum * cfg.ValArray[2] + (int)((ScoreSumval * ScoreNum * cfg.ValArray[3]) / 100f)).ToString();
                 }

@@ -459,11 +459,11 @@ namespace WELRINOR
             }
         }
         
-        private void UseCardAnimation(int n,bool ShowCardEf=false)
+        private void UseCardAnimation(int uid,bool ShowCardEf=false)
         {
             for (int i = 0; i < List_CardsHand.Count; i++)
             {
-                if (List_CardsHand[i].GetComponent<DragableCard>().Uid == n)
+                if (List_CardsHand[i].GetComponent<DragableCard>().Uid == uid)
                 {
                     if (ShowCardEf)
                     {

@@ -71,12 +71,11 @@ namespace WELRINOR
 				}
 				if (Input.mousePosition.y > Hight * 320 / 1080)
 				{
-					var a = new BattleCardIniData();
 					if (CubeTransform != null)
 					{
-						a = Game.C_TempData.Battle.List_Player[1].Cards_Hand_Uid(Uid);
-						a.pos = CubeTransform.position;
-						Game.C_MsgEvent.SendMessage(Enum_EvenKey.Player, new KeyValuesUpdate("CastSkill", a));
+						var card = Game.C_TempData.Battle.List_Player[1].Cards_Hand_Uid(Uid);
+						card.pos = CubeTransform.position;
+						Game.C_MsgEvent.SendMessage(Enum_EvenKey.Player, new KeyValuesUpdate("CastSkill", card));
 					}
 				}
 				else
