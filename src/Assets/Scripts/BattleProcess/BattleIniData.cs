@@ -221,11 +221,11 @@ namespace WELRINOR
             {
                 if (_team.Scroll_1[i] != 0)
                 {
-                    BattleCardIniData _Dta = new BattleCardIniData();
-                    _Dta.CfgId = _team.Scroll_1[i];
-                    _Dta.Carp = -1;
-                    _Dta.Type = Game.C_CfgData.DataCfg_Card[_Dta.CfgId].Type;
-                    Game.C_TempData.Battle.List_Player[0].M_List_Cards_Desk.Add(_Dta);
+                    BattleCardIniData _Data = new BattleCardIniData();
+                    _Data.CfgId = _team.Scroll_1[i];
+                    _Data.Carp = -1;
+                    _Data.Type = Game.C_CfgData.DataCfg_Card[_Data.CfgId].Type;
+                    Game.C_TempData.Battle.List_Player[0].M_List_Cards_Desk.Add(_Data);
                 }
             }
             if (Game.C_PlayerData.Maze.mazeMapData.NowLayer > maxLayer1)
@@ -234,11 +234,11 @@ namespace WELRINOR
                 {
                     if (_team.Scroll_2[i] != 0)
                     {
-                        BattleCardIniData _Dta = new BattleCardIniData();
-                        _Dta.CfgId = _team.Scroll_2[i];
-                        _Dta.Carp = -1;
-                        _Dta.Type = Game.C_CfgData.DataCfg_Card[_Dta.CfgId].Type;
-                        Game.C_TempData.Battle.List_Player[0].M_List_Cards_Desk.Add(_Dta);
+                        BattleCardIniData _Data = new BattleCardIniData();
+                        _Data.CfgId = _team.Scroll_2[i];
+                        _Data.Carp = -1;
+                        _Data.Type = Game.C_CfgData.DataCfg_Card[_Data.CfgId].Type;
+                        Game.C_TempData.Battle.List_Player[0].M_List_Cards_Desk.Add(_Data);
                     }
                 }
             }
@@ -249,11 +249,11 @@ namespace WELRINOR
                 {
                     if (_team.Scroll_3[i] != 0)
                     {
-                        BattleCardIniData _Dta = new BattleCardIniData();
-                        _Dta.CfgId = _team.Scroll_3[i];
-                        _Dta.Carp = -1;
-                        _Dta.Type = Game.C_CfgData.DataCfg_Card[_Dta.CfgId].Type;
-                        Game.C_TempData.Battle.List_Player[0].M_List_Cards_Desk.Add(_Dta);
+                        BattleCardIniData _Data = new BattleCardIniData();
+                        _Data.CfgId = _team.Scroll_3[i];
+                        _Data.Carp = -1;
+                        _Data.Type = Game.C_CfgData.DataCfg_Card[_Data.CfgId].Type;
+                        Game.C_TempData.Battle.List_Player[0].M_List_Cards_Desk.Add(_Data);
                     }
                 }
             }
