@@ -43,7 +43,7 @@ namespace WELRINOR
                             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("CardUpAtt", 0));
                             Game.C_MsgEvent.SendMessage(Enum_EvenKey.BattlePlayerAtt, new KeyValuesUpdate("playerAtt", carp));
                         }
-                        EvenData evenData = new EvenData(10, 0, 0, Enum_UnitType.Unknown, null, 0, 0);
+                        EvenData evenData = new EvenData(10);
                         evenData._UnitId = baseData.UnitId;
                         evenData._Carp = baseData.Carp;
                         evenData._UnitType = baseData.Type;

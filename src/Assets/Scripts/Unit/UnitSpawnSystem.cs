@@ -33,7 +33,7 @@ namespace WELRINOR
                         int UnitId = entity.unitSpawnData.Uid++;
                         if (cfg_Entity.Type == (int)Enum_UnitType.Unit)
                         {
-                            EvenData args = new EvenData(5,0,0,Enum_UnitType.Unknown,null,0,0);
+                            EvenData args = new EvenData(5);
                             args._Carp = item.Carp;
                             args._UnitId = UnitId;
                             args._CfgId = item.UnitId_Cfg;
