@@ -13,7 +13,7 @@ namespace WELRINOR
         public UesCardSpawnData UesCardSpawnData;
 
         private float cardDrawTime = 10f;
-        private float AiPalyCardTime = 1f;
+        private float AiPlayCardTime = 1f;
 
         private BattleIniData _InstanceBattle = new BattleIniData();
 
@@ -129,7 +129,6 @@ namespace WELRINOR
                 }
             });
             Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.Effect, (KeyValuesUpdate p) => {
-                var awards = (EffectIniData)p.Values;
                 EffectSpawnData.List_EffectSpawn.Add((EffectIniData)p.Values);           
             });
             Game.C_MsgEvent.AddMsgListener(Enum_EvenKey.AutoUesCard, (KeyValuesUpdate p) =>
@@ -150,11 +149,11 @@ namespace WELRINOR
             float time = Time.deltaTime;
             if (Game.C_TempData.Battle.Pause) return;
             cardDrawTime -= time;
-            AiPalyCardTime -= time;
-            if (AiPalyCardTime <= 0)
+            AiPlayCardTime -= time;
+            if (AiPlayCardTime <= 0)
             {
                 Game.C_TempData.Battle.AiPlayCard = true;
-                AiPalyCardTime = 1f;
+                AiPlayCardTime = 1f;
             }
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.DrawCardTime, new KeyValuesUpdate("DrawCardTime", (10 - cardDrawTime) / 10));
             if (cardDrawTime <= 0)
@@ -168,12 +167,12 @@ namespace WELRINOR
         private void UesCard(BattleCardIniData skillData)
         {
             var cardCfg = Game.C_CfgData.DataCfg_Card[skillData.CfgId];
-            var List = new List<int>();
+            var entityIds = new List<int>();
             for (int i = 0; i < cardCfg.Entity.Length; i++)
             {
                 if (cardCfg.Entity[i] != 0)
                 {
-                    List.Add(cardCfg.Entity[i]);
+                    entityIds.Add(cardCfg.Entity[i]);
                 }
             }
             if (skillData.Bless > 0)
@@ -183,13 +182,13 @@ namespace WELRINOR
                 {
                     if (blessCard.Entity[i] != 0)
                     {
-                        List.Add(blessCard.Entity[i]);
+                        entityIds.Add(blessCard.Entity[i]);
                     }
                 }
             }
-            if (List.Count != 0)
+            if (entityIds.Count != 0)
             {
-                for (int i = 0; i < List.Count; i++)
+                for (int i = 0; i < entityIds.Count; i++)
                 {
                     UnitIniData data = new UnitIniData();
                     data.AddAttack = skillData.AddAttack;
@@ -197,7 +196,7 @@ namespace WELRINOR
                     data.AddHpMax = skillData.AddHp;
                     data.NoTargetAttack = true;
                     data.pos = skillData.pos;
-                    data.UnitId_Cfg = List[i];
+                    data.UnitId_Cfg = entityIds[i];
                     data.Carp = skillData.Carp;
                     data.UnitBattle = Enum_UnitBattle.Attack;
                     data.UnitSpawnType = Enum_UnitSpawnType.Skill;
@@ -306,7 +305,7 @@ namespace WELRINOR
                     even._CardIniData = skillData;
                     AddEven(even);
                 }      
-                var copyData = skillData.CpoyData(skillData.Carp);
+                var copyData = skillData.CopyData(skillData.Carp);
                 if (skillData.Carp == 1)
                 {
                     Game.C_TempData.Battle.List_Player[1].M_List_Cards_Ues.Add(copyData);
@@ -357,22 +356,22 @@ namespace WELRINOR
         {
             int theCarp = Mathf.Max(CardData.Carp, 0);
             var cardCfg = Game.C_CfgData.DataCfg_Card[CardData.CfgId];
-            var List = new List<int>();
+            var entityIds = new List<int>();
             for (int i = 0; i < cardCfg.DiscardEntity.Length; i++)
             {
                 if (cardCfg.DiscardEntity[i] != 0)
                 {
-                    List.Add(cardCfg.DiscardEntity[i]);
+                    entityIds.Add(cardCfg.DiscardEntity[i]);
                 }
             }
-            for (int i = 0; i < List.Count; i++)
+            for (int i = 0; i < entityIds.Count; i++)
             {
                 UnitIniData data = new UnitIniData();
                 data.AddAttack = CardData.AddAttack;
                 data.AddHp = CardData.AddHp;
                 data.AddHpMax = CardData.AddHp;
                 data.pos = CardData.pos;
-                data.UnitId_Cfg = List[i];
+                data.UnitId_Cfg = entityIds[i];
                 data.Carp = CardData.Carp;
                 data.UnitBattle = Enum_UnitBattle.Attack;
                 data.UnitSpawnType = Enum_UnitSpawnType.Skill;
@@ -385,7 +384,7 @@ namespace WELRINOR
             even._UnitClass = Game.C_CfgData.DataCfg_Card[CardData.CfgId].Class;
             even._CardIniData = CardData;
             AddEven(even);
-            var copyData = CardData.CpoyData(CardData.Carp);
+            var copyData = CardData.CopyData(CardData.Carp);
             if (CardData.Carp == 1)
             {
                 Game.C_TempData.Battle.List_Player[1].M_List_Cards_Discard.Add(copyData);
@@ -421,17 +420,17 @@ namespace WELRINOR
             {
                 Level = 0;
             }
-            var List = new List<int>();
+            var entityIds = new List<int>();
             for (int i = 0; i < cardCfg.Entity.Length; i++)
             {
                 if (cardCfg.Entity[i] != 0)
                 {
-                    List.Add(cardCfg.Entity[i]);
+                    entityIds.Add(cardCfg.Entity[i]);
                 }
             }
-            if (List.Count != 0)
+            if (entityIds.Count != 0)
             {
-                for (int i = 0; i < List.Count; i++)
+                for (int i = 0; i < entityIds.Count; i++)
                 {
                     UnitIniData data = new UnitIniData();
                     data.NoTargetAttack = true;
@@ -443,7 +442,7 @@ namespace WELRINOR
                     {
                         data.pos = new Vector3(0, 0, 2.5f);
                     }              
-                    data.UnitId_Cfg = List[i];
+                    data.UnitId_Cfg = entityIds[i];
                     data.Carp = Carp;
                     data.UnitBattle = Enum_UnitBattle.Attack;
                     data.UnitSpawnType = Enum_UnitSpawnType.Skill;
@@ -761,11 +760,11 @@ namespace WELRINOR
             {
                 Game.C_PlayerData.Play.TryAchievePass(100, heroId);
             }
-            if (preHeroLevel == 7 && deckId != 0)
+            if (preHeroLevel == ConstPro.Hero_Up_Level && deckId != 0)
             {
                 Game.C_PlayerData.Play.TryAchievePass(200, deckId);
             }
-            if (preHeroLevel == 14 && deckId != 0)
+            if (preHeroLevel == ConstPro.Hero_Hard_Level && deckId != 0)
             {
                 Game.C_PlayerData.Play.TryAchievePass(300, deckId);
             }
@@ -927,7 +926,7 @@ namespace WELRINOR
             if (Game.C_PlayerData.Maze.mazeMapData.NowIntoArea.AreaType == MazeAreaType.Unknown)
             {
                 int GetAwardArea = Game.C_PlayerData.Maze.mazeMapData.GetAwardArea.AreaId;
-                if (Game.C_CfgData.DataCfg_MazeArea[GetAwardArea].AreaType == 3)
+                if (Game.C_CfgData.DataCfg_MazeArea[GetAwardArea].AreaType == (int)MazeAreaType.Boss)
                 {
                     isHaveBoss = true;
                 }

@@ -85,7 +85,7 @@ namespace WELRINOR
             RigisterButtonObjectEvent("Btn_Return", p =>
             {
                 Game.C_Audio.PlaySound("Btn_Back");
-                Game.C_Scene.LoadScene(1);
+                Game.C_Scene.LoadScene((int)SceneId.MainScene);
             });
             RigisterButtonObjectEvent("Btn_Pase", p =>
             {
@@ -97,9 +97,9 @@ namespace WELRINOR
             {
                 if (p.Key == "Create")
                 {
-                    int id = (int)((int[])p.Values)[0];
-                    int index = (int)((int[])p.Values)[1];
-                    int CardOwner = (int)((int[])p.Values)[2];
+                    int id = ((int[])p.Values)[0];
+                    int index = ((int[])p.Values)[1];
+                    int CardOwner = ((int[])p.Values)[2];
 
                     Transform trea = Instantiate(TreaShow);
                     if (CardOwner == 1)
@@ -453,17 +453,17 @@ namespace WELRINOR
                 }
                 else
                 {
-                    List_CardsHand[i].GetComponent<RectTransform>().DOLocalMove(new Vector3(-(width * ((Count - 1) / 2f - i)), 0 - 0, 0), 0.3f);
+                    List_CardsHand[i].GetComponent<RectTransform>().DOLocalMove(new Vector3(-(width * ((Count - 1) / 2f - i)), 0, 0), 0.3f);
                     List_CardsHand[i].GetComponent<RectTransform>().localEulerAngles = Vector3.zero;
                 }
             }
         }
         
-        private void UseCardAnimation(int n,bool ShowCardEf=false)
+        private void UseCardAnimation(int uid,bool ShowCardEf=false)
         {
             for (int i = 0; i < List_CardsHand.Count; i++)
             {
-                if (List_CardsHand[i].GetComponent<DragableCard>().Uid == n)
+                if (List_CardsHand[i].GetComponent<DragableCard>().Uid == uid)
                 {
                     if (ShowCardEf)
                     {

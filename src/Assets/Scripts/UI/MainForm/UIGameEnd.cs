@@ -178,7 +178,7 @@ namespace WELRINOR
                 else
                 {
                     Exp.text = (expAnimVal - expAnimLast) + "/" + (expAnimMax - expAnimLast);
-                    ExpSlider.value = (float)(expAnimVal - expAnimLast) / (float)(expAnimMax - expAnimLast);
+                    ExpSlider.value = (float)(expAnimVal - expAnimLast) / (expAnimMax - expAnimLast);
                 }
             }
             else
@@ -227,23 +227,23 @@ namespace WELRINOR
                     }
                     if (cfg.ValArray[4] != 0)
                     {
-                        int[] ss = new int[1];
+                        int[] textIds = new int[1];
                         if (cfg.ValArray[0] == 999)
                         {
-                            ss[0] = cfg.Name[0] + cfg.ValArray[4];
+                            textIds[0] = cfg.Name[0] + cfg.ValArray[4];
                         }
                         else
                         {
-                            ss[0] = cfg.Name[ScoreNum - 1] + cfg.ValArray[4];
+                            textIds[0] = cfg.Name[ScoreNum - 1] + cfg.ValArray[4];
                         }
-                        ts.gameObject.AddComponent<TouchShowItem>().IdText = ss;
+                        ts.gameObject.AddComponent<TouchShowItem>().IdText = textIds;
                     }
                     ts.Find("Num").GetComponent<Text>().text = (ScoreNum * cfg.ValArray[2] + (int)((ScoreSumval * ScoreNum * cfg.ValArray[3]) / 100f)).ToString();
                 }
             }
             ScoreSum.GetComponent<Text>().enabled = true;
             ScoreSum.Find("Text_403").GetComponent<Text>().enabled = true;
-            ScoreSum.GetComponent<Text>().text = ((int)(ScoreSumval * (1 + ((float)ScoreSumtwo) / 100f))).ToString();
+            ScoreSum.GetComponent<Text>().text = ((int)(ScoreSumval * (1 + ScoreSumtwo / 100f))).ToString();
         }
 
 
@@ -295,7 +295,7 @@ namespace WELRINOR
                 expAnimLast = expvals[nowCfgID];
             }
             Exp.text = val + "/" + max;
-            ExpSlider.value = (float)val / (float)max;
+            ExpSlider.value = (float)val / max;
             expAnimVal = palyerExp;
             expAnimMax = expvals[nowCfgID + 1];
 

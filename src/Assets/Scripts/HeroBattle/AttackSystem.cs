@@ -36,7 +36,7 @@ namespace WELRINOR
             {
                 //近战
                 case 1:
-                    AttackMeet(item);
+                    AttackMelee(item);
                     break;
                 //范围
                 case 2:
@@ -115,7 +115,7 @@ namespace WELRINOR
                     break;
                 // 增加手牌属性
                 case 205:
-                    HardAtt(item);
+                    HandAtt(item);
                     break;
                 //复制加入卡
                 case 206:
@@ -198,7 +198,7 @@ namespace WELRINOR
             }
         }
         //近战攻击
-        private void AttackMeet(Components item)
+        private void AttackMelee(Components item)
         {
             EntityTargetData entityTarget = item.transform.GetComponent<EntityTargetData>();
             foreach (var itemUnder in GetEntities<UnderComponents>())
@@ -388,12 +388,12 @@ namespace WELRINOR
                         }
                     }
                     TakeTarget(item, itemUnder.EntityBase.UnitId);
-                    EvenData hp = new EvenData(Enum_EvenType.UnitChangeAtt);
-                    hp._Carp = item.EntityBase.Carp;
-                    hp._UnitId = item.EntityBase.UnitId;
-                    hp._UnitType = item.EntityBase.Type;
-                    hp._UnitClass = item.EntityBase.Class;
-                    Game.C_MsgEvent.SendMessage(Enum_EvenKey.BattleEven, new KeyValuesUpdate("BattleEven", hp));
+                    EvenData att = new EvenData(Enum_EvenType.UnitChangeAtt);
+                    att._Carp = item.EntityBase.Carp;
+                    att._UnitId = item.EntityBase.UnitId;
+                    att._UnitType = item.EntityBase.Type;
+                    att._UnitClass = item.EntityBase.Class;
+                    Game.C_MsgEvent.SendMessage(Enum_EvenKey.BattleEven, new KeyValuesUpdate("BattleEven", att));
                 }   
             }
         }
@@ -553,14 +553,14 @@ namespace WELRINOR
         //抛射攻击
         private void AttackThrowBullet(Components item)
         {
-            float Target_Z = 0;
+            float Target_X = 0;
             if (item.EntityBase.Carp == 1)
             {
-                Target_Z = 21;
+                Target_X = 21;
             }
             else
             {
-                Target_Z = 5;
+                Target_X = 5;
             }
             if (item.EntityAttack.Attack_Val_1>0)
             {
@@ -569,14 +569,14 @@ namespace WELRINOR
                 {
                     if (item.EntityAttack.TargetNow.m_Id == itemUnder.EntityBase.UnitId)
                     {
-                        Target_Z = (float) itemUnder.transform.localPosition.x;
+                        Target_X = itemUnder.transform.localPosition.x;
                         TakeTarget(item, itemUnder.EntityBase.UnitId);
                     }
                 }   
             }
             else
             {
-                Target_Z = (float) item.transform.localPosition.x;
+                Target_X = item.transform.localPosition.x;
             }
             UnitIniData CarrySkill = new UnitIniData();
             CarrySkill.Carp = item.EntityBase.Carp;
@@ -588,9 +588,9 @@ namespace WELRINOR
             CarrySkill.PantUnderFire = item.transform.GetComponent<EntityUnderFireData>();
             CarrySkill.PantBaseData = item.transform.GetComponent<EntityBaseData>();
             CarrySkill.UnitSpawnType = Enum_UnitSpawnType.Bullet;
-            UnitIniPosRot unitPoint = ConterPoint(item);
+            UnitIniPosRot unitPoint = SpawnPoint(item);
             CarrySkill.pos = unitPoint.Pos + new Vector3(0, 0.5f, 0);
-            if (Target_Z<unitPoint.Pos.x)
+            if (Target_X<unitPoint.Pos.x)
             {
                 CarrySkill.RotateCarp_Y = -90;
             }
@@ -601,9 +601,9 @@ namespace WELRINOR
             CarrySkill.Rotate_X = unitPoint.Rotate_X;
             CarrySkill.AutoAttack = false;
             CarrySkill.NoTargetAttack = true;
-            CarrySkill.AttackTargetPos.Add(new Vector3(Target_Z, 0.5f, item.transform.position.z + 2));
+            CarrySkill.AttackTargetPos.Add(new Vector3(Target_X, 0.5f, item.transform.position.z + 2));
             CarrySkill.Jump = true;
-            CarrySkill.moveTargetPos.Add(new Vector3(Target_Z, 0.5f, item.transform.position.z + 2));
+            CarrySkill.moveTargetPos.Add(new Vector3(Target_X, 0.5f, item.transform.position.z + 2));
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.Bullet,
                 new KeyValuesUpdate("CreateBullet", CarrySkill));
             Debug.Log("召唤=" + item.EntityBase.CfgId);
@@ -619,7 +619,7 @@ namespace WELRINOR
             CarrySkill.AddSteal = item.EntityBase.AddSteal;
             CarrySkill.Add_Effect_Rand = item.EntityBase.Add_Effect_Rand;
             CarrySkill.UnitSpawnType = Enum_UnitSpawnType.Bullet;
-            UnitIniPosRot unitPoint = ConterPoint(item);
+            UnitIniPosRot unitPoint = SpawnPoint(item);
             CarrySkill.pos = unitPoint.Pos;
             CarrySkill.RotateCarp_Y = unitPoint.RotateCarp_Y;
             CarrySkill.Rotate_X = unitPoint.Rotate_X;
@@ -638,7 +638,7 @@ namespace WELRINOR
             CarrySkill.AddSteal = item.EntityBase.AddSteal;
             CarrySkill.Add_Effect_Rand = item.EntityBase.Add_Effect_Rand;
             CarrySkill.UnitSpawnType = Enum_UnitSpawnType.Bullet;
-            UnitIniPosRot unitPoint = ConterPoint(item);
+            UnitIniPosRot unitPoint = SpawnPoint(item);
             CarrySkill.pos = unitPoint.Pos;
             CarrySkill.RotateCarp_Y =  unitPoint.RotateCarp_Y;
             CarrySkill.Rotate_X = unitPoint.Rotate_X;
@@ -704,7 +704,7 @@ namespace WELRINOR
             CarrySkill.Add_Effect_Rand = item.EntityBase.Add_Effect_Rand;
             CarrySkill.AddUnitSub = item.EntityBase.AddUnitSub;
             CarrySkill.UnitSpawnType = Enum_UnitSpawnType.Unit;
-            UnitIniPosRot unitPoint = ConterPoint(item, Enemy);
+            UnitIniPosRot unitPoint = SpawnPoint(item, Enemy);
             CarrySkill.pos = unitPoint.Pos;
             CarrySkill.RotateCarp_Y = unitPoint.RotateCarp_Y;
             CarrySkill.Rotate_X = unitPoint.Rotate_X;
@@ -741,7 +741,7 @@ namespace WELRINOR
             CarrySkill.UnitSpawnType = Enum_UnitSpawnType.Skill;
             CarrySkill.UnitBattle = Enum_UnitBattle.Attack;
             CarrySkill.World = true;
-            UnitIniPosRot unitPoint = ConterPoint(item);
+            UnitIniPosRot unitPoint = SpawnPoint(item);
             CarrySkill.pos.x = unitPoint.Pos.x-13;
             CarrySkill.pos.z = unitPoint.Pos.z-2;
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.Unit,
@@ -751,8 +751,8 @@ namespace WELRINOR
         //抽卡
         private void  DrawCard(Components item,bool Own=true)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             int player = 0;
             int opplayer = 0;
             if (Own)
@@ -791,7 +791,7 @@ namespace WELRINOR
             BattleCardIniData battleCard = new BattleCardIniData();
             if (Cards.Count > 0)
             {
-                battleCard = Cards[0].CpoyData(item.EntityBase.Carp);
+                battleCard = Cards[0].CopyData(item.EntityBase.Carp);
                 Game.C_TempData.Battle.List_Player[player].M_List_Cards_Desk.Remove(Cards[0]);
                 ChangeCardAtt(battleCard,item,true);
                 Game.C_TempData.Battle.List_Player[player].M_List_Cards_Hand.Add(battleCard);
@@ -810,13 +810,13 @@ namespace WELRINOR
             {
                 battleCard.Carp = item.EntityBase.Carp;
                 draw._Carp = item.EntityBase.Carp;
-                draw._CardIniData = battleCard.CpoyData(item.EntityBase.Carp);
+                draw._CardIniData = battleCard.CopyData(item.EntityBase.Carp);
             }
             else
             {
                 battleCard.Carp = -item.EntityBase.Carp;
                 draw._Carp = -item.EntityBase.Carp;
-                draw._CardIniData = battleCard.CpoyData(-item.EntityBase.Carp);
+                draw._CardIniData = battleCard.CopyData(-item.EntityBase.Carp);
             }
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard,
                 new KeyValuesUpdate("GetCard", battleCard)); 
@@ -828,8 +828,8 @@ namespace WELRINOR
 
         private void DeskAddCard(Components item,bool Own=true)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             int player = 0;
             if (Own)
             {
@@ -890,8 +890,8 @@ namespace WELRINOR
 
         private void CopyAddCard(Components item,bool hand=true)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             Debug.Log(Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count+"  "+Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard]);
             if (hand && item.EntityAttack.Attack_Val_1>=0 && Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count >= 10 + Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard])
             {
@@ -911,8 +911,7 @@ namespace WELRINOR
                         Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("ClearCard", own));
                         foreach (var card in Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand)
                         {
-                            BattleCardIniData battleCard = new BattleCardIniData();
-                            battleCard = card.CpoyData(item.EntityBase.Carp);
+                            BattleCardIniData battleCard = card.CopyData(item.EntityBase.Carp);
                             ChangeCardAtt(battleCard,item,true);
                             Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Add(battleCard);
                             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard,
@@ -926,8 +925,7 @@ namespace WELRINOR
                         int index = 0;
                         foreach (var card in Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk)
                         {
-                            BattleCardIniData battleCard = new BattleCardIniData();
-                            battleCard = card.CpoyData(item.EntityBase.Carp);
+                            BattleCardIniData battleCard = card.CopyData(item.EntityBase.Carp);
                             ChangeCardAtt(battleCard,item,true);
                             int key = Random.Range(0, Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count);
                             Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Insert(key,battleCard);
@@ -946,8 +944,7 @@ namespace WELRINOR
                 {
                     foreach (var card in Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand)
                     {
-                        BattleCardIniData battleCard = new BattleCardIniData();
-                        battleCard = card.CpoyData(item.EntityBase.Carp);
+                        BattleCardIniData battleCard = card.CopyData(item.EntityBase.Carp);
                         ChangeCardAtt(battleCard,item,true);
                         if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count==0)
                         {
@@ -970,7 +967,7 @@ namespace WELRINOR
                 if (item.EntityAttack.Attack_Val_1==0)
                 {
                     BattleCardIniData Cards = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0];
-                    battleCard = Cards.CpoyData(item.EntityBase.Carp);
+                    battleCard = Cards.CopyData(item.EntityBase.Carp);
                     item.transform.GetComponent<EntityAmmoData>()._CardIniData.RemoveAt(0);
                 }
                 else if (item.EntityAttack.Attack_Val_1==1)
@@ -978,7 +975,7 @@ namespace WELRINOR
                     if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count>0)
                     {
                         int key = Random.Range(0, Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count);
-                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk[key].CpoyData(item.EntityBase.Carp);
+                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk[key].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
@@ -990,7 +987,7 @@ namespace WELRINOR
                     if (Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk.Count>0)
                     {
                         int key = Random.Range(0, Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk.Count);
-                        battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk[key].CpoyData(item.EntityBase.Carp);
+                        battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk[key].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
@@ -1002,7 +999,7 @@ namespace WELRINOR
                     if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count>0)
                     {
                         int key = Random.Range(0, Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count);
-                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[key].CpoyData(item.EntityBase.Carp);
+                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[key].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
@@ -1014,7 +1011,7 @@ namespace WELRINOR
                     if (Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand.Count>0)
                     {
                         int key = Random.Range(0, Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand.Count);
-                        battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand[key].CpoyData(item.EntityBase.Carp);
+                        battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand[key].CopyData(item.EntityBase.Carp);
                     }
                     else
                     {
@@ -1031,7 +1028,7 @@ namespace WELRINOR
                     }
                     else
                     {
-                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[key].CpoyData(item.EntityBase.Carp);
+                        battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[key].CopyData(item.EntityBase.Carp);
                     }
                 }
                 battleCard.Carp = item.EntityBase.Carp;
@@ -1062,8 +1059,8 @@ namespace WELRINOR
 
         private void TakeCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             BattleCardIniData battleCard = new BattleCardIniData();
             if (item.EntityAttack.Attack_Val_1==-1)
             {
@@ -1071,7 +1068,7 @@ namespace WELRINOR
                 if (Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand.Count>0)
                 {
                     int key = Random.Range(0, Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand.Count);
-                    battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand[key].CpoyData(item.EntityBase.Carp);
+                    battleCard = Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand[key].CopyData(item.EntityBase.Carp);
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard,new KeyValuesUpdate("DiscardCard",Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand[key]));
                     Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Hand.RemoveAt(key);
                 }
@@ -1100,7 +1097,7 @@ namespace WELRINOR
                 if (Cards.Count > 0)
                 {
                     int key = Random.Range(0, Cards.Count);
-                    battleCard = Cards[key].CpoyData(item.EntityBase.Carp);
+                    battleCard = Cards[key].CopyData(item.EntityBase.Carp);
                     ChangeCardAtt(battleCard,item,true);
                     Game.C_TempData.Battle.List_Player[enemy].M_List_Cards_Desk.Remove(Cards[key]);
                 }
@@ -1123,8 +1120,8 @@ namespace WELRINOR
 
         private void EntityCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count >= 10+ Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard])
             {
                 if (own==1 )         // 玩家手牌已满
@@ -1153,7 +1150,7 @@ namespace WELRINOR
 
         private void DeskAtt(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             foreach (var card in Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk)
             {
                 if (item.EntityAttack.Attack_Val_1 == 0 || 
@@ -1164,9 +1161,9 @@ namespace WELRINOR
             }
         }
 
-        private void HardAtt(Components item)
+        private void HandAtt(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             if (item.EntityAttack.Attack_Val_1==-2)
             {
                 int key = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].UId;
@@ -1223,14 +1220,13 @@ namespace WELRINOR
 
         private void DiscardCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             int count = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count;
             if (item.EntityAttack.Attack_Val_1==0)
             {
                 if (count>0)
                 {
-                    BattleCardIniData battleCard = new BattleCardIniData();
-                    battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[count - 1];
+                    BattleCardIniData battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[count - 1];
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.Player, new KeyValuesUpdate("DiscardCard", battleCard));
                 }
             }
@@ -1238,8 +1234,7 @@ namespace WELRINOR
             {
                 for (int i = 0; i < count; i++)
                 {
-                    BattleCardIniData battleCard = new BattleCardIniData();
-                    battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[0];
+                    BattleCardIniData battleCard = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand[0];
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.Player, new KeyValuesUpdate("DiscardCard", battleCard));
                 }
             }
@@ -1247,8 +1242,8 @@ namespace WELRINOR
 
         private void RandCard(Components item,bool Own=true)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             int player = 0;
             int opplayer = 0;
             if (Own)
@@ -1305,8 +1300,8 @@ namespace WELRINOR
 
         private void DiscoveryCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count >= 10+ Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard])
             {
                 if (own == 1) // 玩家手牌已满
@@ -1361,8 +1356,8 @@ namespace WELRINOR
 
         private void DiscoveryCopyCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
-            int enemy = Mathf.Max((int)item.EntityBase.Carp * -1, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
+            int enemy = Mathf.Max(item.EntityBase.Carp * -1, 0);
             if (Game.C_TempData.Battle.List_Player[own].M_List_Cards_Hand.Count >= 10+ Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_HandsCard])
             {
                 if (own == 1) // 玩家手牌已满
@@ -1392,8 +1387,7 @@ namespace WELRINOR
             int num_ = Mathf.Min(3, num);
             for (int i = 0; i < num_; i++)
             {
-                BattleCardIniData battleCardIni = new BattleCardIniData();
-                battleCardIni = Game.C_TempData.Battle.List_Player[key].M_List_Cards_Desk[list[i]].CpoyData(item.EntityBase.Carp);
+                BattleCardIniData battleCardIni = Game.C_TempData.Battle.List_Player[key].M_List_Cards_Desk[list[i]].CopyData(item.EntityBase.Carp);
                 battleCardIni.Carp = item.EntityBase.Carp;
                 ChangeCardAtt(battleCardIni,item,true);
                 battleCardIni.Type = Game.C_CfgData.DataCfg_Card[battleCardIni.CfgId].Type;
@@ -1431,7 +1425,7 @@ namespace WELRINOR
         
         private void ManaGrow(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             Game.C_TempData.Battle.List_Player[own].M_ManaMax = Game.C_TempData.Battle.List_Player[own].M_ManaMax+item.EntityAttack.Attack_Val_1;
 
             Game.C_TempData.Battle.List_Player[own].M_ManaMax = Mathf.Min(Mathf.Max(Game.C_TempData.Battle.List_Player[own].M_ManaMax,1),10+ Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.MaxNum_Mana]);
@@ -1457,7 +1451,7 @@ namespace WELRINOR
         }
         private void HeroOtherAdd(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             EntityUnderFireData entityUnderFireData = Game.C_TempData.Battle.List_Player[own].M_HeroUnderFireData;
             string id = entityUnderFireData.gameObject.GetComponent<EntityBaseData>().UnitId.ToString();
             switch (item.EntityAttack.Attack_Val_1)
@@ -1504,7 +1498,7 @@ namespace WELRINOR
 
         private void DamageAdd(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             EntityAttackData entityAttackData = Game.C_TempData.Battle.List_Player[own].M_HeroUnderFireData
                 .GetComponent<EntityAttackData>();
             entityAttackData.Damage += item.EntityAttack.Attack_Val_1;
@@ -1521,14 +1515,14 @@ namespace WELRINOR
         
         private void BaseCardChange(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             Game.C_TempData.Battle.List_Player[own].M_BaseCard = item.EntityAttack.Attack_Val_1;
             Debug.Log("玩家"+own+" 基础卡改变="+item.EntityAttack.Attack_Val_1);
         }
         // 英雄属性
         private void HeroAtt(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             int key = 0;
             if (item.EntityAttack.Attack_Val_1 == -4)
             {
@@ -1607,7 +1601,7 @@ namespace WELRINOR
                 }
                 Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[(Enum_HeroBattleAtt) key] += item.EntityAttack.Attack_Val_2;
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("CardUpAtt", 0));
-                if (key==1)
+                if (key == (int)Enum_HeroBattleAtt.Attack)
                 {
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.AttText,
                         new KeyValuesUpdate("Hero", 
@@ -1615,7 +1609,7 @@ namespace WELRINOR
                                 .GetComponent<Transform>().position, item.EntityAttack.Attack_Val_2,
                                 10101, false)));  
                 }
-                if (key==2)
+                if (key == (int)Enum_HeroBattleAtt.Defend)
                 {
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.AttText,
                         new KeyValuesUpdate("Hero", 
@@ -1623,7 +1617,7 @@ namespace WELRINOR
                                 .GetComponent<Transform>().position, item.EntityAttack.Attack_Val_2,
                                 10102, false)));  
                 }
-                if (key == 3)
+                if (key == (int)Enum_HeroBattleAtt.Power)
                 {
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.AttText,
                         new KeyValuesUpdate("Hero", 
@@ -1632,7 +1626,7 @@ namespace WELRINOR
                                 10103, false)));  
                 }
 
-                if (key == 4)
+                if (key == (int)Enum_HeroBattleAtt.Defence_Magic)
                 {
                     Game.C_MsgEvent.SendMessage(Enum_EvenKey.AttText,
                         new KeyValuesUpdate("Hero", 
@@ -1668,7 +1662,7 @@ namespace WELRINOR
         // 父单位属性
         private void PantAtt(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             GameObject pant = item.transform.parent.gameObject;
             EntityBaseData entityBase = pant.GetComponent<EntityBaseData>();
             int attValue = 0;
@@ -1694,8 +1688,8 @@ namespace WELRINOR
             }
             else if (item.EntityAttack.Attack_Val_1==3)
             {
-                int AttDown = 0;
-                int HpTop = 0;
+                int CardAtt = 0;
+                int CardHp = 0;
                 List<BattleCardIniData> Cards = new List<BattleCardIniData>();
                 foreach (var card in Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk)
                 {
@@ -1707,24 +1701,24 @@ namespace WELRINOR
                 if (Cards.Count==0)
                 {
                     int val = Game.C_TempData.Battle.List_Player[own].M_BaseCard;
-                    AttDown = Game.C_CfgData.DataCfg_Card[val].Attack;
-                    HpTop = Game.C_CfgData.DataCfg_Card[val].Hp;
+                    CardAtt = Game.C_CfgData.DataCfg_Card[val].Attack;
+                    CardHp = Game.C_CfgData.DataCfg_Card[val].Hp;
                     Card.CfgId = val;
                     Card.Carp = item.EntityBase.Carp;
                 }
                 else
                 {
                     int val = Cards[0].CfgId;
-                    AttDown = Cards[0].AddAttack+Game.C_CfgData.DataCfg_Card[val].Attack;
-                    HpTop = Cards[0].AddHp+Game.C_CfgData.DataCfg_Card[val].Hp;
-                    Card = Cards[0].CpoyData(item.EntityBase.Carp);
+                    CardAtt = Cards[0].AddAttack+Game.C_CfgData.DataCfg_Card[val].Attack;
+                    CardHp = Cards[0].AddHp+Game.C_CfgData.DataCfg_Card[val].Hp;
+                    Card = Cards[0].CopyData(item.EntityBase.Carp);
                     Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Remove(Cards[0]);
                 }
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("ShowDeckCard", Card));
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.BattlePlayerAtt,
                     new KeyValuesUpdate("playerDeck", own));
-                attValue = AttDown * item.EntityAttack.Attack_Val_2 ; 
-                HpValue = HpTop *item.EntityAttack.Attack_Val_3; 
+                attValue = CardAtt * item.EntityAttack.Attack_Val_2 ; 
+                HpValue = CardHp *item.EntityAttack.Attack_Val_3; 
             }else if (item.EntityAttack.Attack_Val_1==4)
             {
                 int key_ = 0;
@@ -1738,7 +1732,7 @@ namespace WELRINOR
                 {
                     int key = Random.Range(0,Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk.Count);
                     key_ = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk[key].CfgId;
-                    Card = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk[key].CpoyData(item.EntityBase.Carp);
+                    Card = Game.C_TempData.Battle.List_Player[own].M_List_Cards_Desk[key].CopyData(item.EntityBase.Carp);
                 }
                 int val = Game.C_CfgData.DataCfg_Card[key_].Cost;
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.UICard, new KeyValuesUpdate("ShowDeckCard", Card));
@@ -1784,7 +1778,7 @@ namespace WELRINOR
         private void CallUesCard(Components item)
         {
             BattleCardIniData battleCard 
-                = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].CpoyData(item.EntityBase.Carp);
+                = item.transform.GetComponent<EntityAmmoData>()._CardIniData[0].CopyData(item.EntityBase.Carp);
             battleCard.Trigger = true;
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.Player,
                 new KeyValuesUpdate("CastSkill",battleCard));
@@ -1793,7 +1787,7 @@ namespace WELRINOR
         //自动使用 卡牌库 
         private void AutoUesCard(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             List<BattleCardIniData> Cards = new List<BattleCardIniData>();
             if (item.EntityAttack.Attack_Val_1==-1)
             {
@@ -1815,9 +1809,8 @@ namespace WELRINOR
             {
                 return;
             }
-            BattleCardIniData battleCard = new BattleCardIniData();
             int key = Random.Range(0,Cards.Count);
-            battleCard = Cards[key].CpoyData(item.EntityBase.Carp);
+            BattleCardIniData battleCard = Cards[key].CopyData(item.EntityBase.Carp);
             battleCard.Trigger = true;
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.AutoUesCard,
                 new KeyValuesUpdate("AutoUesCard",battleCard));
@@ -1864,16 +1857,16 @@ namespace WELRINOR
 
         private void BattleDialogue(Components item)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             int[] val = new int[2];
             if (item.EntityAttack.Attack_Val_1==0)
             {
-                val[0] = (int) item.EntityBase.Carp;
+                val[0] = item.EntityBase.Carp;
                 val[1] = item.EntityAttack.Attack_Val_2;
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.Dialogue, new KeyValuesUpdate("ShowDialogue", val));
             }else if (item.EntityAttack.Attack_Val_1==1)
             {
-                val[0] = (int) item.EntityBase.Carp;
+                val[0] = item.EntityBase.Carp;
                 if (item.EntityAttack.Attack_Val_2==0)
                 {
                     int pet = Game.C_TempData.Battle.List_Player[own].M_Pet;
@@ -1886,7 +1879,7 @@ namespace WELRINOR
                 Game.C_MsgEvent.SendMessage(Enum_EvenKey.Dialogue, new KeyValuesUpdate("ShowPetDialogue", val));
             }else if (item.EntityAttack.Attack_Val_1==2)
             {
-                val[0] = (int) item.EntityBase.Carp;
+                val[0] = item.EntityBase.Carp;
                 if (item.EntityAttack.Attack_Val_2==0)
                 {
                     int pet = Game.C_TempData.Battle.List_Player[own].M_Talent_Pet;
@@ -1965,10 +1958,9 @@ namespace WELRINOR
             }
         }
         //召唤单位位置
-        private UnitIniPosRot ConterPoint(Components item,bool Enemy=false)
+        private UnitIniPosRot SpawnPoint(Components item,bool Enemy=false)
         {
-            UnitIniPosRot point;
-            point = new UnitIniPosRot();
+            UnitIniPosRot point = new UnitIniPosRot();
             int own = 0;
             if (Enemy)
             {
@@ -2337,7 +2329,7 @@ namespace WELRINOR
         
         private bool DamageBack(Components item,UnderComponents itemUnder)
         {
-            int own = Mathf.Max((int)itemUnder.EntityBase.Carp, 0);
+            int own = Mathf.Max(itemUnder.EntityBase.Carp, 0);
             if (item.EntityAttack.Attack_Val_3 == 5 && 
                 Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle[Enum_HeroBattleAtt.EndDay]>=1)        //伤害无效
             {
@@ -2378,7 +2370,7 @@ namespace WELRINOR
 
         private bool CritJudge(Components item,UnderComponents itemUnder,int DamageType)
         {
-            int own = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(item.EntityBase.Carp, 0);
             float val = 0;
             float Range = 0;
             //暴击
@@ -2410,10 +2402,10 @@ namespace WELRINOR
         private int DamageVal(Components item,UnderComponents itemUnder,bool Crit,int DamageType) 
         {
             int val = item.EntityAttack.Damage;                             // 原始伤害              
-            int own = Mathf.Max((int)itemUnder.EntityBase.Carp, 0);
-            int player = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int own = Mathf.Max(itemUnder.EntityBase.Carp, 0);
+            int player = Mathf.Max(item.EntityBase.Carp, 0);
             Dictionary<Enum_HeroBattleAtt, int> Mine = Game.C_TempData.Battle.List_Player[player].M_Dic_AttBatle;
-            Dictionary<Enum_HeroBattleAtt, int> UesEr = Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle;
+            Dictionary<Enum_HeroBattleAtt, int> Theirs = Game.C_TempData.Battle.List_Player[own].M_Dic_AttBatle;
             // 战意  
             if (item.EntityAttack.Attack_Val_3==3 ||item.EntityAttack.Attack_Val_3==4) 
             {
@@ -2432,11 +2424,11 @@ namespace WELRINOR
                 int num = 0;
                 if (DamageType == 0 || DamageType == -2)
                 {
-                    num= Mine[Enum_HeroBattleAtt.Attack] - UesEr[Enum_HeroBattleAtt.Defend];
+                    num= Mine[Enum_HeroBattleAtt.Attack] - Theirs[Enum_HeroBattleAtt.Defend];
                 }
                 else
                 {
-                    num = Mine[Enum_HeroBattleAtt.Power] -  UesEr[Enum_HeroBattleAtt.Defence_Magic];
+                    num = Mine[Enum_HeroBattleAtt.Power] -  Theirs[Enum_HeroBattleAtt.Defence_Magic];
                 }
 
                 if (num > 0)
@@ -2462,7 +2454,7 @@ namespace WELRINOR
         private void DamageLifeSteal(Components item,UnderComponents itemUnder,int DamageType,int DamageVal)
         {
             int val = 0;
-            int player = Mathf.Max((int)item.EntityBase.Carp, 0);
+            int player = Mathf.Max(item.EntityBase.Carp, 0);
             if (DamageType==0)
             {
                 val = (int) (DamageVal * (item.EntityAttack.LifeSteal + Game.C_TempData.Battle.List_Player[player].M_Dic_AttBatle[Enum_HeroBattleAtt.LifeSteal_Unit]/100f));
@@ -2623,7 +2615,7 @@ namespace WELRINOR
         {
             if (item.AddAttHero!=null)
             {
-                int player = Mathf.Max((int)item.Carp, 0);
+                int player = Mathf.Max(item.Carp, 0);
                 foreach (var val in item.AddAttHero)
                 {
                     Game.C_TempData.Battle.List_Player[player].M_Dic_AttBatle[val.Key] -= val.Value; 
@@ -2660,7 +2652,7 @@ namespace WELRINOR
             }
             if (item.AddAttHero!=null)
             {
-                int player = Mathf.Max((int)item.Carp, 0);
+                int player = Mathf.Max(item.Carp, 0);
                 foreach (var val in item.AddAttHero)
                 {
                     Game.C_TempData.Battle.List_Player[player].M_Dic_AttBatle[val.Key] += val.Value; 
