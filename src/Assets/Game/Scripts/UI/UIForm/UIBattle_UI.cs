@@ -85,7 +85,7 @@ namespace WELRINOR
             RigisterButtonObjectEvent("Btn_Return", p =>
             {
                 Game.C_Audio.PlaySound("Btn_Back");
-                Game.C_Scene.LoadScene((int)SceneId.MainScene);
+                Game.C_Scene.LoadScene((int)SceneId.LogonScene);
             });
             RigisterButtonObjectEvent("Btn_Pase", p =>
             {
