@@ -402,12 +402,12 @@ namespace WELRINOR
         {
             CardData carDat = carddata;
             CardData NewcarDat = new CardData();
-            NewcarDat.CardCfgId = carDat.CardCfgId + 20000;//升级方式相当于+2
+            NewcarDat.CardCfgId = carDat.CardCfgId + ConstPro.Card_Up_Change;//升级方式相当于+2
             NewcarDat.CardId = carDat.CardId;
             NewcarDat.Frist = carDat.Frist;
             if (carDat.Bless > 0)
             {
-                NewcarDat.Bless = carDat.Bless + 20000;
+                NewcarDat.Bless = carDat.Bless + ConstPro.Card_Up_Change;
             }
             else
             {
@@ -425,14 +425,14 @@ namespace WELRINOR
             {
                 if (id == 0
                     || C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]].CardCfgId == id
-                    || C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]].CardCfgId == id + 20000
+                    || C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]].CardCfgId == id + ConstPro.Card_Up_Change
                     )
                 {
                     if (C_CfgData.DataCfg_Card[C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]].CardCfgId].UpCard != 1)
                     {
                         CardData _carddata = new CardData();
                         _carddata = C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]];
-                        _carddata.CardCfgId += 20000;//升级方式相当于+2                  
+                        _carddata.CardCfgId += ConstPro.Card_Up_Change;//升级方式相当于+2                  
                         C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]] = _carddata;//赋值后才能改变
                         C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardAward", _carddata));
                     }
@@ -447,7 +447,7 @@ namespace WELRINOR
             {
                 if (id == 0
                     || C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]].CardCfgId == id
-                    || C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]].CardCfgId == id + 20000
+                    || C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]].CardCfgId == id + ConstPro.Card_Up_Change
                     )
                 {
                     CardData _carddata = _InstanceMaze.GetAreaAward(C_PlayerData.Maze.mazeMapData.NowIntoArea.AreaId, 1, 0, false).Cards[0];//消耗1不能重复

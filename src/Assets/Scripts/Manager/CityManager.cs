@@ -334,12 +334,12 @@ namespace WELRINOR
         {
             CardData olddata = carddata;
             CardData newData = new CardData();
-            newData.CardCfgId = olddata.CardCfgId + 20000;
+            newData.CardCfgId = olddata.CardCfgId + ConstPro.Card_Up_Change;
             newData.CardId= olddata.CardId;
             newData.Frist= olddata.Frist;
             if (olddata.Bless > 0)
             {
-                newData.Bless = olddata.Bless + 20000;
+                newData.Bless = olddata.Bless + ConstPro.Card_Up_Change;
             }
             else 
             {

@@ -88,11 +88,11 @@ namespace WELRINOR
                     go1.SetParent(CardPanel);
                     go1.transform.localScale = new Vector3(2f, 2f, 2f);
                     CardData showcardData = new CardData();
-                    showcardData.CardCfgId = cardData.CardCfgId + 20000;
+                    showcardData.CardCfgId = cardData.CardCfgId + ConstPro.Card_Up_Change;
                     showcardData.Frist = cardData.Frist;
                     if (cardData.Bless > 0)
                     {
-                        showcardData.Bless = cardData.Bless + 20000;
+                        showcardData.Bless = cardData.Bless + ConstPro.Card_Up_Change;
                     }
                     else
                     {

@@ -457,7 +457,7 @@ namespace WELRINOR
                         if (Game.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[(Enum_HeroMazeAtt)(Game.C_CfgData.DataCfg_Card[card_cfg_id].Type)] > 0)
                         {
                             //类型顺序修正
-                            card_cfg_id += 20000;
+                            card_cfg_id += ConstPro.Card_Up_Change;
                         }
                         //创建卡牌存放
                         CardData card = new CardData();

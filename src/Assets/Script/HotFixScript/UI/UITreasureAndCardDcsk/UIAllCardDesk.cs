@@ -82,7 +82,7 @@ namespace WELRINOR
                 int tempID;
                 if (C_CfgData.DataCfg_Card[loadCard.CardCfgId].UpCard == 1)
                 {
-                    tempID = loadCard.CardCfgId - 20000;
+                    tempID = loadCard.CardCfgId - ConstPro.Card_Up_Change;
                 }
                 else
                 {
