@@ -291,7 +291,7 @@ namespace WELRINOR
             var cfg = Game.C_CfgData.DataCfg_MazeArea[mazeAreaId];
             //缓存编队
             int team = 0;
-            if (cfg.AreaType == 1)//小怪战斗类型
+            if (cfg.AreaType == (int)MazeAreaType.Monster)//小怪战斗类型
             {
                 if(AreaTeam == 0)
                 {
@@ -305,7 +305,7 @@ namespace WELRINOR
                 }
                 CountNumMaze[Enum_CountNumMzae.Monster_Num]++;
             }
-            if (cfg.AreaType == 2)//精英战斗类型
+            if (cfg.AreaType == (int)MazeAreaType.Elite)//精英战斗类型
             {
                 if (AreaTeam == 0)
                 {
@@ -319,7 +319,7 @@ namespace WELRINOR
                 }
                 CountNumMaze[Enum_CountNumMzae.Elite_Num]++;
             }
-            if (cfg.AreaType == 3)//boss战斗类型
+            if (cfg.AreaType == (int)MazeAreaType.Boss)//boss战斗类型
             {
                 if (AreaTeam == 0)
                 {
