@@ -107,7 +107,7 @@ namespace WELRINOR
             RigisterButtonObjectEvent("Btn_UpType", p =>
             {
                 Game.C_Audio.PlaySound("Btn_Click");
-                GameHeroLeve = Mathf.Min(7,Game.C_PlayerData.Play.playSaveData.HeroGameLevel[SeletHeroId]);
+                GameHeroLeve = Mathf.Min(ConstPro.Hero_Up_Level,Game.C_PlayerData.Play.playSaveData.HeroGameLevel[SeletHeroId]);
                 ShowStar();
                 ShowLevelTrea();
             });
@@ -351,7 +351,7 @@ namespace WELRINOR
             if (GameHeroLeve >= 1)
             {
                 
-                if (GameHeroLeve > 7)
+                if (GameHeroLeve > ConstPro.Hero_Up_Level)
                 {
                     HardLevel.gameObject.SetActive(true);
                     UpLevel.gameObject.SetActive(true);
@@ -443,7 +443,7 @@ namespace WELRINOR
 
         private void ShowLevelTrea()
         {
-            if (GameHeroLeve>7)
+            if (GameHeroLeve>ConstPro.Hero_Up_Level)
             {
                 PassName.gameObject.SetActive(false);
                 return;
@@ -488,9 +488,9 @@ namespace WELRINOR
                 Game.C_Localization.BulitText(UpLevelText, 220 + GameHeroLeve);
 
                 int temp = 0;
-                if (GameHeroLeve > 7)
+                if (GameHeroLeve > ConstPro.Hero_Up_Level)
                 {
-                    temp = GameHeroLeve - 7;
+                    temp = GameHeroLeve - ConstPro.Hero_Up_Level;
                 }
                 else
                 {
