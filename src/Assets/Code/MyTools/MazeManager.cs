@@ -400,21 +400,20 @@ namespace WELRINOR
         ///卡牌升级
         void UpCard(CardData carddata)
         {
-            CardData carDat = carddata;
             CardData NewcarDat = new CardData();
-            NewcarDat.CardCfgId = carDat.CardCfgId + ConstPro.Card_Up_Change;//升级方式相当于+2
-            NewcarDat.CardId = carDat.CardId;
-            NewcarDat.Frist = carDat.Frist;
-            if (carDat.Bless > 0)
+            NewcarDat.CardCfgId = carddata.CardCfgId + ConstPro.Card_Up_Change;//升级方式相当于+2
+            NewcarDat.CardId = carddata.CardId;
+            NewcarDat.Frist = carddata.Frist;
+            if (carddata.Bless > 0)
             {
-                NewcarDat.Bless = carDat.Bless + ConstPro.Card_Up_Change;
+                NewcarDat.Bless = carddata.Bless + ConstPro.Card_Up_Change;
             }
             else
             {
-                NewcarDat.Bless = carDat.Bless;
+                NewcarDat.Bless = carddata.Bless;
             }
-            C_PlayerData.Desk.Dic_CardsDeskData[carDat.CardId] = NewcarDat;
-            Debug.Log("CardUp=" + C_PlayerData.Desk.Dic_CardsDeskData[carDat.CardId].CardCfgId);
+            C_PlayerData.Desk.Dic_CardsDeskData[carddata.CardId] = NewcarDat;
+            Debug.Log("CardUp=" + C_PlayerData.Desk.Dic_CardsDeskData[carddata.CardId].CardCfgId);
             C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardAward", NewcarDat));
         }
         ///全体卡牌升级
@@ -430,8 +429,7 @@ namespace WELRINOR
                 {
                     if (C_CfgData.DataCfg_Card[C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]].CardCfgId].UpCard != 1)
                     {
-                        CardData _carddata = new CardData();
-                        _carddata = C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]];
+                        CardData _carddata = C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]];
                         _carddata.CardCfgId += ConstPro.Card_Up_Change;//升级方式相当于+2                  
                         C_PlayerData.Desk.Dic_CardsDeskData[KeyList[i]] = _carddata;//赋值后才能改变
                         C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardAward", _carddata));
@@ -523,13 +521,12 @@ namespace WELRINOR
         ///购买卡牌
         void BuyCard(CardData carddata)
         {
-            CardData carDat = carddata;
-            if (C_PlayerData.Hero.heroSaveData.m_HeroGold >= C_CfgData.DataCfg_Card[carDat.CardCfgId].Price)
+            if (C_PlayerData.Hero.heroSaveData.m_HeroGold >= C_CfgData.DataCfg_Card[carddata.CardCfgId].Price)
             {
-                C_PlayerData.Hero.heroSaveData.m_HeroGold -= C_CfgData.DataCfg_Card[carDat.CardCfgId].Price;
-                C_PlayerData.Desk.Dic_CardsDeskData.Add(carDat.CardId, carDat);
-                Debug.Log("GetCard=" + carDat.CardCfgId);
-                C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardAward", carDat));
+                C_PlayerData.Hero.heroSaveData.m_HeroGold -= C_CfgData.DataCfg_Card[carddata.CardCfgId].Price;
+                C_PlayerData.Desk.Dic_CardsDeskData.Add(carddata.CardId, carddata);
+                Debug.Log("GetCard=" + carddata.CardCfgId);
+                C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardAward", carddata));
                 C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("GoldUpData", 0));
                 C_PlayerData.Play.playSaveData.GameSumCard++;
                 C_PlayerData.Play.TryAchieve(2, C_PlayerData.Play.playSaveData.GameSumCard);
@@ -538,18 +535,16 @@ namespace WELRINOR
         ///移除卡牌
         void RemoveCard(CardData carddata)
         {
-            CardData carDat = carddata;
-            C_PlayerData.Desk.Dic_CardsDeskData.Remove(carDat.CardId);
-            Debug.Log("CardRemove=" + carDat.CardCfgId);
-            C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardRemove", carDat));
+            C_PlayerData.Desk.Dic_CardsDeskData.Remove(carddata.CardId);
+            Debug.Log("CardRemove=" + carddata.CardCfgId);
+            C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardRemove", carddata));
         }
         ///改变卡牌
         void ChangeCard(CardData carddata)
         {
-            CardData carDat = carddata;
             CardData NewcarDat = _InstanceMaze.GetAreaAward(4, 1, 0, false).Cards[0];
-            NewcarDat.CardId = carDat.CardId;
-            C_PlayerData.Desk.Dic_CardsDeskData[carDat.CardId] = NewcarDat;
+            NewcarDat.CardId = carddata.CardId;
+            C_PlayerData.Desk.Dic_CardsDeskData[carddata.CardId] = NewcarDat;
             Debug.Log("ChangeCard=" + NewcarDat.CardCfgId);
             C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardChange", NewcarDat));
         }

@@ -97,7 +97,6 @@ namespace WELRINOR
                         }
                         else 
                         {
-                            awardData.Cards = new List<CardData>();
                             awardData.Cards = Game.C_PlayerData.Hero.heroSaveData.m_BlessCard;
                             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("Mod1", awardData));
                         }
@@ -332,21 +331,20 @@ namespace WELRINOR
         }
         void UpCard(CardData carddata) 
         {
-            CardData olddata = carddata;
             CardData newData = new CardData();
-            newData.CardCfgId = olddata.CardCfgId + ConstPro.Card_Up_Change;
-            newData.CardId= olddata.CardId;
-            newData.Frist= olddata.Frist;
-            if (olddata.Bless > 0)
+            newData.CardCfgId = carddata.CardCfgId + ConstPro.Card_Up_Change;
+            newData.CardId= carddata.CardId;
+            newData.Frist= carddata.Frist;
+            if (carddata.Bless > 0)
             {
-                newData.Bless = olddata.Bless + ConstPro.Card_Up_Change;
+                newData.Bless = carddata.Bless + ConstPro.Card_Up_Change;
             }
             else 
             {
-                newData.Bless = olddata.Bless;
+                newData.Bless = carddata.Bless;
             }
-            Game.C_PlayerData.Desk.Dic_CardsDeskData[olddata.CardId] = newData;
-            Debug.Log("CardUp=" + Game.C_PlayerData.Desk.Dic_CardsDeskData[olddata.CardId].CardCfgId);
+            Game.C_PlayerData.Desk.Dic_CardsDeskData[carddata.CardId] = newData;
+            Debug.Log("CardUp=" + Game.C_PlayerData.Desk.Dic_CardsDeskData[carddata.CardId].CardCfgId);
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardAward", newData));
         }
         private void ChangeBaseCard(int id) 

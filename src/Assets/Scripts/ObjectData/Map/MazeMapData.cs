@@ -345,8 +345,7 @@ namespace WELRINOR
         /// <param name="playerRankData">竞技场数据</param>
         public void IntoArena(PlayerRankData playerRankData)
         {
-            int team = 999;
-            NowIntoTeam = team;
+            NowIntoTeam = 999;
             NowArenaData = playerRankData;
         }
         #endregion

@@ -8,9 +8,7 @@ namespace WELRINOR
         System.Collections.Generic.List<CardData> CardIdData=new System.Collections.Generic.List<CardData>();
         void Update()
         {
-            float dt = Time.deltaTime;
-
-            showtime -= dt;
+            showtime -= Time.deltaTime;
             if (showtime > 0)
             {
                 return;

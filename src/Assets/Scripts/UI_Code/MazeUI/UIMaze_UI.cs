@@ -256,8 +256,7 @@ namespace WELRINOR
             {
                 return;
             }
-            float time=Time.deltaTime;
-            this.showtime-=time;
+            this.showtime-=Time.deltaTime;
             if(this.showtime>0)
             {
                 return;

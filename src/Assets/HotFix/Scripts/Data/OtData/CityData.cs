@@ -43,7 +43,6 @@ namespace WELRINOR
             isNewCity = !Tools.ExistPersistentData("SaveCity");
             if (isNewCity == false)
             {
-                mazeCityData = new CityMapData();
                 mazeCityData = JsonConvert.DeserializeObject<CityMapData>(Tools.LoadPersistentData("SaveCity"));
             }
         }
@@ -52,7 +51,6 @@ namespace WELRINOR
             isNewCity = !Tools.ExistPersistentData("SaveCity");
             if (isNewCity == false)
             {
-                mazeCityData = new CityMapData();
                 mazeCityData = JsonConvert.DeserializeObject<CityMapData>(Tools.LoadPersistentData("SaveCity"));
             }
         }

@@ -42,7 +42,6 @@ namespace WELRINOR
             isNewMaze = !Tools.ExistPersistentData("SaveMaze");
             if (isNewMaze == false)
             {
-                mazeMapData = new MazeMapData();
                 mazeMapData = JsonConvert.DeserializeObject<MazeMapData>(Tools.LoadPersistentData("SaveMaze"));
             }
         }
@@ -51,7 +50,6 @@ namespace WELRINOR
             isNewMaze = !Tools.ExistPersistentData("SaveMaze");
             if (isNewMaze == false)
             {
-                mazeMapData = new MazeMapData();
                 mazeMapData = JsonConvert.DeserializeObject<MazeMapData>(Tools.LoadPersistentData("SaveMaze"));
             }
         }
