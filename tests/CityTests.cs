@@ -68,7 +68,7 @@ namespace WELRINOR.Tests
             Click("btn_Start");
             Assert.True(Shows("UIMaze_Map") && Shows("UIMaze_UI"));
             var maze = JsonConvert.DeserializeObject<MazeMapData>(Tools.LoadPersistentData("SaveMaze"));
-            Assert.Equal((1, Game.C_PlayerData.City.mazeCityData.List_CityIsLand[1].IniSeed), (maze.MapId, maze.IniSeed));
+            Assert.Equal((1, Game.C_PlayerData.City.cityMapData.List_CityIsLand[1].IniSeed), (maze.MapId, maze.IniSeed));
             Assert.Equal(maze.Array_MazeArea.Sum(r => r.Count(a => a != null)), Count("m_MazeArea(Clone)"));
             NoErrors();
 
@@ -148,7 +148,7 @@ namespace WELRINOR.Tests
                 Assert.Equal(island + 1, Map.MapId);
             }
             Assert.True(Shows("UIGameEnd"));
-            Assert.Equal(CityIsLandState.Finish, Game.C_PlayerData.City.mazeCityData.List_CityIsLand[3].IsLandState);
+            Assert.Equal(CityIsLandState.Finish, Game.C_PlayerData.City.cityMapData.List_CityIsLand[3].IsLandState);
         }
 
         [Fact]

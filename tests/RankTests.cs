@@ -31,7 +31,7 @@ namespace WELRINOR.Tests
         {
             NewRun(7);
             Game.C_PlayerData.Logs.SaveLogsData(false, 120, 0);
-            Game.C_PlayerData.City.mazeCityData.InToCityIsLand(4);
+            Game.C_PlayerData.City.cityMapData.InToCityIsLand(4);
             Game.C_PlayerData.City.SaveCityData();
             Game.C_Scene.LoadScene((int)SceneId.RankScene);
             PlayerLoop.RunSeconds(1f);

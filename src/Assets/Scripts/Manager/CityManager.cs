@@ -73,7 +73,7 @@ namespace WELRINOR
         {
             if (!Game.C_PlayerData.City.IsNewCity)
             {
-                _InstanceCity = Game.C_PlayerData.City.mazeCityData;
+                _InstanceCity = Game.C_PlayerData.City.cityMapData;
             }
             else 
             {             

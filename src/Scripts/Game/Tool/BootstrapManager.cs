@@ -671,7 +671,7 @@ namespace WELRINOR
             //游戏存档删除与战胜城池写入 
             if (win)
             {
-                Game.C_PlayerData.City.mazeCityData.FinishCityIsLand(Game.C_PlayerData.Maze.mazeMapData.MapId);
+                Game.C_PlayerData.City.cityMapData.FinishCityIsLand(Game.C_PlayerData.Maze.mazeMapData.MapId);
                 Game.C_PlayerData.Maze.DeleteMazeData();
                 Game.C_PlayerData.Hero.SaveHeroSaveData();
                 Game.C_PlayerData.City.SaveCityData();          
@@ -681,7 +681,7 @@ namespace WELRINOR
             {
                 if (Game.C_PlayerData.Maze.mazeMapData.MapId >= 2)
                 {
-                    Game.C_PlayerData.City.mazeCityData.InToCityIsLand(4);
+                    Game.C_PlayerData.City.cityMapData.InToCityIsLand(4);
                     Game.C_PlayerData.Maze.DeleteMazeData();
                     Game.C_PlayerData.Hero.SaveHeroSaveData();
                     Game.C_PlayerData.City.SaveCityData();

@@ -48,7 +48,7 @@ namespace WELRINOR
                 MazeTile nowMazeTile = Game.C_PlayerData.Maze.mazeMapData.NowIntoArea.Tile;
                 if(Game.C_PlayerData.Maze.mazeMapData.MapMaxLayer==(nowMazeTile.Y+1))
                 {
-                    Game.C_PlayerData.City.mazeCityData.FinishCityIsLand(Game.C_PlayerData.Maze.mazeMapData.MapId);
+                    Game.C_PlayerData.City.cityMapData.FinishCityIsLand(Game.C_PlayerData.Maze.mazeMapData.MapId);
                     Game.C_Scene.LoadScene(2);
                     //清空商店
                     Game.C_PlayerData.Maze.DeleteMazeData();

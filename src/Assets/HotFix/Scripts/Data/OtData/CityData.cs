@@ -8,7 +8,7 @@ namespace WELRINOR
     /// </summary>
     public class CityData
     {
-        public CityMapData mazeCityData = new CityMapData();
+        public CityMapData cityMapData = new CityMapData();
 
         private bool isNewCity;
         public bool IsNewCity { get => isNewCity; }
@@ -17,7 +17,7 @@ namespace WELRINOR
         public void DeleteCityData()
         {
             //删除存档
-            mazeCityData = new CityMapData();
+            cityMapData = new CityMapData();
             isNewCity = true;
             Tools.DestroyPersistentData("SaveCity");
         }
@@ -28,12 +28,12 @@ namespace WELRINOR
             Debug.Log("SaveCityData");
             if (City == null)
             {
-                Tools.SavePersistentData<CityMapData>("SaveCity", mazeCityData);
+                Tools.SavePersistentData<CityMapData>("SaveCity", cityMapData);
             }
             else
             {
                 Tools.SavePersistentData<CityMapData>("SaveCity", City);
-                mazeCityData = City;
+                cityMapData = City;
             }
             isNewCity = false;
         }
@@ -43,7 +43,7 @@ namespace WELRINOR
             isNewCity = !Tools.ExistPersistentData("SaveCity");
             if (isNewCity == false)
             {
-                mazeCityData = JsonConvert.DeserializeObject<CityMapData>(Tools.LoadPersistentData("SaveCity"));
+                cityMapData = JsonConvert.DeserializeObject<CityMapData>(Tools.LoadPersistentData("SaveCity"));
             }
         }
         public void IniCityData()
@@ -51,7 +51,7 @@ namespace WELRINOR
             isNewCity = !Tools.ExistPersistentData("SaveCity");
             if (isNewCity == false)
             {
-                mazeCityData = JsonConvert.DeserializeObject<CityMapData>(Tools.LoadPersistentData("SaveCity"));
+                cityMapData = JsonConvert.DeserializeObject<CityMapData>(Tools.LoadPersistentData("SaveCity"));
             }
         }
     }
