@@ -129,7 +129,7 @@ namespace WELRINOR
             });
             System.Action<string> failAction = new System.Action<string>((s) =>
             {
-                GetRankSave(s);
+                ShowNetError(s);
             });
 
             Game.C_Network.GetRank(1, 6, succAction, failAction);
@@ -141,20 +141,20 @@ namespace WELRINOR
         {
             if (JsonConvert.DeserializeObject<GetRankData>(s).data.ranks.Count < 6)
             {
-                string Path = Tools.LoadRankData();
-                if (Path != null)
+                string rankJson = Tools.LoadRankData();
+                if (rankJson != null)
                 {
-                    List<PlayerRankData> temp = JsonConvert.DeserializeObject<List<PlayerRankData>>(Path);
-                    for (int i = 0; i < temp.Count; i++)
+                    List<PlayerRankData> saveRanks = JsonConvert.DeserializeObject<List<PlayerRankData>>(rankJson);
+                    for (int i = 0; i < saveRanks.Count; i++)
                     {
-                        Debug.Log(temp[i].score + "  " + temp[i].uname);
-                        UpRankData(temp[i]);
+                        Debug.Log(saveRanks[i].score + "  " + saveRanks[i].uname);
+                        UpRankData(saveRanks[i]);
                     }
                 }
             }
             AreaUpData();
         }
-        void GetRankSave(string s) 
+        void ShowNetError(string s) 
         {
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("Mod4", s));
         }
@@ -276,8 +276,8 @@ namespace WELRINOR
                 }
                 else if (Game.C_CfgData.DataCfg_Treasure[Id].TriggerType == 40)
                 {
-                    int[] temp = Game.C_CfgData.DataCfg_Setting[Game.C_CfgData.DataCfg_Treasure[Id].TriggerVal].ValArray;
-                    int newCardId = Game.C_RandSeed.RandUesSeedArray(temp);
+                    int[] baseCards = Game.C_CfgData.DataCfg_Setting[Game.C_CfgData.DataCfg_Treasure[Id].TriggerVal].ValArray;
+                    int newCardId = Game.C_RandSeed.RandUesSeedArray(baseCards);
                     ChangeBaseCard(newCardId);
                     Debug.Log("ChangeBaseCard");
                 }
