@@ -59,7 +59,7 @@ namespace WELRINOR
             List_CityIsLand = new Dictionary<int, CityIsLand>();
             var dataCfgLevel = C_CfgData.DataCfg_Level;
             
-            Dictionary<int, List<int>> CityS = new Dictionary<int, List<int>>();//初始岛屿
+            Dictionary<int, List<int>> layerIsLands = new Dictionary<int, List<int>>();//初始岛屿
             int layer = 4;
             for (int i = 1; i <= layer; i++)
             {
@@ -79,36 +79,36 @@ namespace WELRINOR
 
                 List_CitysOup.Add(List_Citysnew[0]);
                 
-                CityS.Add(i, List_CitysOup);
+                layerIsLands.Add(i, List_CitysOup);
             }
             
             for (int i = 1; i <= layer; i++)
             {
-                for (int j = 0; j < CityS[i].Count; j++)
+                for (int j = 0; j < layerIsLands[i].Count; j++)
                 {
-                    var Citys = new CityIsLand();
-                    Citys.IsLandId = CityS[i][j];
+                    var isLand = new CityIsLand();
+                    isLand.IsLandId = layerIsLands[i][j];
                     if (i==1)
                     {
-                        Citys.IsLandState = CityIsLandState.Activate;
+                        isLand.IsLandState = CityIsLandState.Activate;
                     }
                     else
                     {
-                        Citys.IsLandState = CityIsLandState.Normal;
+                        isLand.IsLandState = CityIsLandState.Normal;
                     }
 
                     if (i < layer)
                     {
-                        Citys.OpenIsLand = CityS[i + 1];
+                        isLand.OpenIsLand = layerIsLands[i + 1];
                     }
                     else
                     {
-                        Citys.OpenIsLand = new List<int>();
+                        isLand.OpenIsLand = new List<int>();
                     }
                     
-                    Citys.ClosedIsLand = CityS[i];
-                    Citys.IniSeed = C_RandSeed.UesSeed();
-                    List_CityIsLand.Add(Citys.IsLandId, Citys);
+                    isLand.ClosedIsLand = layerIsLands[i];
+                    isLand.IniSeed = C_RandSeed.UesSeed();
+                    List_CityIsLand.Add(isLand.IsLandId, isLand);
                 }
             }
         }
@@ -116,20 +116,20 @@ namespace WELRINOR
         
         public void FinishCityIsLand(int isLandId)
         {
-            List<int> NewQ = List_CityIsLand[isLandId].OpenIsLand; 
-            List<int> NewY = List_CityIsLand[isLandId].ClosedIsLand;
+            List<int> openIsLands = List_CityIsLand[isLandId].OpenIsLand; 
+            List<int> closedIsLands = List_CityIsLand[isLandId].ClosedIsLand;
             
-            for (int i = 0; i < NewY.Count; i++)
+            for (int i = 0; i < closedIsLands.Count; i++)
             {
-                List_CityIsLand[NewY[i]].IsLandState = CityIsLandState.Normal;
+                List_CityIsLand[closedIsLands[i]].IsLandState = CityIsLandState.Normal;
             }
 
             
             List_CityIsLand[isLandId].IsLandState = CityIsLandState.Finish;
             
-            for (int i = 0; i < NewQ.Count; i++)
+            for (int i = 0; i < openIsLands.Count; i++)
             {
-                List_CityIsLand[NewQ[i]].IsLandState = CityIsLandState.Activate;
+                List_CityIsLand[openIsLands[i]].IsLandState = CityIsLandState.Activate;
             }
         }
         
