@@ -114,13 +114,13 @@ namespace WELRINOR
             for (int j = 0; j < MapMaxLayer; j++)
             {
                 //当前层权重
-                List<int> wh = new List<int>();
+                List<int> weights = new List<int>();
                 //遍历当前层的格子
                 for (int c = 0; c < layer_area[j].Count; c++)
                 {
-                    var da = Game.C_CfgData.DataCfg_MazeArea[layer_area[j][c]];
-                    int w = da.AreaWeight + areaTypeWeight[da.AreaType];
-                    wh.Add(w);
+                    var areaCfg = Game.C_CfgData.DataCfg_MazeArea[layer_area[j][c]];
+                    int w = areaCfg.AreaWeight + areaTypeWeight[areaCfg.AreaType];
+                    weights.Add(w);
 
                 }
                 //遍历当前层
@@ -133,12 +133,12 @@ namespace WELRINOR
                         mazeArea.Tile.X = i;
                         mazeArea.Tile.Y = j;
                         //生产当前格子
-                        int index = Game.C_RandSeed.RandUesSeedList(wh, layer_area[j]);
+                        int index = Game.C_RandSeed.RandUesSeedList(weights, layer_area[j]);
                         mazeArea.AreaId = layer_area[j][index];
                         //杀掉当前层id随机池中的格子id
                         layer_area[j].RemoveAt(index);
                         //杀掉当前层权重池当前位置的格子id
-                        wh.RemoveAt(index);
+                        weights.RemoveAt(index);
                         //初始化格子类型
                         mazeArea.AreaType = (MazeAreaType)Game.C_CfgData.DataCfg_MazeArea[mazeArea.AreaId].AreaType;
                         //当前格子数据
@@ -196,8 +196,8 @@ namespace WELRINOR
                 //检测层权重
                 for (int c = 0; c < layer_area[j].Count; c++)
                 {
-                    var da = Game.C_CfgData.DataCfg_MazeArea[layer_area[j][c]];
-                    areaTypeWeight[da.AreaType] += da.AddWeight;
+                    var areaCfg = Game.C_CfgData.DataCfg_MazeArea[layer_area[j][c]];
+                    areaTypeWeight[areaCfg.AreaType] += areaCfg.AddWeight;
 
                 }
 
@@ -391,13 +391,13 @@ namespace WELRINOR
             //工作卡充有6张
             int num = 6;
             List<int> cards = new List<int>();
-            int[] cs = Game.C_CfgData.DataCfg_Setting[20002].ValArray;
+            int[] workCards = Game.C_CfgData.DataCfg_Setting[20002].ValArray;
             for (int i = 0; i < num; i++)
             {
                 //取得事件随机数
                 int index = Maze_WorkCard[CountNumMaze[Enum_CountNumMzae.Maze_WorkCard_Num]];
                 //加入卡牌数据
-                cards.Add(cs[index % cs.Length]);
+                cards.Add(workCards[index % workCards.Length]);
                 CountNumMaze[Enum_CountNumMzae.Maze_WorkCard_Num]++;
             }
             return cards;
@@ -500,11 +500,11 @@ namespace WELRINOR
                     areaAward.Gold = 2 * Game.C_RandSeed.RandUesSeed(mazeArea.GoldAward[0], mazeArea.GoldAward[1]);
                 }
                 //计算双倍金币概率
-                int ducChance = Game.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[Enum_HeroMazeAtt.DoubleGold];
-                if (ducChance > 0)
+                int doubleChance = Game.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[Enum_HeroMazeAtt.DoubleGold];
+                if (doubleChance > 0)
                 {
                     int chance = Game.C_RandSeed.RandUesSeed(0, 100);
-                    if (ducChance > chance)
+                    if (doubleChance > chance)
                     {
                         areaAward.Double_Gold = true;
                     }
@@ -543,11 +543,11 @@ namespace WELRINOR
                     areaAward.HP = 2 * mazeArea.HpAward;
                 }
                 //计算双倍生命概率
-                int ducChance = Game.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[Enum_HeroMazeAtt.DoubleHealth];
-                if (ducChance > 0)
+                int doubleChance = Game.C_PlayerData.Hero.heroSaveData.m_HeroMazeAtt[Enum_HeroMazeAtt.DoubleHealth];
+                if (doubleChance > 0)
                 {
                     int chance = Game.C_RandSeed.RandUesSeed(0, 100);
-                    if (ducChance > chance)
+                    if (doubleChance > chance)
                     {
                         areaAward.Double_HP = true;
                     }
