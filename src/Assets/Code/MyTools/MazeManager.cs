@@ -236,8 +236,8 @@ namespace WELRINOR
                         #endregion
                     #region 战局处理
                     case 96:
-                        List<int> IdCards = _InstanceMaze.IntoMazeWorkArea();
-                        C_MsgEvent.SendMessage(Enum_EvenKey.MazeEven, new KeyValuesUpdate("IniWork", IdCards));
+                        List<int> workEvenIds = _InstanceMaze.IntoMazeWorkArea();
+                        C_MsgEvent.SendMessage(Enum_EvenKey.MazeEven, new KeyValuesUpdate("IniWork", workEvenIds));
                         break;
                     case 97:
                         C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("SeletCards", _InstanceMaze.GetAreaAward((int)p.Values, 3, 0, false).Cards));
@@ -373,23 +373,23 @@ namespace WELRINOR
         //休息恢复
         void Rest(int hp)
         {
-            float m_hp;
+            float restRate;
             if (hp == 0)
             {
                 if (C_PlayerData.Hero.heroSaveData.m_GameHeroLevel >= 1)
                 {
-                    m_hp = 0.3f;
+                    restRate = 0.3f;
                 }
                 else
                 {
-                    m_hp = 0.6f;
+                    restRate = 0.6f;
                 }
             }
             else
             {
-                m_hp = hp / 100.0f;
+                restRate = hp / 100.0f;
             }
-            C_PlayerData.Hero.heroSaveData.m_HeroHp += (int)((C_PlayerData.Hero.heroSaveData.m_HeroHpMax) * m_hp);
+            C_PlayerData.Hero.heroSaveData.m_HeroHp += (int)((C_PlayerData.Hero.heroSaveData.m_HeroHpMax) * restRate);
             if (C_PlayerData.Hero.heroSaveData.m_HeroHp > C_PlayerData.Hero.heroSaveData.m_HeroHpMax)
             {
                 C_PlayerData.Hero.heroSaveData.m_HeroHp = C_PlayerData.Hero.heroSaveData.m_HeroHpMax;
@@ -689,8 +689,8 @@ namespace WELRINOR
             {
                 return;
             }
-            int d_num = C_RandSeed.RandUesSeedList<int>(upCard);
-            UpCard(C_PlayerData.Desk.Dic_CardsDeskData[d_num]);
+            int cardKey = C_RandSeed.RandUesSeedList<int>(upCard);
+            UpCard(C_PlayerData.Desk.Dic_CardsDeskData[cardKey]);
         }
     }
 }
