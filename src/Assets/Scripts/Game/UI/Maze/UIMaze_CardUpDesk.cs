@@ -120,24 +120,24 @@ namespace WELRINOR
 
             Game.C_Localization.BulitText(Tile, 1111);
 
-            int Cards = Game.C_CfgData.DataCfg_Decks[deckId].Cards.Length;
+            int cardNum = Game.C_CfgData.DataCfg_Decks[deckId].Cards.Length;
 
             foreach (var card in Game.C_CfgData.DataCfg_Decks[deckId].Cards)
             {
                 var cardData = new CardData();
                 cardData.CardId = 1;
                 cardData.CardCfgId = card;
-                Transform Temp = Instantiate(CardPrefab);
-                Temp.SetParent(CardPanel);
-                Temp.transform.localScale = Vector3.one;
-                Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
-                var OkGo = Temp.gameObject.AddComponent<TouchCardShow>();
-                OkGo.smallcard = Temp.GetComponent<CardItem>().SmallCard;
+                Transform cardItem = Instantiate(CardPrefab);
+                cardItem.SetParent(CardPanel);
+                cardItem.transform.localScale = Vector3.one;
+                cardItem.GetComponent<CardItem>().C_ShowCardItem(cardData);
+                var touch = cardItem.gameObject.AddComponent<TouchCardShow>();
+                touch.smallcard = cardItem.GetComponent<CardItem>().SmallCard;
             }
 
             NoCardTile.gameObject.SetActive(false);
 
-            int high = (Mathf.Max((Cards + 4) / 5 - 1, 0)) * -280;
+            int high = (Mathf.Max((cardNum + 4) / 5 - 1, 0)) * -280;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
 
@@ -145,7 +145,7 @@ namespace WELRINOR
 
         void CardUpDesk(int type)
         {
-            int next = 0;
+            int cardNum = 0;
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
                 Destroy(CardPanel.transform.GetChild(i).gameObject);
@@ -155,25 +155,25 @@ namespace WELRINOR
             {
                 CardData cardData = card.Value;
                 cardData.CardId = card.Key;
-                Cfg_Card temp = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
+                Cfg_Card cardCfg = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
 
-                if (type == 0 || temp.Type == type)
+                if (type == 0 || cardCfg.Type == type)
                 {
 
-                    if (temp.UpCard < 1)
+                    if (cardCfg.UpCard < 1)
                     {
-                        next++;
-                        Transform Temp = Instantiate(CardPrefab);
-                        Temp.SetParent(CardPanel);
-                        Temp.transform.localScale = Vector3.one;
-                        Temp.gameObject.AddComponent<TouchCardUp>();
-                        Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
+                        cardNum++;
+                        Transform cardItem = Instantiate(CardPrefab);
+                        cardItem.SetParent(CardPanel);
+                        cardItem.transform.localScale = Vector3.one;
+                        cardItem.gameObject.AddComponent<TouchCardUp>();
+                        cardItem.GetComponent<CardItem>().C_ShowCardItem(cardData);
                     }
                 }
 
             }
 
-            if (next == 0)
+            if (cardNum == 0)
             {
                 NoCardTile.gameObject.SetActive(true);
                 Game.C_Localization.BulitText(NoCardTile, 370);
@@ -184,7 +184,7 @@ namespace WELRINOR
             }
 
 
-            int high = (Mathf.Max((next + 4) / 5 - 1, 0)) * -280;
+            int high = (Mathf.Max((cardNum + 4) / 5 - 1, 0)) * -280;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
 
@@ -192,7 +192,7 @@ namespace WELRINOR
 
         void CardChangeDesk()
         {
-            int next = 0;
+            int cardNum = 0;
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
                 Destroy(CardPanel.transform.GetChild(i).gameObject);
@@ -202,19 +202,18 @@ namespace WELRINOR
             {
                 CardData cardData = card.Value;
                 cardData.CardId = card.Key;
-                Cfg_Card temp = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
 
-                next++;
-                Transform Temp = Instantiate(CardPrefab);
-                Temp.SetParent(CardPanel);
-                Temp.transform.localScale = Vector3.one;
-                Temp.gameObject.AddComponent<TouchCardChange>();
-                Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
+                cardNum++;
+                Transform cardItem = Instantiate(CardPrefab);
+                cardItem.SetParent(CardPanel);
+                cardItem.transform.localScale = Vector3.one;
+                cardItem.gameObject.AddComponent<TouchCardChange>();
+                cardItem.GetComponent<CardItem>().C_ShowCardItem(cardData);
 
 
             }
 
-            if (next == 0)
+            if (cardNum == 0)
             {
                 NoCardTile.gameObject.SetActive(true);
                 Game.C_Localization.BulitText(NoCardTile, 370);
@@ -225,14 +224,14 @@ namespace WELRINOR
             }
 
 
-            int high = (Mathf.Max((next + 4) / 5 - 2, 0)) * -280 - 100;
+            int high = (Mathf.Max((cardNum + 4) / 5 - 2, 0)) * -280 - 100;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
         }
 
         void CardFristDesk(int Cardtype, int FristType)
         {
-            int next = 0;
+            int cardNum = 0;
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
                 Destroy(CardPanel.transform.GetChild(i).gameObject);
@@ -242,19 +241,19 @@ namespace WELRINOR
             {
                 CardData cardData = card.Value;
                 cardData.CardId = card.Key;
-                Cfg_Card temp = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
+                Cfg_Card cardCfg = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
 
                 if (cardData.Frist != FristType)
                 {
 
-                    if (Cardtype == 0 || temp.Type == Cardtype)
+                    if (Cardtype == 0 || cardCfg.Type == Cardtype)
                     {
-                        next++;
-                        Transform Temp = Instantiate(CardPrefab);
-                        Temp.SetParent(CardPanel);
-                        Temp.transform.localScale = Vector3.one;
-                        Temp.gameObject.AddComponent<TouchCardFrist>().type = FristType;
-                        Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
+                        cardNum++;
+                        Transform cardItem = Instantiate(CardPrefab);
+                        cardItem.SetParent(CardPanel);
+                        cardItem.transform.localScale = Vector3.one;
+                        cardItem.gameObject.AddComponent<TouchCardFrist>().type = FristType;
+                        cardItem.GetComponent<CardItem>().C_ShowCardItem(cardData);
                     }
 
                 }
@@ -262,7 +261,7 @@ namespace WELRINOR
 
             }
 
-            if (next == 0)
+            if (cardNum == 0)
             {
                 NoCardTile.gameObject.SetActive(true);
                 Game.C_Localization.BulitText(NoCardTile, 370);
@@ -273,7 +272,7 @@ namespace WELRINOR
             }
 
 
-            int high = (Mathf.Max((next + 4) / 5 - 2, 0)) * -280 - 100;
+            int high = (Mathf.Max((cardNum + 4) / 5 - 2, 0)) * -280 - 100;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
 
@@ -281,7 +280,7 @@ namespace WELRINOR
 
         void CardRemoveDesk()
         {
-            int next = 0;
+            int cardNum = 0;
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
                 Destroy(CardPanel.transform.GetChild(i).gameObject);
@@ -291,20 +290,19 @@ namespace WELRINOR
             {
                 CardData cardData = card.Value;
                 cardData.CardId = card.Key;
-                Cfg_Card temp = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
 
 
-                next++;
-                Transform Temp = Instantiate(CardRemovePrefab);
-                Temp.SetParent(CardPanel);
-                Temp.transform.localScale = Vector3.one;
-                Temp.gameObject.AddComponent<TouchCardRemove>();
-                Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
+                cardNum++;
+                Transform cardItem = Instantiate(CardRemovePrefab);
+                cardItem.SetParent(CardPanel);
+                cardItem.transform.localScale = Vector3.one;
+                cardItem.gameObject.AddComponent<TouchCardRemove>();
+                cardItem.GetComponent<CardItem>().C_ShowCardItem(cardData);
 
 
             }
 
-            if (next == 0)
+            if (cardNum == 0)
             {
                 NoCardTile.gameObject.SetActive(true);
                 Game.C_Localization.BulitText(NoCardTile, 370);
@@ -315,7 +313,7 @@ namespace WELRINOR
             }
 
 
-            int high = (Mathf.Max((next + 4) / 5 - 2, 0)) * -280 - 100;
+            int high = (Mathf.Max((cardNum + 4) / 5 - 2, 0)) * -280 - 100;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
 
@@ -323,7 +321,7 @@ namespace WELRINOR
 
         void CardCopyDesk()
         {
-            int next = 0;
+            int cardNum = 0;
             for (int i = 0; i < CardPanel.transform.childCount; i++)
             {
                 Destroy(CardPanel.transform.GetChild(i).gameObject);
@@ -333,21 +331,20 @@ namespace WELRINOR
             {
                 CardData cardData = card.Value;
                 cardData.CardId = card.Key;
-                Cfg_Card temp = Game.C_CfgData.DataCfg_Card[cardData.CardCfgId];
 
 
 
-                next++;
-                Transform Temp = Instantiate(CardRemovePrefab);
-                Temp.SetParent(CardPanel);
-                Temp.transform.localScale = Vector3.one;
-                Temp.gameObject.AddComponent<TouchCardCopy>();
-                Temp.GetComponent<CardItem>().C_ShowCardItem(cardData);
+                cardNum++;
+                Transform cardItem = Instantiate(CardRemovePrefab);
+                cardItem.SetParent(CardPanel);
+                cardItem.transform.localScale = Vector3.one;
+                cardItem.gameObject.AddComponent<TouchCardCopy>();
+                cardItem.GetComponent<CardItem>().C_ShowCardItem(cardData);
 
 
             }
 
-            if (next == 0)
+            if (cardNum == 0)
             {
                 NoCardTile.gameObject.SetActive(true);
                 Game.C_Localization.BulitText(NoCardTile, 370);
@@ -358,7 +355,7 @@ namespace WELRINOR
             }
 
 
-            int high = (Mathf.Max((next + 4) / 5 - 2, 0)) * -280 - 100;
+            int high = (Mathf.Max((cardNum + 4) / 5 - 2, 0)) * -280 - 100;
             ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, high);
 
 
