@@ -185,10 +185,10 @@ namespace WELRINOR
                 {
                     Btn_OK.gameObject.SetActive(true);
                     mode = 5;
-                    CardData tempcardData = ((CardData)p.Values);
-                    CardData tempcardData1 = Game.C_PlayerData.Desk.Dic_CardsDeskData[tempcardData.CardId];
-                    Game.C_Localization.BulitText(Btn_OK_Text, 339 + tempcardData.Frist);
-                    if (tempcardData1.Frist == 0)
+                    CardData fristCardData = ((CardData)p.Values);
+                    CardData deskCardData = Game.C_PlayerData.Desk.Dic_CardsDeskData[fristCardData.CardId];
+                    Game.C_Localization.BulitText(Btn_OK_Text, 339 + fristCardData.Frist);
+                    if (deskCardData.Frist == 0)
                     {
                         TipShow.gameObject.SetActive(false);
                     }
@@ -200,14 +200,14 @@ namespace WELRINOR
                     Transform go = GameObject.Instantiate(CardPrefab);
                     go.SetParent(CardPanel);
                     go.transform.localScale = new Vector3(2f, 2f, 2f);
-                    go.GetComponent<CardItem>().C_ShowCardItem(tempcardData1);
+                    go.GetComponent<CardItem>().C_ShowCardItem(deskCardData);
                     Transform go1 = GameObject.Instantiate(CardPrefab);
                     go1.SetParent(CardPanel);
                     go1.transform.localScale = new Vector3(2f, 2f, 2f);
-                    cardData.CardCfgId = tempcardData.CardCfgId;
-                    cardData.Frist = tempcardData.Frist;
-                    cardData.CardId = tempcardData.CardId;
-                    cardData.Bless = tempcardData.Bless;
+                    cardData.CardCfgId = fristCardData.CardCfgId;
+                    cardData.Frist = fristCardData.Frist;
+                    cardData.CardId = fristCardData.CardId;
+                    cardData.Bless = fristCardData.Bless;
                     go1.GetComponent<CardItem>().C_ShowCardItem(cardData, false, false, false, false);
                 }
             });   
