@@ -32,7 +32,7 @@ namespace WELRINOR
         public Transform TextPrefab;
         private bool MzSkilOpen=true;
         private float showtime=0.3f;
-        List<Showdata> showId=new List<Showdata>();
+        List<Showdata> showQueue=new List<Showdata>();
         void Awake(){
             //根据实际需求配置
             CurrentUIType.UIForms_Type = UIFormType.Fixed;
@@ -168,14 +168,14 @@ namespace WELRINOR
                     Showdata sd=new Showdata();
                     sd.data = (CardData)p.Values;
                     sd.type=7;
-                    showId.Add(sd);
+                    showQueue.Add(sd);
                 }
                 if(p.Key=="CardAward")
                 {
                     Showdata sd=new Showdata();
                     sd.data=(CardData)p.Values;
                     sd.type=1;
-                    showId.Add(sd);
+                    showQueue.Add(sd);
                 }
                 //卡技
                 if(p.Key=="CardBlessShow")
@@ -188,21 +188,21 @@ namespace WELRINOR
                     Showdata sd=new Showdata();
                     sd.data=(CardData)p.Values;
                     sd.type=2;
-                    showId.Add(sd);
+                    showQueue.Add(sd);
                 }
                 if(p.Key=="CardFrist")
                 {
                     Showdata sd=new Showdata();
                     sd.data=(CardData)p.Values;
                     sd.type=3;
-                    showId.Add(sd);
+                    showQueue.Add(sd);
                 }
                 if(p.Key=="CardChange")
                 {
                     Showdata sd=new Showdata();
                     sd.data=(CardData)p.Values;
                     sd.type=4;
-                    showId.Add(sd);
+                    showQueue.Add(sd);
                 }
                     //形成文字-根据cfg
                 if(p.Key=="ShowText")
@@ -211,7 +211,7 @@ namespace WELRINOR
                     sd.data=new CardData();
                     sd.data.CardCfgId=(int)p.Values;
                     sd.type=5;
-                    showId.Add(sd);
+                    showQueue.Add(sd);
                 }
                 //法宝专用
                 if(p.Key=="TreaAward")
@@ -220,7 +220,7 @@ namespace WELRINOR
                     sd.data=new CardData();
                     sd.data.CardCfgId=(int)p.Values;
                     sd.type=6;
-                    showId.Add(sd);
+                    showQueue.Add(sd);
                 }
             });
             //迷宫专用事件
@@ -252,7 +252,7 @@ namespace WELRINOR
 
         void Update()
         {
-            if(this.showId.Count==0)
+            if(this.showQueue.Count==0)
             {
                 return;
             }
@@ -262,7 +262,7 @@ namespace WELRINOR
                 return;
             }
             this.showtime=0.3f;
-            Showdata sd=this.showId[this.showId.Count-1];
+            Showdata sd=this.showQueue[this.showQueue.Count-1];
 
             switch (sd.type)
             {
@@ -291,7 +291,7 @@ namespace WELRINOR
                     PetUpShow();break;
 
             }
-            this.showId.RemoveAt(this.showId.Count-1);
+            this.showQueue.RemoveAt(this.showQueue.Count-1);
         }
         void GoldUpData()
         {
@@ -399,20 +399,20 @@ namespace WELRINOR
         }
         void CardBlessShow(CardData cardData)
         {
-            CardData cardData1=new CardData();
-            CardData cardData2=new CardData();
-            cardData1.CardCfgId=cardData.CardCfgId;
-            cardData2.CardCfgId=cardData.Bless;
+            CardData baseCardData=new CardData();
+            CardData blessCardData=new CardData();
+            baseCardData.CardCfgId=cardData.CardCfgId;
+            blessCardData.CardCfgId=cardData.Bless;
 
             Transform card=Instantiate(Card);
             card.SetParent(this.transform);
             card.transform.localScale=new Vector3(1.5f,1.5f,1.5f);
-            card.GetComponent<CardItem>().C_ShowCardItem(cardData2);
+            card.GetComponent<CardItem>().C_ShowCardItem(blessCardData);
 
             Transform cardshow=Instantiate(Card);
             cardshow.SetParent(this.transform);
             cardshow.transform.localScale=new Vector3(1.5f,1.5f,1.5f);
-            cardshow.GetComponent<CardItem>().C_ShowCardItem(cardData1);
+            cardshow.GetComponent<CardItem>().C_ShowCardItem(baseCardData);
 
             card.GetComponent<RectTransform>().anchoredPosition=new Vector3(-300f,0f,0);
             card.GetComponent<RectTransform>().DOAnchorPos(new Vector3(0,0,0),2f);
