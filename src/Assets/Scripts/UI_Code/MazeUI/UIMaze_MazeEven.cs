@@ -83,33 +83,33 @@ namespace WELRINOR
         public void AnimEnd() {
             PlaneBG.gameObject.SetActive(false);
         }
-        private void UpdataMazeEven(int DialogueId)
+        private void UpdataMazeEven(int evenId)
         {
-            Cfg_MazeEven StepData = Game.C_CfgData.DataCfg_MazeEven[DialogueId];
-            MazeEvenId = DialogueId;
-            if (StepData.Icon < 0)
+            Cfg_MazeEven evenCfg = Game.C_CfgData.DataCfg_MazeEven[evenId];
+            MazeEvenId = evenId;
+            if (evenCfg.Icon < 0)
             {
-                Bg.sprite = Resources.Load<GameObject>("IconSprite/MazeEven_" + -StepData.Icon).GetComponent<SpriteRenderer>().sprite;
+                Bg.sprite = Resources.Load<GameObject>("IconSprite/MazeEven_" + -evenCfg.Icon).GetComponent<SpriteRenderer>().sprite;
             }
             else
             {
-                Bg.sprite = Resources.Load<GameObject>("IconSprite/Card_" + StepData.Icon).GetComponent<SpriteRenderer>().sprite;
+                Bg.sprite = Resources.Load<GameObject>("IconSprite/Card_" + evenCfg.Icon).GetComponent<SpriteRenderer>().sprite;
             }
-            Game.C_Localization.BulitText(MazeEvenName, StepData.Name);
-            Game.C_Localization.BulitText(MazeEvenDes, StepData.Des);
+            Game.C_Localization.BulitText(MazeEvenName, evenCfg.Name);
+            Game.C_Localization.BulitText(MazeEvenDes, evenCfg.Des);
             
-            if (StepData.EvenSelet_1[0]!=0)
+            if (evenCfg.EvenSelet_1[0]!=0)
             {
-                Btn1_evenSelet = Game.C_RandSeed.RandUesSeedArray(StepData.EvenSelet_1);
+                Btn1_evenSelet = Game.C_RandSeed.RandUesSeedArray(evenCfg.EvenSelet_1);
                 Cfg_EvenSelet Data_evenSelet = Game.C_CfgData.DataCfg_EvenSelet[Btn1_evenSelet];
                 Tools.ShowEvenText(Btn_Selet_1,Data_evenSelet);
             }
             else {
                 Btn_Selet_1.gameObject.SetActive(false);
             }
-            if (StepData.EvenSelet_2[0] != 0)
+            if (evenCfg.EvenSelet_2[0] != 0)
             {
-                Btn2_evenSelet = Game.C_RandSeed.RandUesSeedArray(StepData.EvenSelet_2);
+                Btn2_evenSelet = Game.C_RandSeed.RandUesSeedArray(evenCfg.EvenSelet_2);
                 Cfg_EvenSelet Data_evenSelet = Game.C_CfgData.DataCfg_EvenSelet[Btn2_evenSelet];
                 Tools.ShowEvenText(Btn_Selet_2, Data_evenSelet);
             }
@@ -117,9 +117,9 @@ namespace WELRINOR
             {
                 Btn_Selet_2.gameObject.SetActive(false);
             }
-            if (StepData.EvenSelet_3[0] != 0)
+            if (evenCfg.EvenSelet_3[0] != 0)
             {
-                Btn3_evenSelet = Game.C_RandSeed.RandUesSeedArray(StepData.EvenSelet_3);
+                Btn3_evenSelet = Game.C_RandSeed.RandUesSeedArray(evenCfg.EvenSelet_3);
                 Cfg_EvenSelet Data_evenSelet = Game.C_CfgData.DataCfg_EvenSelet[Btn3_evenSelet];
                 Tools.ShowEvenText(Btn_Selet_3, Data_evenSelet);
             }
@@ -127,9 +127,9 @@ namespace WELRINOR
             {
                 Btn_Selet_3.gameObject.SetActive(false);
             }
-            if (StepData.EvenSelet_4[0] != 0)
+            if (evenCfg.EvenSelet_4[0] != 0)
             {
-                Btn4_evenSelet = Game.C_RandSeed.RandUesSeedArray(StepData.EvenSelet_4);
+                Btn4_evenSelet = Game.C_RandSeed.RandUesSeedArray(evenCfg.EvenSelet_4);
                 Cfg_EvenSelet Data_evenSelet = Game.C_CfgData.DataCfg_EvenSelet[Btn4_evenSelet];
                 Tools.ShowEvenText(Btn_Selet_4, Data_evenSelet);
             }
