@@ -161,7 +161,7 @@ namespace WELRINOR
         {
             Transform areaItem = Instantiate(m_MazeArea);
             areaItem.SetParent(m_MazeAreaInstanceCanvas);
-            RectTransform Temp = areaItem.GetComponent<RectTransform>();
+            RectTransform areaRect = areaItem.GetComponent<RectTransform>();
 
             int x;
             int y;
@@ -179,8 +179,8 @@ namespace WELRINOR
             {
                 y += 200;
             }
-            Temp.localPosition = new Vector3(x, y);
-            Temp.localScale = Vector3.one;
+            areaRect.localPosition = new Vector3(x, y);
+            areaRect.localScale = Vector3.one;
 
 
             Image bg = areaItem.GetComponent<UIMazeAreaItem>().BG;
@@ -312,16 +312,16 @@ namespace WELRINOR
 
         void showTrea(Transform TreaPanel, int treaId)
         {
-            Transform tTerm = Instantiate(m_TreaShow);
-            tTerm.SetParent(TreaPanel);
-            tTerm.transform.localScale = Vector3.one;
-            var onclick = tTerm.gameObject.AddComponent<TouchShowItem>();
+            Transform treaItem = Instantiate(m_TreaShow);
+            treaItem.SetParent(TreaPanel);
+            treaItem.transform.localScale = Vector3.one;
+            var onclick = treaItem.gameObject.AddComponent<TouchShowItem>();
             onclick.IdText = new int[] { Game.C_CfgData.DataCfg_Treasure[treaId].Name, Game.C_CfgData.DataCfg_Treasure[treaId].Des };
-            tTerm.GetComponent<TreaShowItem>().enabled = false;
-            UnityHelps.FindTheChild(tTerm.gameObject, "Num").gameObject.SetActive(false);
-            int tTemp = Game.C_CfgData.DataCfg_Treasure[treaId].Icon;
+            treaItem.GetComponent<TreaShowItem>().enabled = false;
+            UnityHelps.FindTheChild(treaItem.gameObject, "Num").gameObject.SetActive(false);
+            int treaIcon = Game.C_CfgData.DataCfg_Treasure[treaId].Icon;
 
-            tTerm.GetComponent<Image>().sprite = Resources.Load<GameObject>("IconSprite/Treasure_" + tTemp).GetComponent<SpriteRenderer>().sprite;
+            treaItem.GetComponent<Image>().sprite = Resources.Load<GameObject>("IconSprite/Treasure_" + treaIcon).GetComponent<SpriteRenderer>().sprite;
 
 
         }

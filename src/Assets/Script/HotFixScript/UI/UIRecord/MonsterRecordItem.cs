@@ -26,14 +26,14 @@ namespace WELRINOR
                 {
                     continue;
                 }
-                Transform loe = GameObject.Instantiate(TreaPrefab);
-                loe.SetParent(TreaPlane);
-                loe.transform.localScale = Vector3.one;
-                loe.gameObject.AddComponent<TouchShowItem>().IdText = new int[2] { C_CfgData.DataCfg_Treasure[item].Name, C_CfgData.DataCfg_Treasure[item].Des };
-                loe.GetComponent<TreaShowItem>().enabled = false;
-                UnityHelps.FindTheChild(loe.gameObject, "Num").gameObject.SetActive(false);
+                Transform treaItem = GameObject.Instantiate(TreaPrefab);
+                treaItem.SetParent(TreaPlane);
+                treaItem.transform.localScale = Vector3.one;
+                treaItem.gameObject.AddComponent<TouchShowItem>().IdText = new int[2] { C_CfgData.DataCfg_Treasure[item].Name, C_CfgData.DataCfg_Treasure[item].Des };
+                treaItem.GetComponent<TreaShowItem>().enabled = false;
+                UnityHelps.FindTheChild(treaItem.gameObject, "Num").gameObject.SetActive(false);
                 int icon = C_CfgData.DataCfg_Treasure[item].Icon;
-                loe.GetComponent<Image>().sprite = Resources.Load<GameObject>("IconSprite/Treasure_" + icon).GetComponent<SpriteRenderer>().sprite;
+                treaItem.GetComponent<Image>().sprite = Resources.Load<GameObject>("IconSprite/Treasure_" + icon).GetComponent<SpriteRenderer>().sprite;
             }
             C_Localization.BulitText(FilishText, 218);
             Icon.sprite = Resources.Load<GameObject>("IconSprite/Card_" + data.ShowCard).GetComponent<SpriteRenderer>().sprite;
