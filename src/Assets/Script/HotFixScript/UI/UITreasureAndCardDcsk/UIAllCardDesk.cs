@@ -66,8 +66,8 @@ namespace WELRINOR
                 Destroy(CardPanel.transform.GetChild(i).gameObject);
             }
 
-            int hang = (Mathf.Max((C_CfgData.DataCfg_Setting[showCardSetId].ValArray.Length + 4) / 5 - 1, 0)) * -280;
-            ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, hang);
+            int height = (Mathf.Max((C_CfgData.DataCfg_Setting[showCardSetId].ValArray.Length + 4) / 5 - 1, 0)) * -280;
+            ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, height);
 
             foreach (var item in C_CfgData.DataCfg_Setting[showCardSetId].ValArray)
             {
@@ -76,36 +76,36 @@ namespace WELRINOR
                 loadCard.CardCfgId = item;
 
                 bool isLock = false;
-                Transform loeItem = Instantiate(CardPrefab);
-                loeItem.SetParent(CardPanel);
-                loeItem.transform.localScale = Vector3.one;
-                int tempID;
+                Transform cardItem = Instantiate(CardPrefab);
+                cardItem.SetParent(CardPanel);
+                cardItem.transform.localScale = Vector3.one;
+                int unUpgradedId;
                 if (C_CfgData.DataCfg_Card[loadCard.CardCfgId].UpCard == 1)
                 {
-                    tempID = loadCard.CardCfgId - ConstPro.Card_Up_Change;
+                    unUpgradedId = loadCard.CardCfgId - ConstPro.Card_Up_Change;
                 }
                 else
                 {
-                    tempID = loadCard.CardCfgId;
+                    unUpgradedId = loadCard.CardCfgId;
                 }
-                if (C_CfgData.DataCfg_Card[tempID].Lock == 1)
+                if (C_CfgData.DataCfg_Card[unUpgradedId].Lock == 1)
                 {
-                    if (!C_PlayerData.Play.playSaveData.UnLockCard.Contains(tempID))
+                    if (!C_PlayerData.Play.playSaveData.UnLockCard.Contains(unUpgradedId))
                     {
                         isLock = true;
                     }
                     else
                     {
-                        loeItem.SetAsFirstSibling();
-                        loeItem.gameObject.AddComponent<TouchCardShow>().smallcard = loeItem.GetComponent<CardItem>().SmallCard;
+                        cardItem.SetAsFirstSibling();
+                        cardItem.gameObject.AddComponent<TouchCardShow>().smallcard = cardItem.GetComponent<CardItem>().SmallCard;
                     }
                 }
                 else
                 {
-                    loeItem.SetAsFirstSibling();
-                    loeItem.gameObject.AddComponent<TouchCardShow>().smallcard = loeItem.GetComponent<CardItem>().SmallCard;
+                    cardItem.SetAsFirstSibling();
+                    cardItem.gameObject.AddComponent<TouchCardShow>().smallcard = cardItem.GetComponent<CardItem>().SmallCard;
                 }
-                loeItem.GetComponent<CardItem>().C_ShowCardItem(loadCard, false, false, isLock);
+                cardItem.GetComponent<CardItem>().C_ShowCardItem(loadCard, false, false, isLock);
             }
         }
     }

@@ -62,14 +62,14 @@ namespace WELRINOR
             {
                 Destroy(CardPanel.transform.GetChild(i).gameObject);
             }
-            int hang = (Mathf.Max((C_CfgData.DataCfg_Setting[showCardSetId].ValArray.Length + 4) / 5 - 1, 0)) * -280;
-            ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, hang);
+            int height = (Mathf.Max((C_CfgData.DataCfg_Setting[showCardSetId].ValArray.Length + 4) / 5 - 1, 0)) * -280;
+            ScrollPanel.GetComponent<RectTransform>().offsetMin = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, height);
 
             foreach (var item in C_CfgData.DataCfg_Setting[showCardSetId].ValArray)
             {
-                Transform loeItem = Instantiate(CardPrefab);
-                loeItem.SetParent(CardPanel);
-                loeItem.transform.localScale = Vector3.one;
+                Transform cardItem = Instantiate(CardPrefab);
+                cardItem.SetParent(CardPanel);
+                cardItem.transform.localScale = Vector3.one;
                 bool isLock = false;
                 if (C_CfgData.DataCfg_Treasure[item].Lock == 1)
                 {
@@ -79,16 +79,16 @@ namespace WELRINOR
                     }
                     else
                     {
-                        loeItem.SetAsFirstSibling();
-                        loeItem.gameObject.AddComponent<TouchCardShow>().smallcard = loeItem.GetComponent<CardItem>().SmallCard;
+                        cardItem.SetAsFirstSibling();
+                        cardItem.gameObject.AddComponent<TouchCardShow>().smallcard = cardItem.GetComponent<CardItem>().SmallCard;
                     }
                 }
                 else
                 {
-                    loeItem.SetAsFirstSibling();
-                    loeItem.gameObject.AddComponent<TouchCardShow>().smallcard = loeItem.GetComponent<CardItem>().SmallCard;
+                    cardItem.SetAsFirstSibling();
+                    cardItem.gameObject.AddComponent<TouchCardShow>().smallcard = cardItem.GetComponent<CardItem>().SmallCard;
                 }
-                loeItem.GetComponent<CardItem>().C_ShowTreaItem(item, false, 1, isLock);
+                cardItem.GetComponent<CardItem>().C_ShowTreaItem(item, false, 1, isLock);
             }
         }
     }
