@@ -125,13 +125,13 @@ namespace WELRINOR
             for (int i = 0; i < PetDatas.Count; i++)
             {
                 
-                Transform dotTra = Instantiate(CardPrefab);
-                dotTra.SetParent(CardPanel);
-                dotTra.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+                Transform petCard = Instantiate(CardPrefab);
+                petCard.SetParent(CardPanel);
+                petCard.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
 
-                bool Unlockable;
+                bool isUnLocked;
                 bool LockPet;
-                bool IsLockPet;
+                bool hasUpPet;
 
                 int lockCost = 0;
                 
@@ -139,28 +139,28 @@ namespace WELRINOR
                 if (Game.C_CfgData.DataCfg_Pets[PetDatas[i]].IniLock == 0 ||
                     Game.C_PlayerData.Play.playSaveData.UnLockPets.Contains(PetDatas[i]))
                 {
-                    Unlockable = true;
+                    isUnLocked = true;
                     LockPet = false;
                     if (upId == 0)
                     {
-                        IsLockPet = false;
+                        hasUpPet = false;
                     }
                     else
                     {
                         lockCost = Game.C_CfgData.DataCfg_Pets[upId].CostLock;
-                        IsLockPet = true;
+                        hasUpPet = true;
                     }
                 }
                 else
                 {
-                    Unlockable = false;
+                    isUnLocked = false;
                     LockPet = true;
-                    IsLockPet = false;
+                    hasUpPet = false;
                     lockCost = Game.C_CfgData.DataCfg_Pets[PetDatas[i]].CostLock;
                 }
                 
 
-                if (IsLockPet)
+                if (hasUpPet)
                 {
                     if (Game.C_PlayerData.Play.playSaveData.Gold_R >= lockCost)
                     {
@@ -196,12 +196,12 @@ namespace WELRINOR
                 
                 PetBtnSet(btn_pet[i], text_pet[i], petMod[i]);
                 
-                if (Unlockable)
+                if (isUnLocked)
                 {
-                    dotTra.gameObject.AddComponent<TouchPetsSelet>();
+                    petCard.gameObject.AddComponent<TouchPetsSelet>();
                 }
 
-                dotTra.GetComponent<CardItem>().C_ShowPetItem(PetDatas[i],0,LockPet,lockCost);
+                petCard.GetComponent<CardItem>().C_ShowPetItem(PetDatas[i],0,LockPet,lockCost);
             }
             
             Debug.Log(PetDatas[0]+"  "+PetDatas[1]+"  "+PetDatas[2]);

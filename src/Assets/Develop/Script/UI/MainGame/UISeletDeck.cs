@@ -72,12 +72,12 @@ namespace WELRINOR
                 Transform _item = Instantiate(DeckPrefab);
                 _item.SetParent(DeckPanel);
                 _item.transform.localScale = Vector3.one;
-                bool isUnLock = true;
+                bool isLock = true;
                 if (Game.C_PlayerData.Play.playSaveData.UnLockDeck.Contains(initDeck[i])|| Game.C_CfgData.DataCfg_Decks[initDeck[i]].IniLock==0)
                 {
-                    isUnLock = false;
+                    isLock = false;
                 }
-                _item.GetComponent<TouchDeckSelet>().ShowDeck(initDeck[i], isUnLock);
+                _item.GetComponent<TouchDeckSelet>().ShowDeck(initDeck[i], isLock);
                 if (i==0)
                 {
                     _item.GetComponent<Toggle>().isOn = true;
