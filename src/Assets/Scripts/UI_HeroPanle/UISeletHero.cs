@@ -340,11 +340,11 @@ namespace WELRINOR
             {
                 Destroy(HeroBG.transform.GetChild(i).gameObject);
             }
-            Transform dotTra = Instantiate(HeroPrefab[SeletHeroId]);
-            dotTra.SetParent(HeroBG);
-            dotTra.transform.localPosition = Vector3.zero;
-            dotTra.transform.eulerAngles = new Vector3(0, 180, 0);
-            dotTra.transform.localScale = Vector3.one;
+            Transform heroModel = Instantiate(HeroPrefab[SeletHeroId]);
+            heroModel.SetParent(HeroBG);
+            heroModel.transform.localPosition = Vector3.zero;
+            heroModel.transform.eulerAngles = new Vector3(0, 180, 0);
+            heroModel.transform.localScale = Vector3.one;
 
             GameHeroLeve = Game.C_PlayerData.Play.playSaveData.HeroGameLevel[SeletHeroId];
             ShowStar();
@@ -462,14 +462,14 @@ namespace WELRINOR
                 {
                     Destroy(PassAward.transform.GetChild(i).gameObject);
                 }
-                Transform dotTra = Instantiate(TreaShowPrefab);
-                dotTra.SetParent(PassAward);
-                dotTra.transform.localPosition = Vector3.zero;
-                dotTra.transform.localScale = Vector3.one;
+                Transform treaItem = Instantiate(TreaShowPrefab);
+                treaItem.SetParent(PassAward);
+                treaItem.transform.localPosition = Vector3.zero;
+                treaItem.transform.localScale = Vector3.one;
                 int[] ids = new []
                     { Game.C_CfgData.DataCfg_Treasure[traId].Name, Game.C_CfgData.DataCfg_Treasure[traId].Des };
-                dotTra.gameObject.AddComponent<TouchShowItem>().IdText = ids;
-                dotTra.GetComponent<CardItem>().C_ShowTreaItem(traId);
+                treaItem.gameObject.AddComponent<TouchShowItem>().IdText = ids;
+                treaItem.GetComponent<CardItem>().C_ShowTreaItem(traId);
             }
         }
 
@@ -487,19 +487,19 @@ namespace WELRINOR
                 UpLevelText.gameObject.SetActive(true);
                 Game.C_Localization.BulitText(UpLevelText, 220 + GameHeroLeve);
 
-                int temp = 0;
+                int starNum = 0;
                 if (GameHeroLeve > ConstPro.Hero_Up_Level)
                 {
-                    temp = GameHeroLeve - ConstPro.Hero_Up_Level;
+                    starNum = GameHeroLeve - ConstPro.Hero_Up_Level;
                 }
                 else
                 {
-                    temp = GameHeroLeve;
+                    starNum = GameHeroLeve;
                 }
                 
                 for (int i = 0; i < StarTra.Length; i++)
                 {
-                    if (i < temp)
+                    if (i < starNum)
                     {
                         StarTra[i].GetComponent<Image>().sprite = StarGold;
                     }
