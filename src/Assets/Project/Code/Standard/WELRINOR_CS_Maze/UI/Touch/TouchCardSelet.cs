@@ -29,9 +29,9 @@ namespace WELRINOR
             Game.C_Audio.PlaySound("Btn_ShowCard");
             //选择一张牌
             Game.C_UI.CloseUIForms("UISeletCards");
-            int num = this.GetComponent<CardItem>().CardCfgId;    //基地牌堆与整体牌库的编号相同
+            int cardCfgId = this.GetComponent<CardItem>().CardCfgId;    //基地牌堆与整体牌库的编号相同
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEven, new KeyValuesUpdate("MzSkillOpen", 0));
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEvenCall, new KeyValuesUpdate("6", num));
+            Game.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEvenCall, new KeyValuesUpdate("6", cardCfgId));
         }
     }
 }

@@ -26,8 +26,8 @@ namespace WELRINOR
         public void ShowUIMaze_PetsSelet()
         {
             Game.C_Audio.PlaySound("Btn_ShowCard");
-            int num = -this.GetComponent<CardItem>().Uid % 10000;//获得宠物种类
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("SeletPets", num));
+            int petId = -this.GetComponent<CardItem>().Uid % 10000;//获得宠物种类
+            Game.C_MsgEvent.SendMessage(Enum_EvenKey.HeroStart, new KeyValuesUpdate("SeletPets", petId));
         }
     }
 }

@@ -28,8 +28,8 @@ namespace WELRINOR
             Game.C_Audio.PlaySound("Btn_ShowCard");
             //选择一件宝物
             Game.C_UI.CloseUIForms("UISeletCards");
-            int num = this.GetComponent<CardItem>().CardCfgId;
-            Game.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEvenCall, new KeyValuesUpdate("12", num));
+            int treaId = this.GetComponent<CardItem>().CardCfgId;
+            Game.C_MsgEvent.SendMessage(Enum_EvenKey.MazeEvenCall, new KeyValuesUpdate("12", treaId));
         }
     }
 }
