@@ -10,7 +10,7 @@ namespace WELRINOR
         private Enum_Language language_selet;
         public Transform MusicVolume, SoundVolume, HpBar;
         private float lastSound;
-        private int n;
+        private int frameCount;
         private void Awake()
         {
             CurrentUIType.UIForms_Type = UIFormType.PopUp;
@@ -91,10 +91,10 @@ namespace WELRINOR
 
         private void Update()
         {
-            n++;
-            if (n >= 30)
+            frameCount++;
+            if (frameCount >= 30)
             {
-                n = 0;
+                frameCount = 0;
                 lastSound = SoundVolume.GetComponent<Slider>().value;
             }
             Game.C_Audio.MusicVolume = MusicVolume.GetComponent<Slider>().value;

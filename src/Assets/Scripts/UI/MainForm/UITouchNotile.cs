@@ -22,8 +22,8 @@ namespace WELRINOR
             {
                 if (p.Key == "TouchNotileShow")
                 {
-                    int[] id = (int[])p.Values;
-                    Game.C_Localization.BulitTexts(text, id);
+                    int[] textIds = (int[])p.Values;
+                    Game.C_Localization.BulitTexts(text, textIds);
                     posShow();
                 }
 
@@ -43,9 +43,9 @@ namespace WELRINOR
 
         void posShow()
         {
-            Vector3 pp = Input.mousePosition; //直接用鼠标的屏幕坐标 
+            Vector3 mousePos = Input.mousePosition; //直接用鼠标的屏幕坐标 
             Vector2 current;
-            if (RectTransformUtility.ScreenPointToLocalPointInRectangle(_TraCanvas.transform as RectTransform, pp, _UICamera, out current))
+            if (RectTransformUtility.ScreenPointToLocalPointInRectangle(_TraCanvas.transform as RectTransform, mousePos, _UICamera, out current))
             {
                 pos.y = Mathf.Max(Mathf.Min(current.y + 150, Hight - 400), 400 - Hight);
                 if (current.x >= 0)

@@ -129,7 +129,7 @@ namespace WELRINOR
             });
         }
         
-        private void ShowDialogue(int DialogueData,string data="")
+        private void ShowDialogue(int textId,string data="")
         {
             Transform texts = GameObject.Instantiate(DialoguePrefab);
             texts.SetParent(transform);
@@ -140,14 +140,14 @@ namespace WELRINOR
             if (data != "")
             {
                 Game.C_Localization.BulitText(texts.Find("Des").GetComponent<Text>(),
-                    DialogueData,new []{data});
+                    textId,new []{data});
                 
             }
             else
             {
                 
                 Game.C_Localization.BulitText(texts.Find("Des").GetComponent<Text>(),
-                    DialogueData);
+                    textId);
             }
             GameObject.Destroy(texts.gameObject, 4f);
         }
