@@ -32,20 +32,20 @@ namespace WELRINOR
                 //消耗
                 int cost=1;
                 //先修天赋判断
-                int[] cfg=Game.C_CfgData.DataCfg_MazeTalent[SeletTalent].Frist;
-                bool issett=false;
-                for(int i=0;i<cfg.Length;i++)
+                int[] frist=Game.C_CfgData.DataCfg_MazeTalent[SeletTalent].Frist;
+                bool fristDone=false;
+                for(int i=0;i<frist.Length;i++)
                 {
-                    if(cfg[i]==0)
+                    if(frist[i]==0)
                     {
-                        issett=true;
+                        fristDone=true;
                     }
-                    else if(Game.C_PlayerData.Hero.heroSaveData.m_HeroTalent.Contains(cfg[i]))
+                    else if(Game.C_PlayerData.Hero.heroSaveData.m_HeroTalent.Contains(frist[i]))
                     {
-                        issett=true;
+                        fristDone=true;
                     }  
                 }
-                if(!issett)
+                if(!fristDone)
                 {
                     ShowText(1109);
                     return;

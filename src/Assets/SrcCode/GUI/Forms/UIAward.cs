@@ -319,11 +319,11 @@ namespace WELRINOR
 						AwardNum++;
 						Btn_Treasure.gameObject.SetActive(true);
 						Btn_PassTreasure.gameObject.SetActive(true);
-						var c = Game.C_CfgData.DataCfg_Treasure[data.Treasure[0]];
+						var treaCfg = Game.C_CfgData.DataCfg_Treasure[data.Treasure[0]];
 						
-						Game.C_Localization.BulitText(TreasureName, c.Name);
-						Game.C_Localization.BulitText(TreasureDes, c.Des);
-						TreasureBg.sprite = Resources.Load<GameObject>("IconSprite/Treasure_" + c.Icon).GetComponent<SpriteRenderer>().sprite;
+						Game.C_Localization.BulitText(TreasureName, treaCfg.Name);
+						Game.C_Localization.BulitText(TreasureDes, treaCfg.Des);
+						TreasureBg.sprite = Resources.Load<GameObject>("IconSprite/Treasure_" + treaCfg.Icon).GetComponent<SpriteRenderer>().sprite;
 					
 					}
 
