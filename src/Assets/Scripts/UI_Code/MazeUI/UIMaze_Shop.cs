@@ -131,9 +131,9 @@ namespace WELRINOR
             {
                 Destroy(CardPanel.transform.GetChild(i).gameObject);
             }
-            int poxY = Mathf.Max((data.Cards.Count + data.Treasure.Count) / 5 - 2,0)*(-280);
+            int height = Mathf.Max((data.Cards.Count + data.Treasure.Count) / 5 - 2,0)*(-280);
             ScrollPanel.GetComponent<RectTransform>().offsetMin
-                = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, poxY);
+                = new Vector2(ScrollPanel.GetComponent<RectTransform>().offsetMin.x, height);
             for (int i = 0; i < data.Cards.Count; i++)
             {
                 CardData Card = data.Cards[i];

@@ -91,13 +91,13 @@ namespace WELRINOR
                 Transform _item = Instantiate(AchievePrefab);
                 _item.SetParent(LogsPanel);
                 _item.transform.localScale = Vector3.one;
-                bool develop = false;
+                bool isUnLocked = false;
                 if (Game.C_PlayerData.Play.playSaveData.UnLockAchieve.Contains(item.Key))
                 {
-                    develop = true;
+                    isUnLocked = true;
                     _item.SetAsFirstSibling();
                 }
-                _item.GetComponent<AchieveRecordItem>().C_ShowAchieveItem(item.Key,develop);
+                _item.GetComponent<AchieveRecordItem>().C_ShowAchieveItem(item.Key,isUnLocked);
             }
         }
 
@@ -118,14 +118,14 @@ namespace WELRINOR
                     Transform _item = Instantiate(MonsterPrefab);
                     _item.SetParent(LogsPanel);
                     _item.transform.localScale = Vector3.one;
-                    bool develop = false;
+                    bool isUnLocked = false;
                     if (Game.C_PlayerData.Play.playSaveData.UnLockTeam.Contains(item.Key))
                     {
-                        develop = true;
+                        isUnLocked = true;
                         _item.SetAsFirstSibling();
                     }
 
-                    _item.GetComponent<MonsterRecordItem>().C_ShowMonsterItem(item.Key, develop);
+                    _item.GetComponent<MonsterRecordItem>().C_ShowMonsterItem(item.Key, isUnLocked);
                 }
             }
         }
