@@ -73,7 +73,7 @@ namespace WELRINOR
         {
             if (!Game.C_PlayerData.City.IsNewCity)
             {
-                _InstanceCity = Game.C_PlayerData.City.mazeCityData;
+                _InstanceCity = Game.C_PlayerData.City.cityMapData;
             }
             else 
             {             
@@ -97,7 +97,6 @@ namespace WELRINOR
                         }
                         else 
                         {
-                            awardData.Cards = new List<CardData>();
                             awardData.Cards = Game.C_PlayerData.Hero.heroSaveData.m_BlessCard;
                             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("Mod1", awardData));
                         }
@@ -130,7 +129,7 @@ namespace WELRINOR
             });
             System.Action<string> failAction = new System.Action<string>((s) =>
             {
-                GetRankSave(s);
+                ShowNetError(s);
             });
 
             Game.C_Network.GetRank(1, 6, succAction, failAction);
@@ -142,20 +141,20 @@ namespace WELRINOR
         {
             if (JsonConvert.DeserializeObject<GetRankData>(s).data.ranks.Count < 6)
             {
-                string Path = Tools.LoadRankData();
-                if (Path != null)
+                string rankJson = Tools.LoadRankData();
+                if (rankJson != null)
                 {
-                    List<PlayerRankData> temp = JsonConvert.DeserializeObject<List<PlayerRankData>>(Path);
-                    for (int i = 0; i < temp.Count; i++)
+                    List<PlayerRankData> saveRanks = JsonConvert.DeserializeObject<List<PlayerRankData>>(rankJson);
+                    for (int i = 0; i < saveRanks.Count; i++)
                     {
-                        Debug.Log(temp[i].score + "  " + temp[i].uname);
-                        UpRankData(temp[i]);
+                        Debug.Log(saveRanks[i].score + "  " + saveRanks[i].uname);
+                        UpRankData(saveRanks[i]);
                     }
                 }
             }
             AreaUpData();
         }
-        void GetRankSave(string s) 
+        void ShowNetError(string s) 
         {
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("Mod4", s));
         }
@@ -277,8 +276,8 @@ namespace WELRINOR
                 }
                 else if (Game.C_CfgData.DataCfg_Treasure[Id].TriggerType == 40)
                 {
-                    int[] temp = Game.C_CfgData.DataCfg_Setting[Game.C_CfgData.DataCfg_Treasure[Id].TriggerVal].ValArray;
-                    int newCardId = Game.C_RandSeed.RandUesSeedArray(temp);
+                    int[] baseCards = Game.C_CfgData.DataCfg_Setting[Game.C_CfgData.DataCfg_Treasure[Id].TriggerVal].ValArray;
+                    int newCardId = Game.C_RandSeed.RandUesSeedArray(baseCards);
                     ChangeBaseCard(newCardId);
                     Debug.Log("ChangeBaseCard");
                 }
@@ -332,21 +331,20 @@ namespace WELRINOR
         }
         void UpCard(CardData carddata) 
         {
-            CardData olddata = carddata;
             CardData newData = new CardData();
-            newData.CardCfgId = olddata.CardCfgId + 20000;
-            newData.CardId= olddata.CardId;
-            newData.Frist= olddata.Frist;
-            if (olddata.Bless > 0)
+            newData.CardCfgId = carddata.CardCfgId + ConstPro.Card_Up_Change;
+            newData.CardId= carddata.CardId;
+            newData.Frist= carddata.Frist;
+            if (carddata.Bless > 0)
             {
-                newData.Bless = olddata.Bless + 20000;
+                newData.Bless = carddata.Bless + ConstPro.Card_Up_Change;
             }
             else 
             {
-                newData.Bless = olddata.Bless;
+                newData.Bless = carddata.Bless;
             }
-            Game.C_PlayerData.Desk.Dic_CardsDeskData[olddata.CardId] = newData;
-            Debug.Log("CardUp=" + Game.C_PlayerData.Desk.Dic_CardsDeskData[olddata.CardId].CardCfgId);
+            Game.C_PlayerData.Desk.Dic_CardsDeskData[carddata.CardId] = newData;
+            Debug.Log("CardUp=" + Game.C_PlayerData.Desk.Dic_CardsDeskData[carddata.CardId].CardCfgId);
             Game.C_MsgEvent.SendMessage(Enum_EvenKey.UI, new KeyValuesUpdate("CardAward", newData));
         }
         private void ChangeBaseCard(int id) 
