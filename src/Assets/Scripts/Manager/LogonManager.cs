@@ -155,7 +155,7 @@ namespace WELRINOR
                 }
             }
             
-            C_Scene.LoadScene(2);
+            C_Scene.LoadScene((int)SceneId.CityScene);
         }
 
         private void SteamAutoSetDLC()

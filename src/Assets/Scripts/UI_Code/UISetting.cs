@@ -37,7 +37,7 @@ namespace WELRINOR
                 if (language_selet != Game.C_SetData.Language)
                 {
                     Game.C_SetData.Language = language_selet;
-                    Game.C_Scene.LoadScene((int)SceneId.MainScene);
+                    Game.C_Scene.LoadScene((int)SceneId.LogonScene);
                 }
                 else
                 {

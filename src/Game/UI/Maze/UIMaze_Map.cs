@@ -38,7 +38,7 @@ namespace WELRINOR
             RigisterButtonObjectEvent("btn_Enter", delegate (GameObject p)
             {
                 Game.C_Audio.PlaySound("Btn_Click");
-                Game.C_Scene.LoadScene((int)SceneId.MainScene);
+                Game.C_Scene.LoadScene((int)SceneId.LogonScene);
 
             });
 

@@ -25,7 +25,7 @@ namespace WELRINOR
             RigisterButtonObjectEvent("btn_Ret", p =>
             {
                 Game.C_Audio.PlaySound("Btn_Click");
-                Game.C_Scene.LoadScene((int)SceneId.MainScene);
+                Game.C_Scene.LoadScene((int)SceneId.LogonScene);
             });
             RigisterButtonObjectEvent("btn_Net", p =>
             {

@@ -49,7 +49,7 @@ namespace WELRINOR
                 if(Game.C_PlayerData.Maze.mazeMapData.MapMaxLayer==(nowMazeTile.Y+1))
                 {
                     Game.C_PlayerData.City.cityMapData.FinishCityIsLand(Game.C_PlayerData.Maze.mazeMapData.MapId);
-                    Game.C_Scene.LoadScene(2);
+                    Game.C_Scene.LoadScene((int)SceneId.CityScene);
                     //清空商店
                     Game.C_PlayerData.Maze.DeleteMazeData();
                     //卡组存盘

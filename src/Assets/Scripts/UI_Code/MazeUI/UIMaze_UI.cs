@@ -45,7 +45,7 @@ namespace WELRINOR
             //返回主菜单
             RigisterButtonObjectEvent("btn_Return", p => {
                 Game.C_Audio.PlaySound("Btn_Back");
-                Game.C_Scene.LoadScene((int)SceneId.MainScene);
+                Game.C_Scene.LoadScene((int)SceneId.LogonScene);
             });
 
             //玩家名字

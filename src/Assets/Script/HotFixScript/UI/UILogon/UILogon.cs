@@ -35,7 +35,7 @@ namespace WELRINOR
                 if (C_PlayerData.Maze.IsNewMaze)
                 {
                     C_PlayerData.City.IniCityData();
-                    C_Scene.LoadScene(2);
+                    C_Scene.LoadScene((int)SceneId.CityScene);
                 }
                 else
                 {
